@@ -1,0 +1,58 @@
+// Stand-in for NGUI's UIGrid, UIInput, UIButtonColor, UIButton, UIButtonMessage and UICamera (NGUI stand-in; no input is read, the host drives it).
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour {
+	public enum Arrangement { Horizontal, Vertical }
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public int maxPerLine = 0;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	public bool hideInactive = true;
+
+	// Like NGUI: lays out once on Start and once each time it is enabled again, then switches itself off.
+	void Start() { Reposition(); enabled = false; }
+	void Update() { Reposition(); enabled = false; }
+
+	public void Reposition() {
+		int x = 0, y = 0;
+		for (int i = 0; i < transform.childCount; i++) {
+			Transform t = transform.GetChild(i);
+			if (hideInactive && !t.gameObject.activeSelf) continue;
+			float z = t.localPosition.z;
+			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
+		}
+	}
+}
+
+// The host types the player's text into value.
+public class UIInput : MonoBehaviour {
+	public string value { get; set; } = "";
+}
+
+public class UIButtonColor : MonoBehaviour {
+	public Color defaultColor { get; set; } = Color.white;
+}
+
+public class UIButton : UIButtonColor { }
+
+// On a click (the host sends OnClick), sends functionName to target with this button's object, like NGUI.
+public class UIButtonMessage : MonoBehaviour {
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() { if (enabled) Send(); }
+
+	void Send() {
+		if (string.IsNullOrEmpty(functionName)) return;
+		if (target == null) target = gameObject;
+		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+// The host sets these from its typed input.
+public class UICamera : MonoBehaviour {
+	public static Vector2 lastEventPosition;
+	public static RaycastHit lastHit;
+	public static Camera mainCamera;
+}
