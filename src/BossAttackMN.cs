@@ -139,7 +139,7 @@ public class BossAttackMN : MonoBehaviour
 					Time.timeScale = 1;
 					// Deals 5% of the boss's saved HP, passing the selected hero's object along;
 					// e.g. _charHPSave 2000 deals 100.
-					_tempPlay.SetDamage(_tempPlay._charHPSave * 0.05f,GameData.Instance._nowSelected.gameObject,false);
+					_tempPlay.SetDamage(_tempPlay._charHPSave * 0.05f,GameData.Instance._nowSelected.gameObject,false,1f,false);
 				
 					GameObject _tempEffect = Instantiate(_attackEffect,_tempPlay.transform.position,Quaternion.identity) as GameObject;
 					_tempEffect.transform.parent = _effectPool;

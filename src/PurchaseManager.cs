@@ -350,7 +350,7 @@ public class PurchaseManager : MonoBehaviour
 		GameData.Instance._uiMN._uiState = 19;
 		
 		_goldVal = 1;
-		realPurchaseValue = ((long)(_goldVal * 10000) + GameData.Instance._gmSt._nowStage) * GameData.Instance._goldR;
+		realPurchaseValue = (long)(((long)(_goldVal * 10000) + GameData.Instance._gmSt._nowStage) * GameData.Instance._goldR);
 		
 		_goldText.text = string.Format(Localization.Get("GAMEMSG_TXT40"), _goldVal, realPurchaseValue);
 		_goldPop.SetActive(true);
@@ -361,7 +361,7 @@ public class PurchaseManager : MonoBehaviour
 		GameData.Instance._uiMN._uiState = 19;
 		
 		_goldVal = 10;
-		realPurchaseValue = (long)(_goldVal * 10000 * 1.05f) * GameData.Instance._gmSt._nowStage * GameData.Instance._goldR;
+		realPurchaseValue = (long)((long)(_goldVal * 10000 * 1.05f) * GameData.Instance._gmSt._nowStage * GameData.Instance._goldR);
 		
 		_goldText.text = string.Format(Localization.Get("GAMEMSG_TXT40"), _goldVal, realPurchaseValue);
 		_goldPop.SetActive(true);
@@ -372,7 +372,7 @@ public class PurchaseManager : MonoBehaviour
 		GameData.Instance._uiMN._uiState = 19;
 		
 		_goldVal = 100;
-		realPurchaseValue = (long)(_goldVal * 10000 * 1.1f) * GameData.Instance._gmSt._nowStage * GameData.Instance._goldR;
+		realPurchaseValue = (long)((long)(_goldVal * 10000 * 1.1f) * GameData.Instance._gmSt._nowStage * GameData.Instance._goldR);
 		
 		_goldText.text = string.Format(Localization.Get("GAMEMSG_TXT40"), _goldVal, realPurchaseValue);
 		_goldPop.SetActive(true);
@@ -383,7 +383,7 @@ public class PurchaseManager : MonoBehaviour
 		GameData.Instance._uiMN._uiState = 19;
 		
 		_goldVal = 500;
-		realPurchaseValue = (long)(_goldVal * 10000 * 1.15f) * GameData.Instance._gmSt._nowStage * GameData.Instance._goldR;
+		realPurchaseValue = (long)((long)(_goldVal * 10000 * 1.15f) * GameData.Instance._gmSt._nowStage * GameData.Instance._goldR);
 
 		_goldText.text = string.Format(Localization.Get("GAMEMSG_TXT40"), _goldVal, realPurchaseValue);
 		_goldPop.SetActive(true);
@@ -394,7 +394,7 @@ public class PurchaseManager : MonoBehaviour
 		GameData.Instance._uiMN._uiState = 19;
 		
 		_goldVal = 1000;
-		realPurchaseValue = (long)(_goldVal * 10000 * 1.2f) * GameData.Instance._gmSt._nowStage * GameData.Instance._goldR;
+		realPurchaseValue = (long)((long)(_goldVal * 10000 * 1.2f) * GameData.Instance._gmSt._nowStage * GameData.Instance._goldR);
 		
 		_goldText.text = string.Format(Localization.Get("GAMEMSG_TXT40"), _goldVal, realPurchaseValue);
 		_goldPop.SetActive(true);

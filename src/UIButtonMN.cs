@@ -41,7 +41,7 @@ public class UIButtonMN : MonoBehaviour {
 				if (_playerSt != null) {
 						// Keeps the death overlay in step with the hero's live state each frame;
 						// nothing happens if either reference is unset.
-						if (_playerSt._playerState == player.STATE.DIE) {
+						if (_playerSt._playerState == player.PlayerState.die) {
 								_dieObj.SetActive (true);
 						} else {
 								_dieObj.SetActive (false);

@@ -1,0 +1,4 @@
+// Indices of UIManager._UIObjList.
+public enum UIObjIndex {
+	noGold = 2
+}
