@@ -230,6 +230,7 @@ public class GM : MonoBehaviour {
 			Transform t = _stageMN.transform.GetChild(1).GetChild(boss);
 			_bossObj = Instantiate(t.gameObject);
 			_bossObj.transform.parent = _stageMN.transform;
+			_bossObj.transform.localScale = t.localScale;
 			_bossObj.transform.position = t.position;
 			_bossObj.SetActive(true);
 			GameData.Instance._nowBoss = null;
