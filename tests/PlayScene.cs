@@ -13,11 +13,13 @@ using Xunit;
 public sealed class PlayScene : IDisposable {
 	public readonly string DataDir;
 	public readonly GameServer.Server Server;
+	readonly bool ownServer;
 
 	public PlayScene(GameServer.Server server = null, string dataDir = null) {
 		DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(DataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		ownServer = server == null;
 		Server = server ?? GameServer.Server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
 	}
@@ -58,9 +60,17 @@ public sealed class PlayScene : IDisposable {
 
 	public static bool Shown(string name) => Host.AllObjects.Any(o => o.name == name && o.activeInHierarchy);
 
-	// Boots a new player to the Start button with the given nickname.
-	public PlayScene NewPlayer(string nickname = "Tester") {
+	// Loads and boots to the cloud-save question (the stand-in signs every player in).
+	public PlayScene Boot() {
 		Load();
+		Assert.True(RunUntil(() => Start._socialPopObj.activeInHierarchy), "cloud-save question");
+		return this;
+	}
+
+	// Boots a new player, without cloud saves, to the Start button with the given nickname.
+	public PlayScene NewPlayer(string nickname = "Tester") {
+		Boot();
+		Start.DonUseSocialData();
 		Assert.True(RunUntil(() => Start._makeNickname.activeInHierarchy), "nickname panel");
 		Start._inputText.value = nickname;
 		Start.MakeUserNick();
@@ -68,9 +78,16 @@ public sealed class PlayScene : IDisposable {
 		return this;
 	}
 
+	// Taps Start: the time service, then play begins.
+	public PlayScene Play() {
+		Start.StartGame();
+		Assert.True(RunUntil(() => !Start._use), "play starts");
+		return this;
+	}
+
 	public void Dispose() {
 		Host.Reset();
-		Server.Dispose();
+		if (ownServer) Server.Dispose();
 		try { Directory.Delete(DataDir, true); } catch (IOException) { }
 	}
 }
