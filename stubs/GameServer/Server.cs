@@ -80,11 +80,14 @@ namespace GameServer {
 					(status, type, body) = (500, "text/plain", e.Message);
 				}
 				byte[] bytes = Encoding.UTF8.GetBytes(body);
-				ctx.Response.StatusCode = status;
-				ctx.Response.ContentType = type + "; charset=utf-8";
-				ctx.Response.ContentLength64 = bytes.Length;
-				ctx.Response.OutputStream.Write(bytes);
-				ctx.Response.Close();
+				try {
+					ctx.Response.StatusCode = status;
+					ctx.Response.ContentType = type + "; charset=utf-8";
+					ctx.Response.ContentLength64 = bytes.Length;
+					ctx.Response.OutputStream.Write(bytes);
+					ctx.Response.Close();
+				}
+				catch (Exception) { } // the client or the listener went away
 			}
 		}
 
