@@ -665,7 +665,7 @@ public class StartGameMN : MonoBehaviour {
 	//For Close Game
 	public IEnumerator CloseGame() {
 		Debug.Log("closing.. Game");
-		yield return new WaitForSeconds(2.0f);
+		yield return new WaitForSecondsRealtime(2.0f);
 		CloseImmediatle();
 	}
 

@@ -23,6 +23,15 @@ public class BootTests {
 	}
 
 	[Fact]
+	public void Without_the_server_loading_stops_and_the_game_closes() {
+		using var p = new PlayScene();
+		p.Server.Dispose();
+		p.Load();
+		Assert.True(p.RunUntil(() => Host.QuitRequested, 6));
+		Assert.Equal("GAMEMSG_TXT51", PlayScene.Start._loadingMSG.text);
+	}
+
+	[Fact]
 	public void New_player_registers_device_and_nickname_and_reaches_start() {
 		using var p = new PlayScene().NewPlayer("Alice");
 		Assert.False(string.IsNullOrEmpty(GameData.Instance._userNo));

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's YieldInstruction, WaitForSeconds and Coroutine (engine stand-in).
+// Stand-in for UnityEngine's YieldInstruction, WaitForSeconds(Realtime) and Coroutine (engine stand-in).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +9,11 @@ namespace UnityEngine {
 	public sealed class WaitForSeconds : YieldInstruction {
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public sealed class WaitForSecondsRealtime : YieldInstruction {
+		internal readonly float seconds;
+		public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
 	}
 
 	// A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
@@ -52,10 +57,11 @@ namespace UnityEngine {
 			}
 		}
 
-		// null (or anything else) waits a frame; WaitForSeconds scaled time; WWW its download; a Coroutine its end.
+		// null (or anything else) waits a frame; WaitForSeconds scaled time, WaitForSecondsRealtime real time; WWW its download; a Coroutine its end.
 		static Func<bool> Until(object y) {
 			switch (y) {
 				case WaitForSeconds w: double end = Time.now + w.seconds - 1e-6; return () => Time.now >= end;
+				case WaitForSecondsRealtime r: float at = Time.realtimeSinceStartup + r.seconds; return () => Time.realtimeSinceStartup >= at;
 				case WWW www: return () => www.isDone;
 				case Coroutine c: return () => c.done;
 				default: int frame = Time.frameCount; return () => Time.frameCount > frame;
