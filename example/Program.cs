@@ -16,7 +16,7 @@ static class Program {
 		// The engine's WWW sends every request for another host (the time service) here.
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
 		Console.WriteLine("server " + url);
-		Console.WriteLine("commands: send <object> <method> [arg], press <object>, drag <x> <y>, release, type <object> <text>, wait <seconds>, show, quit");
+		Console.WriteLine("commands: send <object> <method> [arg], press <object>, drag <x> <y>, release, key <key>, type <object> <text>, wait <seconds>, show, quit");
 		Scenes.Register(url);
 		Host.LoadScene("Lobby");
 
@@ -70,6 +70,9 @@ static class Program {
 				Host.SetMouseButton(0, false);
 				Host.SetTouchCount(0);
 				UICamera.lastHit = default;
+				break;
+			case "key": // a key press, e.g. Escape (Android's back key)
+				Host.PressKey(Enum.Parse<KeyCode>(w[1]));
 				break;
 			case "type":
 				Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : "";

@@ -54,6 +54,13 @@ public static class Scenes {
 		GameObject heroPanel = Obj("HeroPanel", menu), optionPanel = Obj("OptionPanel", menu, false);
 		menu._ObjList = new List<GameObject> { heroPanel, optionPanel };
 		menu._purchaseObjList = Objs("_purchaseObjList", menu._shoObj, 4);
+		// The bottom tabs, the shop tabs, the old store panels, the quest menu and the credits, with their close buttons.
+		foreach (string fn in new[] { "OpenHeroes", "OpenOption", "OpenAlchemist", "OpenGetATMenu", "OpenGetHPMenu", "OpenDiamondStore", "OpenOrbStore",
+			"OpenGoldStore", "OpenFreeStore", "OpenGoldStoreMenu", "OpenOrbStoreMenu", "OpenDiaStoreMenu", "OpenQuestMenu", "OpenCredit" })
+			Button(Obj(fn, menu), menu, fn);
+		foreach ((GameObject panel, string fn) in new[] { (menu._shoObj, "CloseShopObj"), (menu._GoldStore, "CloseGoldStoreMenu"),
+			(menu._OrbStore, "CloseOrbStoreMenu"), (menu._DiaStore, "CloseDiaStoreMenu"), (menu._questMenu, "CloseQuestMenu"), (menu._credit, "CloseCredit") })
+			Button(Obj(fn, panel), menu, fn);
 		ui._UIObjList = new List<GameObject> { Obj("DevilSet", ui, false), Obj("LevelUpButton", ui, false), Toast("Toast", ui),
 			Obj("AlchemistHint", ui, false), Obj("AppReview", ui, false) };
 		ui._UIObjList[4].AddComponent<BoxCollider>();
@@ -71,6 +78,7 @@ public static class Scenes {
 		ui._hiddenObj = Objs("_hiddenObj", ui, 1, false);
 		ui._reccomendationText = Label("_reccomendationText", ui._questMenuList[1]);
 		ui._reccomendationNo = Label("_reccomendationNo", ui._questMenuList[1]);
+		foreach (string tab in new[] { "Quest", "Reccomend", "Facebook" }) Button(Obj(tab + "Tab", menu._questMenu), ui, "Open" + tab + "Menu");
 		ui._messageTweenAlpha = ui._UIObjList[2].GetComponent<TweenAlpha>(); // what UIManager.Start caches
 		ui._messageText = ui._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>();
 		Widgets(ui);
@@ -141,10 +149,11 @@ public static class Scenes {
 		sound._audio = sound.gameObject.AddComponent<AudioSource>();
 		sound._bgmList = new List<AudioClip> { new AudioClip { name = "BGM" } };
 		sound._effSoundList = new List<AudioClip> { new AudioClip { name = "Hit" }, new AudioClip { name = "Swing" } };
-		OptionManager option = Make<OptionManager>("OptionManager", optionPanel);
+		OptionManager option = Make<OptionManager>("OptionManager", null); // restores the mute at start: not on the closed panel
 		option._audio = sound._audio;
 		option._soundMN = sound.gameObject;
 		option._soundText = Label("_soundText", optionPanel);
+		option._soundText.text = "UI_TEXT18"; // as the scene is made: sound on
 		Button(Obj("SetSound", optionPanel), option, "SetSound");
 
 		// Intro pages and the tutorial.
@@ -426,6 +435,21 @@ public static class Scenes {
 		weapons._arrowList1 = Projectiles("Arrow", weapons);
 		weapons._MagicList1 = Projectiles("Magic", weapons);
 		gm._weaponListMN = weapons;
+		// Editor helpers left in the scene; they act at level load: a gate placed off the tile grid, a tree
+		// drawn in front by its height, an effect's render order, and the export of the item catalogue.
+		TileEditor gate = Make<TileEditor>("Gate", gm._gmMapMN.GetComponent<SwitchMapTile>()._mapTiles[0]);
+		gate.transform.localPosition = new Vector3(123, -47, 5);
+		gate._x = gate._y = 40;
+		gate._scaleX = gate._scaleY = gate._ScaleZ = 1;
+		gate._tileName = "GateTile";
+		Make<SpriteRenderer>("GateSprite", gate);
+		Make<TreeTileEditor>("Tree", map).transform.localPosition = new Vector3(-300, 250, 0);
+		RendererSet aura = Obj("Aura", map).AddComponent<SpriteRenderer>().gameObject.AddComponent<RendererSet>();
+		aura._mat = new Material();
+		aura._renderQueue = 3100;
+		aura._renderSort = 5;
+		aura._renderLayer = "Effect";
+		Make<MakeTextFile>("MakeTextFile", null);
 		gm._goldPopUp = Obj("_goldPopUp", ui, false);
 		gm._goldPopUpText = Label("_goldPopUpText", gm._goldPopUp);
 		Button(Obj("CloseGoldPopUp", gm._goldPopUp), start, "CloseGoldPopUp");

@@ -12,6 +12,7 @@ public class OptionManager : MonoBehaviour
         GameData.Instance._audio = _audio;
         // "SoundChk" 0 means sound on. Since a missing key reads as 0, sound is on by default.
         _audio.mute = (PlayerPrefs.GetInt("SoundChk") == 0) ? false : true;
+        _soundText.text = Localization.Get(_audio.mute ? "UI_TEXT19" : "UI_TEXT18");
     }
 
     // Update is called once per frame

@@ -32,6 +32,7 @@ namespace UnityEngine {
 			foreach (GameObject g in objects.ToArray()) if (g.transform.parent is null && !g.keep) Kill(g);
 			Compact();
 			Time.sinceLoad = 0;
+			Time.loaded = true;
 			building = true;
 			try { scenes[name](); } finally { building = false; }
 			foreach (Component c in comps.ToArray()) c.Refresh();

@@ -8,6 +8,7 @@ namespace UnityEngine {
 		internal static float fixedAccum;
 		internal static double now, sinceLoad; // summed in double: a float sum drifts over a long run
 		internal static bool inFixed;
+		internal static bool loaded; // the first frame after a load starts at the load: timeSinceLevelLoad reads 0
 		internal static int frameCount;
 
 		public static float timeScale { get; set; } = 1;
@@ -23,7 +24,8 @@ namespace UnityEngine {
 			_unscaledDeltaTime = dt;
 			_deltaTime = dt * timeScale;
 			now += _deltaTime;
-			sinceLoad += _deltaTime;
+			if (loaded) loaded = false;
+			else sinceLoad += _deltaTime;
 			fixedAccum += _deltaTime;
 		}
 
