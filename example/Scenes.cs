@@ -167,6 +167,7 @@ public static class Scenes {
 		Objs("TutorialPage", tutorial._totuPool, 5);
 		Button(Obj("NextTotu", tutorial._totuObj), tutorial, "NextTotu");
 		Button(Obj("SkipTotu", tutorial._totuObj), tutorial, "SkipTotu");
+		foreach (GameObject page in intro._imgList.Concat(Enumerable.Range(0, 5).Select(i => tutorial._totuPool.GetChild(i).gameObject))) Label("Page", page).text = page.name;
 
 		// The quest menu: goal rows (TutorialClearBTN, 0..16 goals, 17..22 blacksmith goals) and referral milestones.
 		Transform goals = Make<UIGrid>("Goals", ui._questMenuList[0]).transform;
