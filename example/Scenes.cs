@@ -201,7 +201,9 @@ public static class Scenes {
 		Tween<TweenScale>(reward._starterKit);
 		string[] kit = { "FreeGOLD", "OpenADS", "OpenPURCHASE", "OpenPURCHASE2" };
 		reward._kitList = kit.Select(fn => Button(Obj("Kit" + fn, reward._starterKit), reward, fn)).ToList();
-		foreach (GameObject k in reward._kitList) { Obj("Icon", k); Obj("Claimed", k, false); }
+		foreach (GameObject k in reward._kitList) { Obj("Icon", k); Obj("Claimed", k, false).AddComponent<BoxCollider>(); } // the cover takes the tap
+		Button(Obj("CloseStarterKit", reward._starterKit), reward, "CloseStarterKit");
+		Button(Obj("OpenStarterKit", start._openMssageBox), reward, "OpenStarterKit");
 		reward._starterPopUp = Obj("_starterPopUp", reward._starterKit, false);
 		reward._starterPopUpText = Label("_starterPopUpText", reward._starterPopUp);
 		Button(Obj("ProceedReward", reward._starterPopUp), reward, "ProceedReward");
@@ -218,8 +220,15 @@ public static class Scenes {
 		foreach (string f in new[] { "_ad2OrbText", "_ad2GoldText", "_ad2DmgText" }) Set(reward, f, Label(f, reward._adPopUp2));
 		foreach (string fn in new[] { "ShowAd2Orb", "ShowAd2Gold", "ShowAd2Dmg", "CloseShowAd2" }) Button(Obj(fn, reward._adPopUp2), reward, fn);
 		reward._goldRewardBtn = Button(Obj("_goldRewardBtn", reward), reward, "GetFreeGold");
+		Button(Obj("GetAd", menu._purchaseObjList[3]), reward, "GetAd"); // the free store: an ad for orbs or a boost
 		Widgets(reward);
 		Hide(reward._eventOBJ, reward._hohoOBJ);
+		// The event icon: a tap takes the offer of the moment and hides the icon (NGUI onClick delegates).
+		reward._eventOBJ.AddComponent<BoxCollider>();
+		reward._eventOBJ.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => {
+			reward._eventOBJ.SetActive(false);
+			reward.GetReward(reward._basicRewardNum);
+		}));
 
 		PurchaseManager purchase = Make<PurchaseManager>("PurchaseManager", null);
 		purchase._rewardMN = reward;
@@ -322,27 +331,51 @@ public static class Scenes {
 			sb.gameObject.AddComponent<BoxCollider>();
 		}
 
-		// The lab (ToxinRnDSkill): its widgets sit on its centre panel, closed at start.
+		// The lab (ToxinRnDSkill): its centre panel, closed at start, with three tabs (skill, equipment, ad
+		// research) and the two yes/no popups. The lab button shows once Toxin is owned; the hero panel opens it too.
 		ToxinRnDSkill lab = Make<ToxinRnDSkill>("ToxinRnDSkill", null);
 		lab._toxinRndCenter = Obj("_toxinRndCenter", lab, false);
 		Transform labPanel = lab._toxinRndCenter.transform;
-		lab._toxinButton = Button(Obj("_toxinButton", lab), lab, "OpenToxinRndCenter");
-		lab._lvUPBtn = Button(Obj("_lvUPBtn", labPanel), lab, "PurchaseSkill");
-		lab._afterSkillTitle = Label("_afterSkillTitle", Obj("NextLevel", labPanel));
+		lab._toxinButton = Button(Obj("_toxinButton", lab, false), lab, "OpenToxinRndCenter");
+		Button(Obj("GotoSkillLevelUP", info), info, "GotoSkillLevelUP");
+		foreach (string fn in new[] { "SelectSkill", "SelectWeapon", "SelectAD", "notyet", "CloseToxinRndCenter" }) Button(Obj(fn, labPanel), lab, fn);
+		lab._LabList = Objs("_LabList", labPanel, 3);
+		Hide(lab._LabList[1], lab._LabList[2]);
+		GameObject skillTab = lab._LabList[0], weaponTab = lab._LabList[1], adsTab = lab._LabList[2];
+		lab._lvUPBtn = Button(Obj("_lvUPBtn", skillTab), lab, "PurchaseSkill");
+		lab._afterSkillTitle = Label("_afterSkillTitle", Obj("NextLevel", skillTab));
+		lab._afterSkillDescription = Label("_afterSkillDescription", lab._afterSkillTitle.transform.parent);
 		lab._alphaChange = Tween<TweenAlpha>(lab._toxinRndCenter);
 		lab._scale = Tween<TweenScale>(lab._toxinRndCenter);
 		lab._alpha = lab._alphaChange;
 		lab._playerList = heroes;
 		lab._uiButtonMN = heroButtons;
-		lab._skillIconList = Objs("_skillIconList", labPanel, 7);
-		lab._weaponIconList = Objs("_weaponIconList", labPanel, 10).Select(o => o.transform).ToList();
-		lab._IconListForAds = Objs("_IconListForAds", labPanel, 4).Select(o => o.transform).ToList();
-		lab._LabList = Objs("_LabList", labPanel, 3);
+		lab._skillIconList = Objs("_skillIconList", skillTab, 7);
+		string[] research = { "SetSword4", "SetSword5", "SetBow4", "SetBow5", "SetStaff4", "SetStaff5", "SetArmor4", "SetArmor5", "SetAllAttack", "SetAllHealth" };
+		lab._weaponIconList = research.Select((fn, i) => { GameObject b = Button(Obj(fn, weaponTab), lab, fn); b.transform.localPosition = new Vector3(100 * i, 0, 0); return b.transform; }).ToList();
+		lab._notSeletect = Obj("_notSeletect", weaponTab);
+		lab._selected = Obj("_selected", weaponTab);
+		lab._selectedObj = Obj("_selectedObj", weaponTab);
+		foreach (string f in new[] { "_weaponTitle", "_weaponText", "_weaponValue" }) Set(lab, f, Label(f, lab._selected));
+		lab._orbIcon = Obj("_orbIcon", lab._selected);
+		lab._diamondIcon = Obj("_diamondIcon", lab._selected);
+		Button(Obj("OpenPopWeapon", lab._selected), lab, "OpenPopWeapon");
+		string[] adsResearch = { "SetAdsGold", "SetAdsBossTimer", "SetAdsDmgTimer", "SetAdsDmgRate" };
+		lab._IconListForAds = adsResearch.Select((fn, i) => { GameObject b = Button(Obj(fn, adsTab), lab, fn); b.transform.localPosition = new Vector3(100 * i, 0, 0); return b.transform; }).ToList();
+		lab._notSeletectForAds = Obj("_notSeletectForAds", adsTab);
+		lab._selectedForAds = Obj("_selectedForAds", adsTab);
+		lab._maxForAds = Obj("_maxForAds", adsTab);
+		lab._maxText = Label("_maxText", lab._maxForAds);
+		lab._selectedObjForAds = Obj("_selectedObjForAds", adsTab);
+		foreach (string f in new[] { "_TitleForAds", "_TextForAds", "_ValueForAds" }) Set(lab, f, Label(f, lab._selectedForAds));
+		lab._orbIconForAds = Obj("_orbIconForAds", lab._selectedForAds);
+		lab._diamondIconForAds = Obj("_diamondIconForAds", lab._selectedForAds);
+		Button(Obj("OpenPopAds", lab._selectedForAds), lab, "OpenPopAds");
 		lab._skillObjMN = MsgPopUp("_skillObj", labPanel);
 		lab._skillObj = lab._skillObjMN.gameObject;
 		lab._msgPopUpMN = MsgPopUp("_msgPopUpMN", labPanel);
-		Widgets(lab, labPanel);
-		Button(Obj("CloseToxinRndCenter", labPanel), lab, "CloseToxinRndCenter");
+		lab._popUpIcon = lab._msgPopUpMN.gameObject;
+		Widgets(lab, skillTab);
 
 		BossAttackMN boss = Make<BossAttackMN>("BossAttackMN", null);
 		boss.PopUpObj = Obj("PopUpObj", boss, false);

@@ -482,6 +482,7 @@ public class RewardMN : MonoBehaviour
 
     public void OpenStarterKit()
     {
+        GameData.Instance._startMN.CloseMSGBox();
         GameData.Instance._uiMN._uiState = 11;
 
         Time.timeScale = 0.0f;
@@ -493,7 +494,6 @@ public class RewardMN : MonoBehaviour
         _starterOrbText.text = string.Format(Localization.Get("UI_TEXT14"), (int)(100 * GameData.Instance._st_ortB));
         _starterDiaText.text = string.Format(Localization.Get("UI_TEXT16"), (int)(10 * GameData.Instance._st_diaR));
 
-        GameData.Instance._startMN.CloseMSGBox();
         ChkClosing();
     }
 
