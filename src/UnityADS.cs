@@ -82,7 +82,7 @@ public class UnityADS : MonoBehaviour {
 			}
 			break;
 		case ShowResult.Skipped:
-			_diaView = false;
+			_diaView = _starterKit = false;
 			if(_bossAttack)
 			{
 				_bossAttack = false;
@@ -97,7 +97,7 @@ public class UnityADS : MonoBehaviour {
 			}
 			break;
 		case ShowResult.Failed:
-			_diaView = false;
+			_diaView = _starterKit = false;
 			if(_bossAttack)
 			{
 				_bossAttack = false;
