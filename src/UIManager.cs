@@ -163,10 +163,10 @@ public class UIManager : MonoBehaviour
                         case 24:
                             GameData.Instance._toxinRnDSkillMN.ClosePurchasePop();
                             break;
-                        case 25:
+                        case 26:
                             GameData.Instance._rewardMN.CloseAdvertisement();
                             break;
-                        case 26:
+                        case 25:
                             GameData.Instance._rewardMN.CloseShowAd2();
                             break;
                         case 27:

@@ -209,10 +209,14 @@ public class LabRewardTests {
 	public void Interstitial_pays_half_the_orbs_on_close_and_a_failed_reload_is_reported() {
 		using var p = Playing();
 		D._ect3R = 1; // the server's chance of AdMob
-		PlayScene.Send("MenuSwitcher", "OpenFreeStore");
+		Tap("OpenFreeStore");
 		Tap("GetAd");
 		Assert.True(R._adPopUp.activeSelf);
 		Assert.Equal(5, R._adRewardOrb); // stage 1: 10 + 1, halved
+		Host.PressKey(KeyCode.Escape); // the back key closes the offer
+		p.Frames(1);
+		Assert.False(R._adPopUp.activeSelf);
+		Tap("GetAd");
 		InterstitialAd.FailNextLoad = true; // the reload after this ad
 		Tap("ShowAdvertisement");
 		Assert.Equal(5, D._playerTotalOrb);
@@ -229,9 +233,14 @@ public class LabRewardTests {
 	public void Video_choice_gives_orbs_or_a_boost_that_counts_down() {
 		using var p = Playing();
 		D._ect3R = 0;
-		PlayScene.Send("MenuSwitcher", "OpenFreeStore");
+		Tap("OpenFreeStore");
 		Tap("GetAd");
 		Assert.True(R._adPopUp2.activeSelf);
+		Host.PressKey(KeyCode.Escape); // the back key closes the offer
+		p.Frames(1);
+		Assert.False(R._adPopUp2.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Tap("GetAd");
 		Tap("ShowAd2Orb");
 		Assert.Equal(11, D._playerTotalOrb);
 		Assert.False(R._adPopUp2.activeSelf);
@@ -285,7 +294,7 @@ public class LabRewardTests {
 		Tap("ProceedReward");
 		Assert.Equal("GAMEMSG_TXT60", R._rewardMsnStr.text);
 		D._ect3R = 0;
-		PlayScene.Send("MenuSwitcher", "OpenFreeStore");
+		Tap("OpenFreeStore");
 		Tap("GetAd");
 		Tap("ShowAd2Orb");
 		Assert.Equal(11, D._playerTotalOrb);
