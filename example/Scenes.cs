@@ -220,6 +220,16 @@ public static class Scenes {
 		purchase._diaPop = Obj("_diaPop", purchase, false);
 		purchase._diaText = Label("_diaText", purchase._diaPop);
 		purchase._purchaseBGObj = Obj("_purchaseBGObj", purchase, false);
+		purchase._purchaseBGObj.AddComponent<PurchasePopUP>()._timerForLim = 1f;
+		// The stores' offers (diamonds for money, gold and orbs for diamonds) and their confirm popups.
+		for (int i = 0; i <= 5; i++) Button(Obj("PurchaseDIA" + i, menu._DiaStore), purchase, "PurchaseDIA" + i);
+		for (int i = 1; i <= 5; i++) {
+			Button(Obj("PurchaseGOLD" + i, menu._GoldStore), purchase, "PurchaseGOLD" + i);
+			Button(Obj("PurchaseORB" + i, menu._OrbStore), purchase, "PurchaseORB" + i);
+		}
+		foreach (string fn in new[] { "DiaProcessing", "CloseDiaPop" }) Button(Obj(fn, purchase._diaPop), purchase, fn);
+		foreach (string fn in new[] { "GoldProcessing", "CloseGoldPop" }) Button(Obj(fn, purchase._goldPop), purchase, fn);
+		foreach (string fn in new[] { "OrbProcessing", "CloseOrbPop" }) Button(Obj(fn, purchase._orbPop), purchase, fn);
 
 		AdmobMN admob = Make<AdmobMN>("AdmobMN", null);
 		admob._admobID = "admob-interstitial-android";
@@ -227,22 +237,32 @@ public static class Scenes {
 		admob._admobAndBanner = "admob-banner-android";
 		admob._admobAndBannerIos = "admob-banner-ios";
 		admob._idleModeMSG = Obj("_idleModeMSG", admob, false);
+		Label("_idleModeText", admob._idleModeMSG).text = "IDLE MODE: GOLD x1.2";
 
 		TnkAdEvent tnkEvent = Make<TnkAdEvent>("TnkAdEvent", null);
 		tnkEvent.handlerName = "TnkAdEvent";
 		TnkADMN tnk = Make<TnkADMN>("TnkADMN", null);
 		tnk._handler = tnkEvent.handlerName;
-		Widgets(tnk, optionPanel);
+		// The offer walls sit in the shop's free tab.
+		tnk._OfferWallItem = Obj("TnkOfferWall", menu._purchaseObjList[3]);
+		tnk._nowCoin = Label("TnkPoints", tnk._OfferWallItem);
+		foreach (string fn in new[] { "TnkShowAdList", "TnkShowMyPoint", "TnkBuyDiamond", "TnkCloseOfferWall" }) Button(Obj(fn, tnk._OfferWallItem), tnk, fn);
 		OfferWall offerWall = Make<OfferWall>("OfferWall", null);
 		offerWall._handlerName = "OfferWall";
-		Widgets(offerWall, optionPanel);
+		offerWall._OfferWallItem = Obj("NasOfferWall", menu._purchaseObjList[3]);
+		offerWall._nowCoin = Label("NasPoints", offerWall._OfferWallItem);
+		foreach (string fn in new[] { "OpenOfferWall", "GetUserPoint", "Buy5diamonds" }) Button(Obj(fn, offerWall._OfferWallItem), offerWall, fn);
 
+		// NoticeManager's object, which its Start hides, is the forced-update popup: GameEnd runs on it after
+		// CloseNotice. The notice popup is apart; their buttons call NoticeManager directly, as it is off.
 		NoticeManager notice = Make<NoticeManager>("NoticeManager", null);
-		notice._NoticePopUp = notice.gameObject;
-		notice._NoticeText = Label("_NoticeText", notice);
-		notice.NoticePopUPUpdate = Obj("NoticePopUPUpdate", notice, false);
-		notice._NoticePopUPUpdateText = Label("_NoticePopUPUpdateText", notice.NoticePopUPUpdate);
-		Button(Obj("CloseNotice", notice), notice, "CloseNotice");
+		notice.NoticePopUPUpdate = notice.gameObject;
+		notice._NoticePopUPUpdateText = Label("_NoticePopUPUpdateText", notice);
+		Click(Obj("UpdateGame", notice), notice.CloseNotice);
+		notice._NoticePopUp = Obj("_NoticePopUp", null, false);
+		notice._NoticeText = Label("_NoticeText", notice._NoticePopUp);
+		Click(Obj("CloseNotice", notice._NoticePopUp), notice.CloseNotice);
+		Click(Obj("ClikcNotice", optionPanel), notice.ClikcNotice);
 
 		LevelZeroLinkMN levelZero = Make<LevelZeroLinkMN>("LevelZeroLinkMN", ui._questMenuList[2]);
 		levelZero._bannerImgList = new List<Texture> { new Texture(), new Texture(), new Texture() };
@@ -404,6 +424,7 @@ public static class Scenes {
 		// The battle: GM; the stages (StageMN: child 0 the normal enemies, child 1 one boss template per
 		// boss stage, kept off); the map and its ground tiles; the projectile pools; the offline-gold popup.
 		GM gm = Make<GM>("GM", null);
+		gm._clickMN = click;
 		gm._uiMN = ui;
 		gm._menuMN = menu;
 		gm._camMN = camMN;
@@ -701,6 +722,12 @@ public static class Scenes {
 		m.target = target.gameObject;
 		m.functionName = functionName;
 		return o;
+	}
+
+	// An NGUI button whose onClick calls the method itself (it reaches an object that is off).
+	static void Click(GameObject o, EventDelegate.Callback call) {
+		o.AddComponent<BoxCollider>();
+		o.AddComponent<UIButton>().onClick.Add(new EventDelegate(call));
 	}
 
 	static void Hide(params GameObject[] objects) {

@@ -36,6 +36,9 @@ public class GM : MonoBehaviour {
 	public UILabel _goldPopUpText;
 	public GameObject _fireRainForHero;
 	public player _bossPlayer;
+	// Idle mode (the bottom banner and its gold bonus) starts after this many seconds of play without a touch.
+	public ClickTargetChange _clickMN;
+	public float _idleTimeLim = 30f;
 
 	// 1 = stage won, 2 = stage lost. GameOver runs on the next frame, after the unit that died has
 	// been put away by its own SetDie.
@@ -52,6 +55,12 @@ public class GM : MonoBehaviour {
 	void Update() {
 		if (_gamePuase) {
 			return;
+		}
+		// ClickTargetChange zeroes _timer at every touch and ends idle mode at the first one.
+		_clickMN._timer += Time.deltaTime;
+		if (!_clickMN._showBottomView && _clickMN._timer >= _idleTimeLim) {
+			_clickMN._showBottomView = true;
+			GameData.Instance._admobMN.ShowBottomBanner();
 		}
 		// A story zoom lets go of the camera once it has played.
 		if (_camMN._chk) {
@@ -102,6 +111,7 @@ public class GM : MonoBehaviour {
 		_uiMN._UILabelList[3].text = string.Format("{0:#,###}", GameData.Instance._playerTotalGold);
 		_uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
 		_uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
+		GameData.Instance._admobMN.InitialAdmobBottom();
 		CallNotifi();
 	}
 

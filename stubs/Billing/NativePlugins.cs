@@ -42,7 +42,7 @@ namespace VoxelBusters.NativePlugins {
 		public static Billing Billing { get; } = new Billing();
 	}
 
-	// Answers synchronously. BuyProduct answers FAILED (no money is taken) unless a test sets SimulatePaid,
+	// BuyProduct answers at once: FAILED (no money is taken) unless a test sets SimulatePaid,
 	// in which case it answers PURCHASED with a receipt that the game server stand-in refuses.
 	public class Billing {
 		public delegate void ProductsRequestCompletion(BillingProduct[] _regProductsList, string _error);
@@ -53,8 +53,9 @@ namespace VoxelBusters.NativePlugins {
 		// Tests only.
 		public static bool SimulatePaid;
 
+		// Like the plugin, the store's answer comes later (the game subscribes after asking).
 		public virtual void RequestForBillingProducts(BillingProduct[] _billingProducts) {
-			foreach (ProductsRequestCompletion h in Handlers(DidFinishProductsRequestEvent)) h(_billingProducts, null);
+			SdkCallbacks.Post(() => { foreach (ProductsRequestCompletion h in Handlers(DidFinishProductsRequestEvent)) h(_billingProducts, null); });
 		}
 
 		public virtual void RestoreCompletedTransactions() { Answer(new BillingTransaction[0]); }

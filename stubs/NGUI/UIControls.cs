@@ -34,7 +34,11 @@ public class UIButtonColor : MonoBehaviour {
 	public Color defaultColor { get; set; } = Color.white;
 }
 
-public class UIButton : UIButtonColor { }
+// A click runs the onClick delegates set in the inspector; like NGUI's, they reach their target even when its object is off.
+public class UIButton : UIButtonColor {
+	public System.Collections.Generic.List<EventDelegate> onClick = new System.Collections.Generic.List<EventDelegate>();
+	void OnClick() { if (enabled) foreach (EventDelegate d in onClick.ToArray()) d.Execute(); }
+}
 
 // On a click (the host sends OnClick), sends functionName to target with this button's object, like NGUI.
 public class UIButtonMessage : MonoBehaviour {
