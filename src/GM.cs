@@ -45,6 +45,7 @@ public class GM : MonoBehaviour {
 	int _overChk;
 	bool _moving;
 	float _bossTime;
+	bool _noticeAsked;
 	GameObject _bossObj;
 	Dictionary<player, Vector3> _startPos = new Dictionary<player, Vector3>();
 
@@ -55,6 +56,11 @@ public class GM : MonoBehaviour {
 	void Update() {
 		if (_gamePuase) {
 			return;
+		}
+		// The server's notices once play has begun (Start on the start screen would resume time under one).
+		if (!_noticeAsked) {
+			_noticeAsked = true;
+			CallNotifi();
 		}
 		// ClickTargetChange zeroes _timer at every touch and ends idle mode at the first one.
 		_clickMN._timer += Time.deltaTime;
@@ -112,7 +118,6 @@ public class GM : MonoBehaviour {
 		_uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
 		_uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
 		GameData.Instance._admobMN.InitialAdmobBottom();
-		CallNotifi();
 	}
 
 	/// <summary>

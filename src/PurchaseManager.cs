@@ -350,7 +350,7 @@ public class PurchaseManager : MonoBehaviour
 		GameData.Instance._uiMN._uiState = 19;
 		
 		_goldVal = 1;
-		realPurchaseValue = (long)(((long)(_goldVal * 10000) + GameData.Instance._gmSt._nowStage) * GameData.Instance._goldR);
+		realPurchaseValue = (long)(((long)(_goldVal * 10000) * GameData.Instance._gmSt._nowStage) * GameData.Instance._goldR);
 		
 		_goldText.text = string.Format(Localization.Get("GAMEMSG_TXT40"), _goldVal, realPurchaseValue);
 		_goldPop.SetActive(true);
