@@ -93,7 +93,7 @@ public class GM : MonoBehaviour {
 
 	/// <summary>
 	/// After the save is loaded: the owned heroes, the pools, stage 1 ready to play (later stages start
-	/// from StartGameMN.LoginGift through GameOver) and the labels. Time stays as StartGameMN holds it.
+	/// from StartGameMN.LoginGift through GameOver), the labels and the idle-mode banner (hidden). Time stays as StartGameMN holds it.
 	/// </summary>
 	public void SetStartGame() {
 		_gamePuase = true;
