@@ -36,12 +36,16 @@ public class GM : MonoBehaviour {
 	public UILabel _goldPopUpText;
 	public GameObject _fireRainForHero;
 	public player _bossPlayer;
+	// Idle mode (the bottom banner and its gold bonus) starts after this many seconds of play without a touch.
+	public ClickTargetChange _clickMN;
+	public float _idleTimeLim = 30f;
 
 	// 1 = stage won, 2 = stage lost. GameOver runs on the next frame, after the unit that died has
 	// been put away by its own SetDie.
 	int _overChk;
 	bool _moving;
 	float _bossTime;
+	bool _noticeAsked;
 	GameObject _bossObj;
 	Dictionary<player, Vector3> _startPos = new Dictionary<player, Vector3>();
 
@@ -52,6 +56,17 @@ public class GM : MonoBehaviour {
 	void Update() {
 		if (_gamePuase) {
 			return;
+		}
+		// The server's notices once play has begun (Start on the start screen would resume time under one).
+		if (!_noticeAsked) {
+			_noticeAsked = true;
+			CallNotifi();
+		}
+		// ClickTargetChange zeroes _timer at every touch and ends idle mode at the first one.
+		_clickMN._timer += Time.deltaTime;
+		if (!_clickMN._showBottomView && _clickMN._timer >= _idleTimeLim) {
+			_clickMN._showBottomView = true;
+			GameData.Instance._admobMN.ShowBottomBanner();
 		}
 		// A story zoom lets go of the camera once it has played.
 		if (_camMN._chk) {
@@ -78,7 +93,7 @@ public class GM : MonoBehaviour {
 
 	/// <summary>
 	/// After the save is loaded: the owned heroes, the pools, stage 1 ready to play (later stages start
-	/// from StartGameMN.LoginGift through GameOver) and the labels. Time stays as StartGameMN holds it.
+	/// from StartGameMN.LoginGift through GameOver), the labels and the idle-mode banner (hidden). Time stays as StartGameMN holds it.
 	/// </summary>
 	public void SetStartGame() {
 		_gamePuase = true;
@@ -102,7 +117,7 @@ public class GM : MonoBehaviour {
 		_uiMN._UILabelList[3].text = string.Format("{0:#,###}", GameData.Instance._playerTotalGold);
 		_uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
 		_uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-		CallNotifi();
+		GameData.Instance._admobMN.InitialAdmobBottom();
 	}
 
 	/// <summary>
