@@ -505,6 +505,7 @@ public static class Scenes {
 		p._statusID = statusID;
 		p._attackType = type;
 		p._weaponNum = type == player.AttackType.arrow ? 2 : type == player.AttackType.magic ? 1 : 0;
+		if (tag == "Enemy") p._charAR = type == player.AttackType.sword ? 5 : 16; // the table's range reaches heroes only
 		p._anim = o.AddComponent<Animator>();
 		p._timerForRayLim = 0.2f;
 		p._disForFindEnemy = 2f;

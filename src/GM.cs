@@ -65,6 +65,9 @@ public class GM : MonoBehaviour {
 		if (_moving && !_gmMapMN._move) {
 			_moving = false;
 			SetEnemyPool();
+			// The map has stopped (units stand idle while it moves): both sides set off.
+			foreach (GameObject o in _playerList) o.GetComponent<player>()._playerState = player.PlayerState.walk;
+			foreach (GameObject o in _enemyList) o.GetComponent<player>()._playerState = player.PlayerState.walk;
 		}
 		// _timerForBossLim is the time the boss has left; BossAttackMN's ad adds to it.
 		if (_stageMN._bossLive && _targetChk && !_gmMapMN._move) {
