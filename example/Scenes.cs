@@ -409,16 +409,39 @@ public static class Scenes {
 		gm._camMN = camMN;
 		gm._soundMN = sound;
 		gm._coinMN = coins;
-		gm._camTween = Tween<TweenPosition>(cam);
+		gm._camTween = Tween<TweenPosition>(cam); // the camera's kick on big hits: down and back
+		gm._camTween.to = new Vector3(0, -8, 0);
+		gm._camTween.duration = 0.2f;
+		gm._camTween.AddOnFinished(gm._camTween.ResetToBeginning);
 		StageMN stages = gm._stageMN = Make<StageMN>("StageMN", map);
 		stages.transform.localPosition = new Vector3(0, 300, 0);
-		stages._bossStage = new List<int> { 10, 20, 30 };
+		stages._bossStage = new List<int> { 7, 10, 20, 30 };
 		GameObject enemies = Obj("Enemies", stages), bosses = Obj("Bosses", stages, false);
 		int[] enemyIDs = { 101, 102, 103, 104, 101, 104 };
 		for (int i = 0; i < enemyIDs.Length; i++)
 			gm._enemyList.Add(Unit("Enemy" + i, enemies.transform, "Enemy", enemyIDs[i], Attack(enemyIDs[i]), new Vector3(-200 + 80 * i, 40 * (i % 2), 0)).gameObject);
-		foreach (int id in new[] { 201, 202, 203 })
-			Unit("Boss" + id, bosses.transform, "Enemy", id, Attack(id), new Vector3(0, 60, 0))._eventBoss = true;
+		// Stage 7: an orc leader and the alchemist story; 10: the orc chief; 20: YHP, whose story shows his
+		// clones (Boss20_Event) and ends with him joining the party; 30: the lich, a boss hero whose fire
+		// rain (skill 7) hits every hero.
+		UILabel talk = Label("_talkText", ui._talkAnim);
+		player boss7 = Unit("Boss7", bosses.transform, "Enemy", 104, player.AttackType.sword, new Vector3(0, 60, 0));
+		Scene("Story", boss7, talk, 7, "Stage7Alchemist", 1, "Stage7AlchemistEnd", "STORY7_1", "STORY7_2", "STORY7_3");
+		player boss10 = Unit("Boss10", bosses.transform, "Enemy", 201, Attack(201), new Vector3(0, 60, 0));
+		Boss20_Event boss20 = Make<Boss20_Event>("Boss20", bosses);
+		player yhp = Unit("YHPBoss", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(0, 60, 0));
+		yhp._eventID = 20;
+		boss20._char1 = Unit("YHPClone1", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(-60, 60, 0)).gameObject;
+		boss20._char2 = Unit("YHPClone2", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(60, 60, 0)).gameObject;
+		GameObject story20 = Obj("Story", boss20);
+		EventManager end20 = Scene("Scene2", story20, talk, 20, null, 0, "Stage20End", "STORY20_3", "STORY20_4");
+		end20._myUnityPurchase = heroButtons[2];
+		end20.gameObject.SetActive(false);
+		Scene("Scene1", story20, talk, 20, "Stage20YHPSkill", 1, null, "STORY20_1", "STORY20_2")._nextScene = end20.gameObject;
+		player lich = Unit("Boss30", bosses.transform, "Enemy", 203, Attack(203), new Vector3(0, 60, 0));
+		lich._bossHero = lich._useSkill = lich._idleSkill = true;
+		lich._charSN = 7;
+		lich._charSK = 0.5f;
+		foreach (player b in new[] { boss7, boss10, yhp, lich }) b._eventBoss = true;
 		gm._playerList = heroes.Select(h => h.gameObject).ToList();
 		gm._gmMapMN = Make<GMMapMN>("GMMapMN", map);
 		gm._gmMapMN.gameObject.AddComponent<SwitchMapTile>()._mapTiles = Objs("MapTile", gm._gmMapMN, 4);
@@ -426,6 +449,7 @@ public static class Scenes {
 		weapons._arrowList1 = Projectiles("Arrow", weapons);
 		weapons._MagicList1 = Projectiles("Magic", weapons);
 		gm._weaponListMN = weapons;
+		Button(Obj("GiveUpGame", ui), start, "GiveUpGame");
 		gm._goldPopUp = Obj("_goldPopUp", ui, false);
 		gm._goldPopUpText = Label("_goldPopUpText", gm._goldPopUp);
 		Button(Obj("CloseGoldPopUp", gm._goldPopUp), start, "CloseGoldPopUp");
@@ -487,9 +511,16 @@ public static class Scenes {
 
 	// A clone for hero 2's skill: a copy of the unit that does not count toward the wave (_skillDummy off).
 	static GameObject Dummy(player h, string n) {
-		player d = Unit(h.name + "Clone" + n, h.transform.parent, "Player", h._statusID, h._attackType, h.transform.localPosition);
+		player d = Unit(h.name + "Clone" + n, h.transform.parent, "Player", 9999, h._attackType, h.transform.localPosition);
 		d._skillDummy = false;
 		d._myHeroNum = h._myHeroNum;
+		// Its own stats (YHP's), no table row: nothing reloads them over the HP and attack the skill gives.
+		d._StatAR = d._charAR = 4;
+		d._StatAS = d._charAS = 1.1f;
+		d._StatCR = d._charCR = 0.1f;
+		d._StatBA = d._charBA = 0.15f;
+		d._charMV = 1;
+		d._charDR = 100;
 		d.gameObject.AddComponent<YHP_dummy_timer>()._timer = 10f; // seconds on the field
 		return d.gameObject;
 	}
@@ -580,6 +611,20 @@ public static class Scenes {
 		view._starList = Objs("_starList", view, 5, false);
 		Widgets(view);
 		return view;
+	}
+
+	// A story scene under parent: its lines about the unit with _eventID id, a hook sent at line `at`, one at the end.
+	static EventManager Scene(string name, UnityEngine.Object parent, UILabel text, int id, string mid, int at, string end, params string[] lines) {
+		EventManager e = Make<EventManager>(name, parent);
+		e._EventID = id;
+		e._mainText = text;
+		e._textList = lines.ToList();
+		e._middieTrigger = mid != null;
+		e._middleTriggerName = mid;
+		e._middleTriggerNum = at;
+		e._specialEvent = end != null;
+		e._eventName = end;
+		return e;
 	}
 
 	// A pool of projectiles for the arrow and magic attacks (WeaponArrow), off until fired.
