@@ -114,4 +114,124 @@ public class BattleTests {
 		hero.SetDamage(100, G._enemyList[1], false, 1, false);
 		Assert.Equal(hp, hero._charHP);
 	}
+
+	[Fact]
+	public void Boss_stage_has_a_time_limit_an_ad_for_more_time_and_giving_up() {
+		using var p = Battle(10);
+		StageMN st = G._stageMN;
+		BossAttackMN help = D._bossAttackMN;
+		Assert.True(st._bossLive);
+		Assert.Equal(1, st._bossNum);
+		Assert.Equal("Boss10(Clone)", D._nowBoss.name);
+		Assert.Contains(D._nowBoss.gameObject, G._enemyList);
+		Assert.Equal(1, G._nowEnemyScore);
+		Assert.True(help._SkillIcon.activeSelf);
+		// The help offer: an ad for more time.
+		PlayScene.Send("_SkillIcon", "OnClick");
+		Assert.False(help._SkillIcon.activeSelf);
+		Assert.True(help.PopUpObj.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("BOSS_ATTACK1", help._titleMSG.text);
+		float left = st._timerForBossLim;
+		PlayScene.Send("SetBossSkill", "OnClick");
+		Assert.Equal(left + D._bossTimerForAds, st._timerForBossLim);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(help.PopUpObj.activeSelf);
+		Assert.Equal("BOSS_ATTACK_RESULT1", G._uiMN._messageText.text);
+		Assert.True(help._timeEffect.activeSelf);
+		// An ad not watched to the end gives nothing; closing the offer resumes the game.
+		help.MakingSkill();
+		Advertisement.NextResult = ShowResult.Skipped;
+		PlayScene.Send("SetBossSkill", "OnClick");
+		Assert.Equal(left + D._bossTimerForAds, st._timerForBossLim);
+		Assert.Equal("BOSS_ATTACK_FAIL1", G._uiMN._messageText.text);
+		help.MakingSkill();
+		PlayScene.Send("ClosePop", "OnClick");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(help.PopUpObj.activeSelf);
+		// Giving up is refused while the map moves; against a living boss it goes back a stage.
+		PlayScene.Send("GiveUpGame", "OnClick");
+		Assert.Equal(10, G._nowStage);
+		Assert.True(p.RunUntil(() => !G._gmMapMN._move));
+		PlayScene.Send("GiveUpGame", "OnClick");
+		Assert.Equal(9, G._nowStage);
+		Assert.False(st._bossLive);
+		Assert.True(PlayScene.Start._moveStop);
+		Assert.Equal(6, G._nowEnemyScore);
+		// Stage 10 again: the time runs out and the boss sends the heroes back to stage 9.
+		G.GameOver(true);
+		Assert.True(st._bossLive);
+		st._timerForBossLim = 0.5f;
+		Assert.True(p.RunUntil(() => G._nowStage == 9));
+		Assert.False(st._bossLive);
+		p.Frames(2);
+		Assert.False(PlayScene.Shown("Boss10(Clone)"));
+	}
+
+	[Fact]
+	public void Hero_skills_of_all_eight_kinds() {
+		using var p = Battle();
+		for (int i = 0; i < 7; i++) D._heroHaveChk[i] = 1;
+		G.GameOver(false);
+		Assert.True(p.RunUntil(() => !G._gmMapMN._move));
+		G._targetChk = false; // the sides hold still: only the skills hit
+		player[] h = PlayScene.Start._heroPlayers.ToArray();
+		Assert.Equal(7, G._playerList.Count);
+		foreach (GameObject o in G._playerList.Concat(G._enemyList)) o.GetComponent<player>()._charDG = 0;
+		player e = Unit("Enemy0");
+		e._StatHp = 10000;
+		e.CalStat();
+		// 0: power hit and the camera's kick.
+		h[0]._target = e.gameObject;
+		h[0].SetSkill();
+		Assert.Equal(10000 - h[0]._charAT * h[0]._charSkVal1, e._charHP, 2);
+		Assert.True(G._camTween.enabled);
+		p.Frames(20);
+		Assert.Equal(Vector3.zero, G._camTween.transform.localPosition);
+		// 1: Cuda's arrow flies to the target.
+		float hp = e._charHP;
+		h[1]._target = e.gameObject;
+		h[1].SetSkill();
+		Assert.True(p.RunUntil(() => e._charHP < hp));
+		Assert.Equal(hp - h[1]._charAT * h[1]._charSkVal1, e._charHP, 2);
+		// 2: YHP's two clones join the heroes for a while.
+		h[2].SetSkill();
+		Assert.True(h[2]._dummy1.activeSelf && h[2]._dummy2.activeSelf);
+		Assert.Contains(h[2]._dummy1, G._playerList);
+		Assert.Equal(h[2]._charHP * h[2]._charSkVal1, h[2]._dummy1.GetComponent<player>()._charHP, 2);
+		// 3: Shadol's strike.
+		hp = e._charHP;
+		h[4]._target = e.gameObject;
+		h[4].SetSkill();
+		p.Frames(1);
+		Assert.Equal(hp - h[4]._charAT, e._charHP, 2);
+		h[1]._target = h[4]._target = null;
+		// 4: Anolta's area hit on the enemies around him.
+		h[3].transform.position = e.transform.position;
+		p.Frames(1);
+		hp = e._charHP;
+		h[3].SetSkill();
+		p.Frames(1);
+		Assert.Equal(hp - h[3]._charAT * h[3]._charSkVal1, e._charHP, 2);
+		// 5: heal every hero; 6: holy shield on every hero for a while.
+		h[0]._charHP = 1;
+		h[5].SetSkill();
+		Assert.Equal(1 + h[5]._charAT * h[5]._charSkVal1, h[0]._charHP, 2);
+		h[6].SetSkill();
+		Assert.All(G._playerList, o => Assert.True(o.GetComponent<player>()._holy));
+		h[0].SetDamage(100, e.gameObject, false, 1, false);
+		Assert.Equal(1 + h[5]._charAT * h[5]._charSkVal1, h[0]._charHP, 2);
+		Assert.True(p.RunUntil(() => !h[0]._holy && !h[2]._dummy1.activeSelf));
+		Assert.DoesNotContain(h[2]._dummy1, G._playerList.Where(o => o.activeInHierarchy));
+		// 7: the lich (stage 30), a boss hero: his fire rain hits every hero.
+		G._nowStage = 29;
+		G.GameOver(true);
+		Assert.True(p.RunUntil(() => !G._gmMapMN._move));
+		player lich = D._nowBoss;
+		Assert.Same(lich, G._fireRainForHero.GetComponent<Shadol_skill1>()._myOnwer);
+		float[] before = h.Select(x => x._charHP).ToArray();
+		lich.SetSkill();
+		p.Frames(1);
+		for (int i = 0; i < 7; i++) Assert.Equal(Mathf.Max(0, before[i] - lich._charAT), h[i]._charHP, 2);
+	}
 }
