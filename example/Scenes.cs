@@ -425,13 +425,15 @@ public static class Scenes {
 		// rain (skill 7) hits every hero.
 		UILabel talk = Label("_talkText", ui._talkAnim);
 		player boss7 = Unit("Boss7", bosses.transform, "Enemy", 104, player.AttackType.sword, new Vector3(0, 60, 0));
+		boss7._eventID = 7;
 		Scene("Story", boss7, talk, 7, "Stage7Alchemist", 1, "Stage7AlchemistEnd", "STORY7_1", "STORY7_2", "STORY7_3");
 		player boss10 = Unit("Boss10", bosses.transform, "Enemy", 201, Attack(201), new Vector3(0, 60, 0));
 		Boss20_Event boss20 = Make<Boss20_Event>("Boss20", bosses);
 		player yhp = Unit("YHPBoss", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(0, 60, 0));
 		yhp._eventID = 20;
-		boss20._char1 = Unit("YHPClone1", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(-60, 60, 0)).gameObject;
-		boss20._char2 = Unit("YHPClone2", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(60, 60, 0)).gameObject;
+		yhp.gameObject.SetActive(true); // the template's units are on (the template itself is kept off)
+		boss20._char1 = Unit("YHPShadow1", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(-60, 60, 0)).gameObject;
+		boss20._char2 = Unit("YHPShadow2", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(60, 60, 0)).gameObject;
 		GameObject story20 = Obj("Story", boss20);
 		EventManager end20 = Scene("Scene2", story20, talk, 20, null, 0, "Stage20End", "STORY20_3", "STORY20_4");
 		end20._myUnityPurchase = heroButtons[2];

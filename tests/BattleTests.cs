@@ -229,9 +229,86 @@ public class BattleTests {
 		Assert.True(p.RunUntil(() => !G._gmMapMN._move));
 		player lich = D._nowBoss;
 		Assert.Same(lich, G._fireRainForHero.GetComponent<Shadol_skill1>()._myOnwer);
-		float[] before = h.Select(x => x._charHP).ToArray();
+		lich._useSkill = G._targetChk = false;
+		Assert.True(p.RunUntil(() => !G._fireRainForHero.activeSelf));
+		foreach (player x in h) x._charHP = 1000;
 		lich.SetSkill();
 		p.Frames(1);
-		for (int i = 0; i < 7; i++) Assert.Equal(Mathf.Max(0, before[i] - lich._charAT), h[i]._charHP, 2);
+		Assert.All(h.Where(x => x.gameObject.activeSelf), x => Assert.Equal(1000 - lich._charAT, x._charHP, 2));
+	}
+
+	[Fact]
+	public void Touch_selects_a_hero_sets_its_target_and_orders_a_move() {
+		using var p = Battle();
+		Assert.True(p.RunUntil(() => !G._gmMapMN._move));
+		player hero = Unit("DARKMIRROR");
+		GameObject marker = PlayScene.Obj("NowTarget");
+		// Hold the hero, slide onto an enemy, let go: that enemy is its target and it attacks.
+		Press("DARKMIRROR");
+		p.Frames(1);
+		Assert.Same(hero, D._nowSelected);
+		Assert.Equal(0.01f, Time.timeScale);
+		Assert.True(PlayScene.Shown("_cetnerObj"));
+		Assert.Same(hero, PlayScene.Obj("UIUnitInfo").GetComponent<UIUnitInfo>()._playerST);
+		Press("Enemy3");
+		p.Frames(1);
+		Host.SetMouseButton(0, false);
+		UICamera.lastHit = default;
+		p.Frames(1);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(PlayScene.Shown("_cetnerObj"));
+		Assert.Equal("Enemy3", hero._target.name);
+		Assert.False(hero._moveOrder);
+		Assert.Equal(PlayScene.Obj("Enemy3").transform.position, marker.transform.position);
+		// Hold the hero, slide to open ground, let go: it walks there.
+		Press("DARKMIRROR");
+		p.Frames(1);
+		UICamera.lastHit = default;
+		UICamera.lastEventPosition = new Vector2(640, 500);
+		p.Frames(1);
+		Host.SetMouseButton(0, false);
+		p.Frames(1);
+		Assert.True(hero._moveOrder);
+		Assert.True((UICamera.mainCamera.ScreenToWorldPoint(new Vector3(640, 500, 0)) - hero._moveVector).magnitude < 0.05f); // the camera may kick
+		Assert.Null(hero._target);
+		Assert.Equal(new Vector3(10000, 10000, 0), marker.transform.position);
+		Vector3 from = hero.transform.position;
+		p.Frames(25);
+		Assert.True((hero._moveVector - hero.transform.position).sqrMagnitude < (hero._moveVector - from).sqrMagnitude);
+	}
+
+	[Fact]
+	public void Story_scenes_hold_the_battle_then_stage_7_and_20_hooks_run() {
+		using var p = Battle(7);
+		D._eventSkipSpeed = 0.2f; // seconds of real time a line
+		CameraManager cam = G._camMN;
+		UIManager ui = G._uiMN;
+		Assert.False(G._targetChk);
+		p.Frames(2);
+		Assert.True(ui._talkAnim.activeSelf);
+		Assert.Equal("STORY7_1", PlayScene.Obj("_talkText").GetComponent<UILabel>().text);
+		Assert.True(cam._chk);
+		Assert.Equal(0f, Time.timeScale); // the zoom pauses the game
+		Assert.Same(cam._PivotPool, cam._mainObj.parent);
+		Assert.True(p.RunUntil(() => ui._UIObjList[3].activeSelf, 3)); // the alchemist hint, mid-scene
+		Assert.True(p.RunUntil(() => G._targetChk, 5));
+		Assert.False(ui._UIObjList[3].activeSelf);
+		Assert.StartsWith("이제 알케미스트", ui._messageText.text);
+		Assert.False(ui._talkAnim.activeSelf);
+		Assert.False(PlayScene.Shown("Story"));
+		Assert.Same(cam._BasicPool, cam._mainObj.parent);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(p.RunUntil(() => !G._gmMapMN._move));
+		Assert.Equal(7, G._nowStage);
+		// Stage 20: YHP shows his clones, then joins the party and the stage is won.
+		G._nowStage = 19;
+		G.GameOver(true);
+		Assert.False(G._targetChk);
+		Boss20_Event boss20 = GameObject.Find("Boss20(Clone)").GetComponent<Boss20_Event>();
+		Assert.True(p.RunUntil(() => boss20._char1.activeSelf && boss20._char2.activeSelf, 3));
+		Assert.Contains(boss20._char2, G._enemyList);
+		Assert.True(p.RunUntil(() => G._nowStage == 21, 8));
+		Assert.StartsWith("강력한 검사인 Y.H.P", ui._messageText.text);
+		Assert.Same(Unit("YHP"), PlayScene.Obj("UIUnitInfo").GetComponent<UIUnitInfo>()._playerST);
 	}
 }
