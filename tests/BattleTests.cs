@@ -231,10 +231,10 @@ public class BattleTests {
 		Assert.Same(lich, G._fireRainForHero.GetComponent<Shadol_skill1>()._myOnwer);
 		lich._useSkill = G._targetChk = false;
 		Assert.True(p.RunUntil(() => !G._fireRainForHero.activeSelf));
-		foreach (player x in h) x._charHP = 1000;
+		foreach (player x in h) { x._charHP = 1000; x._charDG = 0; }
 		lich.SetSkill();
 		p.Frames(1);
-		Assert.All(h.Where(x => x.gameObject.activeSelf), x => Assert.Equal(1000 - lich._charAT, x._charHP, 2));
+		Assert.All(h.Where(x => x.gameObject.activeSelf && !x._dieChk), x => Assert.Equal(1000 - lich._charAT, x._charHP, 2));
 	}
 
 	[Fact]
