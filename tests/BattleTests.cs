@@ -279,7 +279,8 @@ public class BattleTests {
 
 	[Fact]
 	public void Story_scenes_hold_the_battle_then_stage_7_and_20_hooks_run() {
-		using var p = Battle(7);
+		using var p = Battle(6);
+		G.GameOver(true); // stage 6 won: the stage 7 story
 		D._eventSkipSpeed = 0.2f; // seconds of real time a line
 		CameraManager cam = G._camMN;
 		UIManager ui = G._uiMN;
