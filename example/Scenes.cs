@@ -349,8 +349,9 @@ public static class Scenes {
 
 		// Items: the item menu (ItemManager's lists and the detail view), boxes, blacksmith, collection slot.
 		ItemSwordMN itemSword = BuildItems(menu, atSlot, hpSlot, prefabs);
-		OpenItemBox openBox = Make<OpenItemBox>("OpenItemBox", null);
-		GameObject boxPopup = Obj("ItemBoxPopUp", openBox, false);
+		// The box popup is OpenItemBox's own object (it closes itself); the shop's orb tab and the item menu open it.
+		OpenItemBox openBox = Make<OpenItemBox>("OpenItemBox", null, false);
+		GameObject boxPopup = openBox.gameObject;
 		openBox._boxList = Objs("_boxList", boxPopup, 5, false);
 		openBox._openBoxList = Objs("_openBoxList", boxPopup, 5, false);
 		openBox._timerForOpenLim = 2f;
@@ -359,31 +360,38 @@ public static class Scenes {
 		openBox._closeBtn = Button(Obj("_closeBtn", boxPopup), openBox, "CloseItemBox");
 		Widgets(openBox, boxPopup);
 		Hide(openBox._openEffect);
+		foreach (string fn in new[] { "OpenItemBox10", "OpenItemBox50", "OpenItemBox100", "OpenItemBox200", "OpenItemBox1000" })
+			Tap(Obj(fn, menu._purchaseObjList[1]), openBox, fn);
+		Tap(Obj("OpenItemBox1", menu._ItemMenu), openBox, "OpenItemBox1");
 		ui._topBG = itemSword;
 		ui._itemPopUp = openBox;
 
-		BlackSmithMN smith = Make<BlackSmithMN>("BlackSmithMN", null); // its view is a panel of its own
-		smith._topMenu = Obj("_topMenu", smith);
+		// The blacksmith: its opener, and its view: the list of copies, the re-roll menu of the picked
+		// item (_topMenu), the forging popup with its result popup inside.
+		BlackSmithMN smith = Make<BlackSmithMN>("BlackSmithMN", null);
+		Button(Obj("ResetItemAbility", smith), smith, "ResetItemAbility");
 		smith._itemView = Obj("_itemView", smith, false);
 		smith._itemPool = Make<UIGrid>("_itemPool", smith._itemView).transform;
-		smith._timerForResetLim = 5f;
-		smith._hammerAnimation = Tween<TweenRotation>(Obj("_hammerAnimation", smith._itemView));
-		smith._resetProcessTxt = Label("_resetProcessTxt", smith._itemView);
-		Tween<TweenScale>(smith._resetProcessTxt);
-		smith._blackSmithEff = Obj("_blackSmithEff", smith._itemView, false);
-		smith._blackSmithEff.AddComponent<ParticleSystem>();
-		smith._processBarObj = Make<UISprite>("_processBarObj", smith._itemView);
-		Widgets(smith, smith._itemView);
-		Hide(smith._resetPopUp, smith._resetDonePopUp, smith._processBar, smith._doneEff);
-		Button(Obj("ResetItemAbility", smith._topMenu), smith, "ResetItemAbility");
+		smith._firstMessage = Label("_firstMessage", smith._itemView);
+		smith._noItemMessage = Label("_noItemMessage", smith._itemView);
 		Button(Obj("CloseItemView", smith._itemView), smith, "CloseItemView");
-		Button(Obj("ProcessResetStat", smith._resetPopUp), smith, "ProcessResetStat");
+		smith._topMenu = Obj("_topMenu", smith._itemView, false);
+		Button(Obj("ProcessResetStat", smith._topMenu), smith, "ProcessResetStat");
+		smith._timerForResetLim = 5f;
+		smith._resetPopUp = Obj("_resetPopUp", smith._itemView, false);
+		smith._hammerAnimation = Tween<TweenRotation>(Obj("_hammerAnimation", smith._resetPopUp));
+		smith._resetProcessTxt = Label("_resetProcessTxt", smith._resetPopUp);
+		Tween<TweenScale>(smith._resetProcessTxt);
+		smith._blackSmithEff = Obj("_blackSmithEff", smith._resetPopUp, false);
+		smith._blackSmithEff.AddComponent<ParticleSystem>();
+		smith._processBar = Obj("_processBar", smith._resetPopUp, false);
+		smith._processBarObj = Make<UISprite>("_processBarObj", smith._processBar);
+		smith._resetDonePopUp = Obj("_resetDonePopUp", smith._resetPopUp, false);
+		smith._resetBeforeTxt = Label("_resetBeforeTxt", smith._resetDonePopUp);
+		smith._resetAfterTxt = Label("_resetAfterTxt", smith._resetDonePopUp);
+		smith._doneEff = Obj("_doneEff", smith._resetDonePopUp, false);
 		Button(Obj("ResetDone", smith._resetDonePopUp), smith, "ResetDone");
-
-		ItemSlotMN slot = Make<ItemSlotMN>("ItemSlotMN", menu._ItemMenu);
-		slot._starList = Objs("_starList", slot, 5, false);
-		slot._btnObj = Button(Obj("_btnObj", slot), slot, "GetDiareward");
-		Widgets(slot);
+		Widgets(smith, smith._topMenu); // the picked item's name, stats, value, price and icons
 
 		DiaStoreShow diaStore = menu._DiaStore.AddComponent<DiaStoreShow>();
 		diaStore._uiGridChk = Make<UIGrid>("_uiGridChk", diaStore);
@@ -567,6 +575,18 @@ public static class Scenes {
 		Button(Obj("AbsorbNo", items._popUpAbsorbObj), view, "PopUpAbsorbObj");
 		items._itmeMenuTitle = Label("_itmeMenuTitle", itemMenu);
 		items._itemNumber = Label("_itemNumber", itemMenu);
+		// The collection: a panel of the item menu, one ItemSlotMN per catalogue item (ItemManager fills them).
+		GameObject collection = Obj("Collection", itemMenu, false);
+		Activate(Obj("OpenCollection", itemMenu), collection, true);
+		Activate(Obj("CloseCollection", collection), collection, false);
+		Transform slots = Make<UIGrid>("ItemSlots", collection).transform;
+		for (int i = 1; i <= items._ItemSourceList.Count; i++) {
+			ItemSlotMN slot = Make<ItemSlotMN>("ItemSlot" + i, slots);
+			slot._starList = Objs("_starList", slot, 5, false);
+			slot._btnObj = Button(Obj("GetDiareward" + i, slot), slot, "GetDiareward");
+			Widgets(slot);
+			items._itemSlotList.Add(slot);
+		}
 
 		view._ATSlot = atSlot;
 		view._HPSlot = hpSlot;
@@ -701,6 +721,20 @@ public static class Scenes {
 		m.target = target.gameObject;
 		m.functionName = functionName;
 		return o;
+	}
+
+	// An NGUI button whose onClick calls target's method directly (it reaches an inactive object too).
+	static void Tap(GameObject o, Component target, string method) {
+		o.AddComponent<BoxCollider>();
+		o.AddComponent<UIButton>().onClick.Add(new EventDelegate((EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), target, method)));
+	}
+
+	// An NGUI button that shows (state true) or hides target (UIButtonActivate).
+	static void Activate(GameObject o, GameObject target, bool state) {
+		o.AddComponent<BoxCollider>();
+		UIButtonActivate a = o.AddComponent<UIButtonActivate>();
+		a.target = target;
+		a.state = state;
 	}
 
 	static void Hide(params GameObject[] objects) {

@@ -22,6 +22,8 @@ public class ItemManager : MonoBehaviour {
 	public UILabel _popUpSellText;
 	public GameObject _popUpAbsorbObj;
 	public UILabel _popUpAbsorbText;
+	// The collection: one slot per catalogue item, in catalogue order.
+	public List<ItemSlotMN> _itemSlotList = new List<ItemSlotMN>();
 
 	void Awake() {
 		GameData.Instance._itmeMN = this;
@@ -68,6 +70,21 @@ public class ItemManager : MonoBehaviour {
 
 	public void OpenBestArmor() {
 		OpenBox(true, 3, 5);
+	}
+
+	/// <summary>The collection after a load: each slot gets a picture of its item and shows it (SetValue); slots already shown refresh their reward button.</summary>
+	public void SetItemSlots() {
+		for (int i = 0; i < _itemSlotList.Count; i++) {
+			ItemSlotMN s = _itemSlotList[i];
+			if (s._itemMN == null) {
+				s._icon = Instantiate(_ItemSourceList[i]);
+				s._itemMN = s._icon.GetComponent<ItemSwordItem>();
+				s.SetValue();
+			}
+			else {
+				s.SlotChkBtn();
+			}
+		}
 	}
 
 	/// <summary>Shows only icon _type of the message box (0 item, 1 gold, 2 orb, 3 diamond).</summary>
@@ -118,6 +135,7 @@ public class ItemManager : MonoBehaviour {
 		}
 		if (d._itemRewardChk[_index] == 0) {
 			d._itemRewardChk[_index] = 1;
+			_itemSlotList[_index].SlotChkBtn();
 		}
 		if (_owner != 99999) {
 			foreach (player p in d._startMN._heroPlayers) {

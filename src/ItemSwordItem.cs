@@ -108,9 +108,7 @@ public class ItemSwordItem : MonoBehaviour {
 		if (_add2Type > 0) {
 			AddStat(_add3Type, _add3TypeValue);
 		}
-		_costValue = (long)(_cost * Mathf.Pow(_lv, 2));
-		_costValue = (long)(_costValue * (1 + _addBA * 0.4f) * (1 + _addCR * 0.6f) * (1 + _addST * 0.8f) * (1 + _addAAT)
-			* (1 + _addAS * 0.6f) * (1 + _addAR * 0.4f) * (1 + _addDF * 0.006f) * (1 + _addMF * 0.8f) * (1 + _addDG * 0.8f) * (1 + _addAHP * 0.8f));
+		SetCostValue();
 
 		List<GameData._myItem> list = _equipType == 99 ? GameData.Instance._myArmorList : GameData.Instance._mySwordList;
 		GameData._myItem m = list[_order];
@@ -124,6 +122,18 @@ public class ItemSwordItem : MonoBehaviour {
 			_myOwer.CalHelthPoint();
 		}
 		GameData.Instance._serialData.Save();
+	}
+
+	/// <summary>
+	/// The item's value and next upgrade price for its level, as ItemSwordMN.ItemUpgrade sets it:
+	/// _cost*lv², from level 30 on times the bonus of its extra stats.
+	/// </summary>
+	public void SetCostValue() {
+		_costValue = (long)(_cost * Mathf.Pow(_lv, 2));
+		if (_lv >= 30) {
+			_costValue = (long)(_costValue * (1 + _addBA * 0.4f) * (1 + _addCR * 0.6f) * (1 + _addST * 0.8f) * (1 + _addAAT)
+				* (1 + _addAS * 0.6f) * (1 + _addAR * 0.4f) * (1 + _addDF * 0.006f) * (1 + _addMF * 0.8f) * (1 + _addDG * 0.8f) * (1 + _addAHP * 0.8f));
+		}
 	}
 
 	void AddStat(int type, float max) {

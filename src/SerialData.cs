@@ -140,6 +140,7 @@ public class SerialData : MonoBehaviour {
 			}
 			LoadItems(d._mySwordList, d._itmeMN._itemParentAT, 0);
 			LoadItems(d._myArmorList, d._itmeMN._itemParentHP, 1);
+			d._itmeMN.SetItemSlots();
 		}
 
 		d._startMN.LoadingDoneStart();
@@ -156,6 +157,7 @@ public class SerialData : MonoBehaviour {
 			it._lv = m._lv; it._at = m._at; it._hp = m._hp; it._order = i;
 			it._addBA = m._addBA; it._addCR = m._addCR; it._addST = m._addST; it._addAAT = m._addAAT; it._addAS = m._addAS;
 			it._addAR = m._addAR; it._addDF = m._addDF; it._addMF = m._addMF; it._addDG = m._addDG; it._addAHP = m._addAHP;
+			it.SetCostValue();
 			foreach (player p in GameData.Instance._startMN._heroPlayers) {
 				if (p._myHeroNum == m._myOwnerNum) {
 					it._myOwer = p;

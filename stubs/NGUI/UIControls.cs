@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIGrid, UIInput, UIButtonColor, UIButton, UIButtonMessage and UICamera (NGUI stand-in; no input is read, the host drives it).
+// Stand-in for NGUI's UIGrid, UIInput, UIButtonColor, UIButton, UIButtonMessage, UIButtonActivate and UICamera (NGUI stand-in; no input is read, the host drives it).
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour {
@@ -34,7 +35,20 @@ public class UIButtonColor : MonoBehaviour {
 	public Color defaultColor { get; set; } = Color.white;
 }
 
-public class UIButton : UIButtonColor { }
+// On a click runs its onClick delegates, which reach their scripts even on an inactive object, like NGUI.
+public class UIButton : UIButtonColor {
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick() { if (enabled) foreach (EventDelegate d in onClick.ToArray()) d.Execute(); }
+}
+
+// On a click sets target active or inactive (state), like NGUI.
+public class UIButtonActivate : MonoBehaviour {
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick() { if (target != null) target.SetActive(state); }
+}
 
 // On a click (the host sends OnClick), sends functionName to target with this button's object, like NGUI.
 public class UIButtonMessage : MonoBehaviour {
