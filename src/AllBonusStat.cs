@@ -75,7 +75,7 @@ public class AllBonusStat : MonoBehaviour {
 			_nextLV.text = string.Format("LV {0:D}", _mylv+1);
 
 			for(int i=0; i<GameData.Instance._gmSt._playerList.Count; i++){
-				GameData.Instance._gmSt._playerList[i].GetComponent<player>().CalAttack();
+				GameData.Instance._gmSt._playerList[i].GetComponent<player>().CalStat();
 			}
 
 		}else{

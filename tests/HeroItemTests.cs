@@ -98,4 +98,28 @@ public class HeroItemTests {
 		Assert.True(Info._playerImg[0].activeSelf);
 		Assert.Equal(h._charHPSave.ToString("N1"), Info._totHP.text);
 	}
+
+	[Fact]
+	public void All_hero_bonus_raises_every_hero_and_story_shows_the_hero() {
+		using var p = new PlayScene().NewPlayer().Play();
+		player h = Hero(0);
+		float at = h._charAT, hp = h._charHPSave;
+		D._playerTotalGold = 100;
+		Tap("AllBonusHP"); // 100 + 0²
+		Assert.Equal("ALL HERO'S HP IS UPGRADE", Message);
+		Assert.Equal(1f, D._allbonusHp);
+		Assert.Equal(hp + 1, h._charHPSave, 3);
+		Tap("AllBonusAT"); // no gold left
+		Assert.Equal("YOU NEED MORE GOLDS", Message);
+		D._playerTotalGold = 101; // its own level 0: 100
+		Tap("AllBonusAT");
+		Assert.Equal(1, D._playerTotalGold);
+		Assert.Equal(at + 0.1f, h._charAT, 3);
+		Assert.Equal("LV 1", PlayScene.Obj("AllBonusAT").GetComponent<AllBonusStat>()._nowLV.text);
+
+		Tap("Story3");
+		CharacterStory story = PlayScene.Obj("CharacterStory").GetComponent<CharacterStory>();
+		Assert.Equal("HERO_ANOLTA", story._name.text);
+		Assert.Equal("STORY_ANOLTA", story._text.text);
+	}
 }
