@@ -595,7 +595,9 @@ public static class Scenes {
 		view._sellBTN = Button(Obj("_sellBTN", view), view, "PopUpSellObj");
 		view._equipBTN = Button(Obj("_equipBTN", view), view, "SetEquip");
 		view._clearBTN = Button(Obj("_clearBTN", view), view, "SetClear");
-		Button(Obj("AbsorbBTN", view._lvItems), view, "PopUpAbsorbObj");
+		view._maxItems = Obj("_maxItems", view._lvItems.transform.parent); // the absorb offer at the level cap
+		view._maxValue = Label("_maxValue", view._maxItems);
+		Button(Obj("AbsorbBTN", view._maxItems), view, "PopUpAbsorbObj");
 		view._starList = Objs("_starList", view, 5, false);
 		Widgets(view);
 		return view;
@@ -624,6 +626,8 @@ public static class Scenes {
 				f.SetValue(item, Convert.ChangeType(v[i], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 			}
 			item._type = item._equipType == 99 ? 1 : 0;
+			item._atSave = item._at; // the level-1 stats the upgrades grow from
+			item._hpSave = item._hp;
 			item.gameObject.AddComponent<BoxCollider>();
 			Make<UISprite>("Icon", item);
 			Obj("SellMark", item, false);

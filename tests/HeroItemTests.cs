@@ -122,4 +122,162 @@ public class HeroItemTests {
 		Assert.Equal("HERO_ANOLTA", story._name.text);
 		Assert.Equal("STORY_ANOLTA", story._text.text);
 	}
+
+	[Fact]
+	public void Item_box_takes_orbs_or_diamonds_and_gives_an_item_after_opening() {
+		using var p = new PlayScene().NewPlayer().Play();
+		OpenItemBox box = D._uiMN._itemPopUp;
+		PlayScene.Send("MenuSwitcher", "OpenOrbStore");
+		Tap("OpenItemBox10");
+		Assert.True(box.gameObject.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("UI_MENT_2", box._mainText.text);
+		Tap("_yesBtn"); // no orbs
+		Assert.Equal("GAMEMSG_TXT36", Toast);
+		Assert.True(box._yesBtn.activeSelf);
+		D._playerTotalOrb = 15;
+		Tap("_yesBtn");
+		Assert.Equal(5, D._playerTotalOrb);
+		Assert.True(box._openBoxList[0].activeSelf);
+		Assert.False(box._yesBtn.activeSelf);
+		Assert.True(p.RunUntil(() => !box.gameObject.activeSelf, 5), "box opens");
+		ItemSwordItem item = Items._itemParentAT.GetChild(0).GetComponent<ItemSwordItem>();
+		Assert.InRange(item._grade, 1, 2);
+		Assert.NotEqual(99, item._equipType);
+		Assert.Equal(1, D._totSwordNum);
+		Assert.Equal(1, D._itemRewardChk[item._num - 1]);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal((int)UINowState.shop, D._uiMN._uiState);
+		Assert.Contains("\"_totSwordNum\":1,", Saved(p));
+
+		Tap("OpenItemBox1000"); // 70 diamonds
+		Tap("_yesBtn");
+		Assert.Equal("GAMEMSG_TXT64", Toast);
+		Tap("_noBtn");
+		Assert.False(box.gameObject.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+
+		D._totSwordNum = 50; // full: the popup closes on the weapon list
+		Tap("OpenItemBox50");
+		Tap("_yesBtn");
+		Assert.Equal("GAMEMSG_TXT37", Toast);
+		Assert.False(box.gameObject.activeSelf);
+		Assert.True(D._gmSt._menuMN._ItemMenu.activeSelf);
+		Assert.Equal(4, D._uiMN._uiState);
+		Assert.Equal(5, D._playerTotalOrb);
+	}
+
+	[Fact]
+	public void Item_is_shown_equipped_upgraded_unequipped_and_sold() {
+		using var p = new PlayScene().NewPlayer().Play();
+		player h = Hero(0);
+		Items.RewardItem(12, 99999); // grade 3 sword, cost 800
+		Items.RewardItem(30, 99999); // a bow
+		Items.RewardItem(90, 99999); // grade 1 armor
+		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Assert.Equal("2", Items._itemNumber.text);
+		Tap("ITEM_SWORD_13(Clone)");
+		ItemSwordItem sword = View._itemMN;
+		Assert.Equal("ITEM_SWORD_13", View._name.text);
+		Assert.True(View._equipBTN.activeSelf);
+		Assert.Equal("800", View._lvCost.text);
+		float at = h._charAT;
+		Tap("_equipBTN");
+		Assert.Same(sword, h._mySword);
+		Assert.True(h._charAT > at);
+		Assert.Equal("DARKMIRROR", sword.transform.GetChild(2).GetChild(1).GetComponent<UILabel>().text);
+		Assert.Equal(13, View._ATSlot._num);
+		Assert.Equal(0, D._mySwordList[0]._myOwnerNum);
+		Assert.True(View._clearBTN.activeSelf);
+
+		Tap("_lvBtn"); // no gold
+		Assert.Equal("GAMEMSG_TXT58", Toast);
+		Assert.Equal(1, sword._lv);
+		D._playerTotalGold = 1000;
+		Tap("_lvBtn");
+		Assert.Equal(200, D._playerTotalGold);
+		Assert.Equal(2, sword._lv);
+		Assert.Equal(3200, sword._costValue); // 800 * 2²
+		Assert.Equal(3.3f, sword._at, 4);
+		Assert.Equal(2, D._mySwordList[0]._lv);
+		Assert.Equal(sword._at, h._bonusAT);
+		Assert.Contains("\"_lv\":2", Saved(p));
+
+		Tap("ITEM_BOW_1(Clone)"); // a bow does not fit a sword hero
+		Tap("_equipBTN");
+		Assert.Equal("GAMEMSG_TXT26", D._uiMN._messageBox.transform.GetChild(0).GetComponent<UILabel>().text);
+		Assert.Same(sword, h._mySword);
+
+		Tap("ITEM_SWORD_13(Clone)");
+		Tap("_clearBTN");
+		Assert.Null(h._mySword);
+		Assert.Null(sword._myOwer);
+		Assert.Equal(99999, D._mySwordList[0]._myOwnerNum);
+		Assert.Equal(0, h._bonusAT);
+
+		Tap("_sellBTN");
+		Assert.Equal(6, D._uiMN._uiState);
+		Assert.Equal("UI_MENT_1", Items._popUpSellText.text);
+		Tap("SellItem"); // 3200 * (2-1) * 0.5
+		Assert.Equal(1800, D._playerTotalGold);
+		Assert.False(Items._popUpSellObj.activeSelf);
+		Assert.Equal(1, D._totSwordNum);
+		Assert.Single(D._mySwordList);
+		Assert.Equal(30, D._mySwordList[0]._num);
+		Assert.Equal(0, Items._itemParentAT.GetChild(0).GetComponent<ItemSwordItem>()._order);
+
+		PlayScene.Send("MenuSwitcher", "OpenHPItemMenu");
+		Assert.True(Items._itemParentHP.parent.gameObject.activeSelf);
+		Assert.Equal(1, View._type);
+		Tap("ITEM_ARMOR_1(Clone)");
+		float hp = h._charHPSave;
+		Tap("_equipBTN");
+		Assert.True(h._charHPSave > hp);
+		Assert.Equal(91, View._HPSlot._num);
+	}
+
+	[Fact]
+	public void Reloaded_item_keeps_its_price_and_at_the_cap_is_absorbed_into_its_wearer() {
+		using var p = new PlayScene().NewPlayer().Play();
+		Items.RewardItem(0, 0); // grade 1 sword, cost 100, worn by hero 0
+		D._playerTotalGold = 10000000;
+		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		for (int i = 0; i < 3; i++) Tap("_lvBtn");
+		Assert.Equal(1600, View._itemMN._costValue);
+
+		p.Load(); // the next start
+		Assert.True(p.RunUntil(() => PlayScene.Start._startBTN.activeSelf));
+		p.Play();
+		player h = Hero(0);
+		Assert.Equal(4, h._mySword._lv);
+		Assert.Equal(1600, h._mySword._costValue); // 100 * 4², not the catalogue's 100
+		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Assert.Equal("1,600", View._lvCost.text);
+		long gold = D._playerTotalGold;
+		Tap("_lvBtn");
+		Assert.Equal(gold - 1600, D._playerTotalGold);
+		while (h._mySword._lv < 30) Tap("_lvBtn");
+		Assert.True(View._maxItems.activeInHierarchy); // grade 1 at the cap: absorb instead
+		Assert.False(View._lvItems.activeSelf);
+
+		Tap("AbsorbBTN");
+		Assert.Equal(7, D._uiMN._uiState);
+		Assert.Equal("GAMEMSG_TXT33", Items._popUpAbsorbText.text);
+		Tap("ItemAbsorb"); // no orbs
+		Assert.Equal("GAMEMSG_TXT31", Toast);
+		Assert.Same(View._itemMN, h._mySword);
+		D._playerTotalOrb = 150;
+		Tap("ITEM_SWORD_1(Clone)");
+		float at = h._mySword._at;
+		Tap("AbsorbBTN");
+		Tap("ItemAbsorb"); // 100 * 1.2 orbs
+		Assert.Equal("GAMEMSG_TXT28", Toast);
+		Assert.Equal(30, D._playerTotalOrb);
+		Assert.Equal(at * 0.75f, D._heroAddAT[0], 4);
+		Assert.Null(h._mySword);
+		Assert.Equal(0, D._totSwordNum);
+		Assert.Empty(D._mySwordList);
+		Assert.Equal(0, Items._itemParentAT.childCount);
+		Assert.Contains("\"_mySwordList\":[]", Saved(p));
+	}
 }
