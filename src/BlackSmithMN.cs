@@ -222,7 +222,7 @@ public class BlackSmithMN : MonoBehaviour {
         
         _itemPool.GetComponent<UIGrid>().enabled = true;
 
-        if (_itemPool.childCount > 0)
+        if (_itemPoolAdd.Count > 0)
         {
             _noItemMessage.gameObject.SetActive(false);
         }

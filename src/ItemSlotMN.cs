@@ -191,12 +191,12 @@ public class ItemSlotMN : MonoBehaviour {
 			break;
 		case 7:
 		{
-			_addText = string.Format(Localization.Get("GAMEMSG_TXT23"),_addText,(_value2 *100).ToString("N0"));
+			_addText = string.Format(Localization.Get("GAMEMSG_TXT22"),_addText,(_value2).ToString("N0"));
 		}
 			break;
 		case 8:
 		{
-			_addText = string.Format(Localization.Get("GAMEMSG_TXT24"),_addText,(_value2 *100).ToString("N0"));
+			_addText = string.Format(Localization.Get("GAMEMSG_TXT23"),_addText,(_value2 *100).ToString("N0"));
 		}
 			break;
 		case 9:

@@ -280,4 +280,95 @@ public class HeroItemTests {
 		Assert.Equal(0, Items._itemParentAT.childCount);
 		Assert.Contains("\"_mySwordList\":[]", Saved(p));
 	}
+
+	[Fact]
+	public void Blacksmith_rerolls_a_level_30_item_for_orbs_or_a_free_try() {
+		using var p = new PlayScene().NewPlayer().Play();
+		BlackSmithMN smith = PlayScene.Obj("BlackSmithMN").GetComponent<BlackSmithMN>();
+		Items.RewardItem(12, 99999); // grade 3 sword, cost 800, a hidden crit stat up to 0.08
+		Items.RewardItem(0, 99999); // grade 1: never listed
+		D._playerTotalGold = 100000000;
+		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Tap("ITEM_SWORD_13(Clone)");
+		ItemSwordItem sword = View._itemMN;
+		while (sword._lv < 30) Tap("_lvBtn");
+		Assert.InRange(sword._addCR, 0.01f, 0.08f);
+
+		Tap("ResetItemAbility");
+		Assert.True(smith._itemView.activeSelf);
+		Assert.False(smith._noItemMessage.gameObject.activeSelf);
+		p.Frames(1);
+		Assert.Equal(1, smith._itemPool.childCount);
+		Tap("ITEM_SWORD_13(Clone)(Clone)");
+		Assert.True(smith._topMenu.activeSelf);
+		Assert.Same(sword, smith._resetItemMN);
+		Assert.Equal("2400", smith._valueForReset.text); // 800 * 3 orbs
+		Assert.True(smith._iconForOrb.activeSelf);
+		D._freeResetNumber = 0;
+		Tap("ProcessResetStat"); // no orbs
+		Assert.Equal("GAMEMSG_TXT36", Toast);
+		Assert.False(smith._resetPopUp.activeSelf);
+
+		D._playerTotalOrb = 2400;
+		long before = sword._costValue;
+		Tap("ProcessResetStat");
+		Assert.Equal(0, D._playerTotalOrb);
+		Assert.True(smith._resetPopUp.activeSelf);
+		Assert.Equal(1, D._resetItemNumber);
+		Assert.Equal(1, D._tutorialChkForReset[0]);
+		Assert.InRange(sword._addCR, 0.01f, 0.08f);
+		Assert.Equal(sword._addCR, D._mySwordList[0]._addCR);
+		Assert.True(p.RunUntil(() => smith._resetDonePopUp.activeSelf));
+		bool better = sword._costValue > before; // a worse roll gives a fifth back
+		Assert.Equal(better ? 0 : 480, D._playerTotalOrb);
+		Assert.Equal(better ? "GAMEMSG_TXT219" : "GAMEMSG_TXT220", smith._resetProcessTxt.text);
+		Assert.Contains("\"_resetItemNumber\":1,", Saved(p));
+		Tap("ResetDone");
+		Assert.False(smith._resetPopUp.activeSelf);
+		Assert.Equal(sword._costValue, smith._resetCostSave);
+
+		D._freeResetNumber = 1;
+		long orbs = D._playerTotalOrb;
+		Tap("ProcessResetStat");
+		Assert.Equal(0, D._freeResetNumber);
+		Assert.Equal(orbs, D._playerTotalOrb);
+		Assert.True(p.RunUntil(() => smith._resetDonePopUp.activeSelf));
+		Assert.Equal("GAMEMSG_TXT219", smith._resetProcessTxt.text);
+		Assert.Equal(orbs, D._playerTotalOrb);
+
+		Tap("ResetDone");
+		Tap("CloseItemView");
+		Tap("ITEM_SWORD_13(Clone)"); // sold: nothing left to re-roll
+		Tap("_sellBTN");
+		Tap("SellItem");
+		Tap("ResetItemAbility");
+		Assert.True(smith._noItemMessage.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void Collection_pays_a_diamond_once_for_each_item_got() {
+		using var p = new PlayScene().NewPlayer().Play();
+		ItemSlotMN slot = Items._itemSlotList[0];
+		Assert.Equal("ITEM_SWORD_1", slot._title.text);
+		Assert.True(slot._btnClose.activeSelf); // not got yet: the reward is locked
+		Assert.Equal("GAMEMSG_TXT23", Items._itemSlotList[97]._hiddenDescription.text); // a hidden MF stat
+		Assert.Equal("GAMEMSG_TXT22", Items._itemSlotList[108]._hiddenDescription.text); // ... and DF last
+		Items.RewardItem(0, 99999);
+		Assert.False(slot._btnClose.activeSelf);
+		Assert.True(slot._btnObj.activeSelf);
+
+		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Tap("OpenCollection");
+		Tap("GetDiareward1");
+		Assert.Equal(1, D._playerTotalDiamond);
+		Assert.Equal("1", D._uiMN._UILabelList[7].text);
+		Assert.Equal("GAMEMSG_TXT8", Toast);
+		Assert.Equal(2, D._itemRewardChk[0]);
+		Assert.False(slot._btnObj.activeSelf);
+
+		p.Load(); // claimed stays claimed
+		Assert.True(p.RunUntil(() => PlayScene.Start._startBTN.activeSelf));
+		Assert.False(Items._itemSlotList[0]._btnObj.activeSelf);
+		Assert.True(Items._itemSlotList[1]._btnObj.activeSelf);
+	}
 }
