@@ -295,6 +295,11 @@ public static class Scenes {
 		info._lvUpObj = Button(Obj("_lvUpObj", info), info, "LVUP");
 		Widgets(info);
 		Hide(info._orbPurchase, info._diaPurchase, info._postionInfo, info._statStatus);
+		foreach (string fn in new[] { "SetPlayerMoveMode", "SetPlayerAttackMode", "SwitchInfoMode" }) Button(Obj(fn, info), info, fn);
+		Button(Obj("OpenPositionInfo", info._basicInfo), info, "OpenPositionInfo");
+		Button(Obj("ClosePositionInfo", info._postionInfo), info, "ClosePositionInfo");
+		Button(atSlot.gameObject, menu, "OpenATItemMenu"); // the hero's item slots open the item lists
+		Button(hpSlot.gameObject, menu, "OpenHPItemMenu");
 		foreach (string f in new[] { "AT", "HP" }) {
 			AllBonusStat bonus = Make<AllBonusStat>("AllBonus" + f, heroPanel);
 			bonus._myCost = 100;
@@ -373,7 +378,9 @@ public static class Scenes {
 		smith._itemView = Obj("_itemView", smith, false);
 		smith._itemPool = Make<UIGrid>("_itemPool", smith._itemView).transform;
 		smith._firstMessage = Label("_firstMessage", smith._itemView);
+		smith._firstMessage.text = "Pick an item to re-roll";
 		smith._noItemMessage = Label("_noItemMessage", smith._itemView);
+		smith._noItemMessage.text = "No item of grade 3 or more at level 30";
 		Button(Obj("CloseItemView", smith._itemView), smith, "CloseItemView");
 		smith._topMenu = Obj("_topMenu", smith._itemView, false);
 		Button(Obj("ProcessResetStat", smith._topMenu), smith, "ProcessResetStat");
@@ -565,6 +572,8 @@ public static class Scenes {
 		items._itemMessageBox = Toast("_itemMessageBox", items);
 		Objs("Icon", Obj("Icons", items._itemMessageBox), 4, false); // child 1: item, gold, orb, diamond
 		items._ItemSourceList = Catalogue(prefabs);
+		foreach (ItemSeletor slot in new[] { atSlot, hpSlot }) // the hero's slots: one picture (its name) per catalogue item
+			slot._itemList = items._ItemSourceList.Select(o => { UILabel l = Label(o.name, slot); l.text = o.name; l.gameObject.SetActive(false); return l.gameObject; }).ToList();
 		items._popUpSellObj = Obj("_popUpSellObj", itemMenu, false);
 		items._popUpSellText = Label("_popUpSellText", items._popUpSellObj);
 		Button(Obj("SellItem", items._popUpSellObj), view, "SellItem");
@@ -574,6 +583,7 @@ public static class Scenes {
 		Button(Obj("ItemAbsorb", items._popUpAbsorbObj), view, "ItemAbsorb");
 		Button(Obj("AbsorbNo", items._popUpAbsorbObj), view, "PopUpAbsorbObj");
 		items._itmeMenuTitle = Label("_itmeMenuTitle", itemMenu);
+		foreach (string fn in new[] { "SwordItemButton", "ArmorItemButton", "CloseItemMenu" }) Button(Obj(fn, itemMenu), menu, fn);
 		items._itemNumber = Label("_itemNumber", itemMenu);
 		// The collection: a panel of the item menu, one ItemSlotMN per catalogue item (ItemManager fills them).
 		GameObject collection = Obj("Collection", itemMenu, false);

@@ -328,7 +328,7 @@ public class ItemSwordMN : MonoBehaviour
 			if (_itemMN._myOwer == GameData.Instance._nowSelected)
 			{
 				_ATSlot._num = 0;
-				_ATSlot._grade = _itemMN._grade;
+				_ATSlot._grade = 0;
 				_ATSlot.SetItem();
 			}
 			break;
@@ -345,7 +345,7 @@ public class ItemSwordMN : MonoBehaviour
 			if (_itemMN._myOwer == GameData.Instance._nowSelected)
 			{
 				_HPSlot._num = 0;
-				_HPSlot._grade = _itemMN._grade;
+				_HPSlot._grade = 0;
 				_HPSlot.SetItem();
 			}
 			break;
@@ -1359,7 +1359,7 @@ public class ItemSwordMN : MonoBehaviour
 						_ATSlot._num = 0;
 						// The slot number is reset to 0 to show an empty slot for the selected
 						// hero.
-						_ATSlot._grade = _itemMN._grade;
+						_ATSlot._grade = 0;
 						_ATSlot.SetItem();
 					}
 				}
@@ -1419,7 +1419,7 @@ public class ItemSwordMN : MonoBehaviour
 					if (_itemMN._myOwer == GameData.Instance._nowSelected)
 					{
 						_HPSlot._num = 0;
-						_HPSlot._grade = _itemMN._grade;
+						_HPSlot._grade = 0;
 						_HPSlot.SetItem();
 					}
 				}

@@ -75,7 +75,6 @@ public class HeroItemTests {
 		Assert.Equal(998, D._playerTotalGold);
 		Assert.Equal(2, h._charLV);
 		Assert.Equal(2, D._heroLV[0]);
-		float at = h._charAT, hp = h._charHPSave;
 		Tap("_atBtn"); // 2*1 + 1² gold
 		Tap("_hpBtn");
 		Assert.Equal(992, D._playerTotalGold);
@@ -84,6 +83,10 @@ public class HeroItemTests {
 		Assert.Equal("LV 2", Info._attackLV.text);
 		Assert.Equal("6", Info._attackLVCost.text);
 		Assert.Contains("\"_heroLV\":[2,", Saved(p));
+		Tap("Hero0LV"); // the button's own level-up: 10 gold per level
+		Assert.Equal("HERO'S LV IS UPGRADE", Message);
+		Assert.Equal(972, D._playerTotalGold);
+		Assert.Equal(3, h._charLV);
 
 		Info.SetPlayerMoveMode();
 		Assert.Equal(player.TargetStrategy.DodgeFirst, h._targetStretegy);
@@ -187,6 +190,8 @@ public class HeroItemTests {
 		Assert.True(h._charAT > at);
 		Assert.Equal("DARKMIRROR", sword.transform.GetChild(2).GetChild(1).GetComponent<UILabel>().text);
 		Assert.Equal(13, View._ATSlot._num);
+		Assert.True(View._ATSlot._itemList[12].activeSelf);
+		Assert.True(View._ATSlot._starList[2].activeSelf);
 		Assert.Equal(0, D._mySwordList[0]._myOwnerNum);
 		Assert.True(View._clearBTN.activeSelf);
 
@@ -214,6 +219,8 @@ public class HeroItemTests {
 		Assert.Null(sword._myOwer);
 		Assert.Equal(99999, D._mySwordList[0]._myOwnerNum);
 		Assert.Equal(0, h._bonusAT);
+		Assert.False(View._ATSlot._itemList[12].activeSelf);
+		Assert.False(View._ATSlot._starList[0].activeSelf); // an empty slot shows no stars
 
 		Tap("_sellBTN");
 		Assert.Equal(6, D._uiMN._uiState);
