@@ -54,6 +54,13 @@ public static class Scenes {
 		GameObject heroPanel = Obj("HeroPanel", menu), optionPanel = Obj("OptionPanel", menu, false);
 		menu._ObjList = new List<GameObject> { heroPanel, optionPanel };
 		menu._purchaseObjList = Objs("_purchaseObjList", menu._shoObj, 4);
+		// The bottom tabs, the shop tabs, the old store panels, the quest menu and the credits, with their close buttons.
+		foreach (string fn in new[] { "OpenHeroes", "OpenOption", "OpenAlchemist", "OpenGetATMenu", "OpenGetHPMenu", "OpenDiamondStore", "OpenOrbStore",
+			"OpenGoldStore", "OpenFreeStore", "OpenGoldStoreMenu", "OpenOrbStoreMenu", "OpenDiaStoreMenu", "OpenQuestMenu", "OpenCredit" })
+			Button(Obj(fn, menu), menu, fn);
+		foreach ((GameObject panel, string fn) in new[] { (menu._shoObj, "CloseShopObj"), (menu._GoldStore, "CloseGoldStoreMenu"),
+			(menu._OrbStore, "CloseOrbStoreMenu"), (menu._DiaStore, "CloseDiaStoreMenu"), (menu._questMenu, "CloseQuestMenu"), (menu._credit, "CloseCredit") })
+			Button(Obj(fn, panel), menu, fn);
 		ui._UIObjList = new List<GameObject> { Obj("DevilSet", ui, false), Obj("LevelUpButton", ui, false), Toast("Toast", ui),
 			Obj("AlchemistHint", ui, false), Obj("AppReview", ui, false) };
 		ui._UIObjList[4].AddComponent<BoxCollider>();
@@ -71,6 +78,7 @@ public static class Scenes {
 		ui._hiddenObj = Objs("_hiddenObj", ui, 1, false);
 		ui._reccomendationText = Label("_reccomendationText", ui._questMenuList[1]);
 		ui._reccomendationNo = Label("_reccomendationNo", ui._questMenuList[1]);
+		foreach (string tab in new[] { "Quest", "Reccomend", "Facebook" }) Button(Obj(tab + "Tab", menu._questMenu), ui, "Open" + tab + "Menu");
 		ui._messageTweenAlpha = ui._UIObjList[2].GetComponent<TweenAlpha>(); // what UIManager.Start caches
 		ui._messageText = ui._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>();
 		Widgets(ui);
@@ -141,10 +149,11 @@ public static class Scenes {
 		sound._audio = sound.gameObject.AddComponent<AudioSource>();
 		sound._bgmList = new List<AudioClip> { new AudioClip { name = "BGM" } };
 		sound._effSoundList = new List<AudioClip> { new AudioClip { name = "Hit" }, new AudioClip { name = "Swing" } };
-		OptionManager option = Make<OptionManager>("OptionManager", optionPanel);
+		OptionManager option = Make<OptionManager>("OptionManager", null); // restores the mute at start: not on the closed panel
 		option._audio = sound._audio;
 		option._soundMN = sound.gameObject;
 		option._soundText = Label("_soundText", optionPanel);
+		option._soundText.text = "UI_TEXT18"; // as the scene is made: sound on
 		Button(Obj("SetSound", optionPanel), option, "SetSound");
 
 		// Intro pages and the tutorial.
@@ -158,6 +167,7 @@ public static class Scenes {
 		Objs("TutorialPage", tutorial._totuPool, 5);
 		Button(Obj("NextTotu", tutorial._totuObj), tutorial, "NextTotu");
 		Button(Obj("SkipTotu", tutorial._totuObj), tutorial, "SkipTotu");
+		foreach (GameObject page in intro._imgList.Concat(Enumerable.Range(0, 5).Select(i => tutorial._totuPool.GetChild(i).gameObject))) Label("Page", page).text = page.name;
 
 		// The quest menu: goal rows (TutorialClearBTN, 0..16 goals, 17..22 blacksmith goals) and referral milestones.
 		Transform goals = Make<UIGrid>("Goals", ui._questMenuList[0]).transform;
@@ -191,7 +201,9 @@ public static class Scenes {
 		Tween<TweenScale>(reward._starterKit);
 		string[] kit = { "FreeGOLD", "OpenADS", "OpenPURCHASE", "OpenPURCHASE2" };
 		reward._kitList = kit.Select(fn => Button(Obj("Kit" + fn, reward._starterKit), reward, fn)).ToList();
-		foreach (GameObject k in reward._kitList) { Obj("Icon", k); Obj("Claimed", k, false); }
+		foreach (GameObject k in reward._kitList) { Obj("Icon", k); Obj("Claimed", k, false).AddComponent<BoxCollider>(); } // the cover takes the tap
+		Button(Obj("CloseStarterKit", reward._starterKit), reward, "CloseStarterKit");
+		Button(Obj("OpenStarterKit", start._openMssageBox), reward, "OpenStarterKit");
 		reward._starterPopUp = Obj("_starterPopUp", reward._starterKit, false);
 		reward._starterPopUpText = Label("_starterPopUpText", reward._starterPopUp);
 		Button(Obj("ProceedReward", reward._starterPopUp), reward, "ProceedReward");
@@ -208,8 +220,15 @@ public static class Scenes {
 		foreach (string f in new[] { "_ad2OrbText", "_ad2GoldText", "_ad2DmgText" }) Set(reward, f, Label(f, reward._adPopUp2));
 		foreach (string fn in new[] { "ShowAd2Orb", "ShowAd2Gold", "ShowAd2Dmg", "CloseShowAd2" }) Button(Obj(fn, reward._adPopUp2), reward, fn);
 		reward._goldRewardBtn = Button(Obj("_goldRewardBtn", reward), reward, "GetFreeGold");
+		Button(Obj("GetAd", menu._purchaseObjList[3]), reward, "GetAd"); // the free store: an ad for orbs or a boost
 		Widgets(reward);
 		Hide(reward._eventOBJ, reward._hohoOBJ);
+		// The event icon: a tap takes the offer of the moment and hides the icon (NGUI onClick delegates).
+		reward._eventOBJ.AddComponent<BoxCollider>();
+		reward._eventOBJ.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => {
+			reward._eventOBJ.SetActive(false);
+			reward.GetReward(reward._basicRewardNum);
+		}));
 
 		PurchaseManager purchase = Make<PurchaseManager>("PurchaseManager", null);
 		purchase._rewardMN = reward;
@@ -220,6 +239,16 @@ public static class Scenes {
 		purchase._diaPop = Obj("_diaPop", purchase, false);
 		purchase._diaText = Label("_diaText", purchase._diaPop);
 		purchase._purchaseBGObj = Obj("_purchaseBGObj", purchase, false);
+		purchase._purchaseBGObj.AddComponent<PurchasePopUP>()._timerForLim = 1f;
+		// The stores' offers (diamonds for money, gold and orbs for diamonds) and their confirm popups.
+		for (int i = 0; i <= 5; i++) Button(Obj("PurchaseDIA" + i, menu._DiaStore), purchase, "PurchaseDIA" + i);
+		for (int i = 1; i <= 5; i++) {
+			Button(Obj("PurchaseGOLD" + i, menu._GoldStore), purchase, "PurchaseGOLD" + i);
+			Button(Obj("PurchaseORB" + i, menu._OrbStore), purchase, "PurchaseORB" + i);
+		}
+		foreach (string fn in new[] { "DiaProcessing", "CloseDiaPop" }) Button(Obj(fn, purchase._diaPop), purchase, fn);
+		foreach (string fn in new[] { "GoldProcessing", "CloseGoldPop" }) Button(Obj(fn, purchase._goldPop), purchase, fn);
+		foreach (string fn in new[] { "OrbProcessing", "CloseOrbPop" }) Button(Obj(fn, purchase._orbPop), purchase, fn);
 
 		AdmobMN admob = Make<AdmobMN>("AdmobMN", null);
 		admob._admobID = "admob-interstitial-android";
@@ -227,22 +256,32 @@ public static class Scenes {
 		admob._admobAndBanner = "admob-banner-android";
 		admob._admobAndBannerIos = "admob-banner-ios";
 		admob._idleModeMSG = Obj("_idleModeMSG", admob, false);
+		Label("_idleModeText", admob._idleModeMSG).text = "IDLE MODE: GOLD x1.2";
 
 		TnkAdEvent tnkEvent = Make<TnkAdEvent>("TnkAdEvent", null);
 		tnkEvent.handlerName = "TnkAdEvent";
 		TnkADMN tnk = Make<TnkADMN>("TnkADMN", null);
 		tnk._handler = tnkEvent.handlerName;
-		Widgets(tnk, optionPanel);
+		// The offer walls sit in the shop's free tab.
+		tnk._OfferWallItem = Obj("TnkOfferWall", menu._purchaseObjList[3]);
+		tnk._nowCoin = Label("TnkPoints", tnk._OfferWallItem);
+		foreach (string fn in new[] { "TnkShowAdList", "TnkShowMyPoint", "TnkBuyDiamond", "TnkCloseOfferWall" }) Button(Obj(fn, tnk._OfferWallItem), tnk, fn);
 		OfferWall offerWall = Make<OfferWall>("OfferWall", null);
 		offerWall._handlerName = "OfferWall";
-		Widgets(offerWall, optionPanel);
+		offerWall._OfferWallItem = Obj("NasOfferWall", menu._purchaseObjList[3]);
+		offerWall._nowCoin = Label("NasPoints", offerWall._OfferWallItem);
+		foreach (string fn in new[] { "OpenOfferWall", "GetUserPoint", "Buy5diamonds" }) Button(Obj(fn, offerWall._OfferWallItem), offerWall, fn);
 
+		// NoticeManager's object, which its Start hides, is the forced-update popup: GameEnd runs on it after
+		// CloseNotice. The notice popup is apart; their buttons call NoticeManager directly, as it is off.
 		NoticeManager notice = Make<NoticeManager>("NoticeManager", null);
-		notice._NoticePopUp = notice.gameObject;
-		notice._NoticeText = Label("_NoticeText", notice);
-		notice.NoticePopUPUpdate = Obj("NoticePopUPUpdate", notice, false);
-		notice._NoticePopUPUpdateText = Label("_NoticePopUPUpdateText", notice.NoticePopUPUpdate);
-		Button(Obj("CloseNotice", notice), notice, "CloseNotice");
+		notice.NoticePopUPUpdate = notice.gameObject;
+		notice._NoticePopUPUpdateText = Label("_NoticePopUPUpdateText", notice);
+		Click(Obj("UpdateGame", notice), notice.CloseNotice);
+		notice._NoticePopUp = Obj("_NoticePopUp", null, false);
+		notice._NoticeText = Label("_NoticeText", notice._NoticePopUp);
+		Click(Obj("CloseNotice", notice._NoticePopUp), notice.CloseNotice);
+		Click(Obj("ClikcNotice", optionPanel), notice.ClikcNotice);
 
 		LevelZeroLinkMN levelZero = Make<LevelZeroLinkMN>("LevelZeroLinkMN", ui._questMenuList[2]);
 		levelZero._bannerImgList = new List<Texture> { new Texture(), new Texture(), new Texture() };
@@ -317,27 +356,51 @@ public static class Scenes {
 			sb.gameObject.AddComponent<BoxCollider>();
 		}
 
-		// The lab (ToxinRnDSkill): its widgets sit on its centre panel, closed at start.
+		// The lab (ToxinRnDSkill): its centre panel, closed at start, with three tabs (skill, equipment, ad
+		// research) and the two yes/no popups. The lab button shows once Toxin is owned; the hero panel opens it too.
 		ToxinRnDSkill lab = Make<ToxinRnDSkill>("ToxinRnDSkill", null);
 		lab._toxinRndCenter = Obj("_toxinRndCenter", lab, false);
 		Transform labPanel = lab._toxinRndCenter.transform;
-		lab._toxinButton = Button(Obj("_toxinButton", lab), lab, "OpenToxinRndCenter");
-		lab._lvUPBtn = Button(Obj("_lvUPBtn", labPanel), lab, "PurchaseSkill");
-		lab._afterSkillTitle = Label("_afterSkillTitle", Obj("NextLevel", labPanel));
+		lab._toxinButton = Button(Obj("_toxinButton", lab, false), lab, "OpenToxinRndCenter");
+		Button(Obj("GotoSkillLevelUP", info), info, "GotoSkillLevelUP");
+		foreach (string fn in new[] { "SelectSkill", "SelectWeapon", "SelectAD", "notyet", "CloseToxinRndCenter" }) Button(Obj(fn, labPanel), lab, fn);
+		lab._LabList = Objs("_LabList", labPanel, 3);
+		Hide(lab._LabList[1], lab._LabList[2]);
+		GameObject skillTab = lab._LabList[0], weaponTab = lab._LabList[1], adsTab = lab._LabList[2];
+		lab._lvUPBtn = Button(Obj("_lvUPBtn", skillTab), lab, "PurchaseSkill");
+		lab._afterSkillTitle = Label("_afterSkillTitle", Obj("NextLevel", skillTab));
+		lab._afterSkillDescription = Label("_afterSkillDescription", lab._afterSkillTitle.transform.parent);
 		lab._alphaChange = Tween<TweenAlpha>(lab._toxinRndCenter);
 		lab._scale = Tween<TweenScale>(lab._toxinRndCenter);
 		lab._alpha = lab._alphaChange;
 		lab._playerList = heroes;
 		lab._uiButtonMN = heroButtons;
-		lab._skillIconList = Objs("_skillIconList", labPanel, 7);
-		lab._weaponIconList = Objs("_weaponIconList", labPanel, 10).Select(o => o.transform).ToList();
-		lab._IconListForAds = Objs("_IconListForAds", labPanel, 4).Select(o => o.transform).ToList();
-		lab._LabList = Objs("_LabList", labPanel, 3);
+		lab._skillIconList = Objs("_skillIconList", skillTab, 7);
+		string[] research = { "SetSword4", "SetSword5", "SetBow4", "SetBow5", "SetStaff4", "SetStaff5", "SetArmor4", "SetArmor5", "SetAllAttack", "SetAllHealth" };
+		lab._weaponIconList = research.Select((fn, i) => { GameObject b = Button(Obj(fn, weaponTab), lab, fn); b.transform.localPosition = new Vector3(100 * i, 0, 0); return b.transform; }).ToList();
+		lab._notSeletect = Obj("_notSeletect", weaponTab);
+		lab._selected = Obj("_selected", weaponTab);
+		lab._selectedObj = Obj("_selectedObj", weaponTab);
+		foreach (string f in new[] { "_weaponTitle", "_weaponText", "_weaponValue" }) Set(lab, f, Label(f, lab._selected));
+		lab._orbIcon = Obj("_orbIcon", lab._selected);
+		lab._diamondIcon = Obj("_diamondIcon", lab._selected);
+		Button(Obj("OpenPopWeapon", lab._selected), lab, "OpenPopWeapon");
+		string[] adsResearch = { "SetAdsGold", "SetAdsBossTimer", "SetAdsDmgTimer", "SetAdsDmgRate" };
+		lab._IconListForAds = adsResearch.Select((fn, i) => { GameObject b = Button(Obj(fn, adsTab), lab, fn); b.transform.localPosition = new Vector3(100 * i, 0, 0); return b.transform; }).ToList();
+		lab._notSeletectForAds = Obj("_notSeletectForAds", adsTab);
+		lab._selectedForAds = Obj("_selectedForAds", adsTab);
+		lab._maxForAds = Obj("_maxForAds", adsTab);
+		lab._maxText = Label("_maxText", lab._maxForAds);
+		lab._selectedObjForAds = Obj("_selectedObjForAds", adsTab);
+		foreach (string f in new[] { "_TitleForAds", "_TextForAds", "_ValueForAds" }) Set(lab, f, Label(f, lab._selectedForAds));
+		lab._orbIconForAds = Obj("_orbIconForAds", lab._selectedForAds);
+		lab._diamondIconForAds = Obj("_diamondIconForAds", lab._selectedForAds);
+		Button(Obj("OpenPopAds", lab._selectedForAds), lab, "OpenPopAds");
 		lab._skillObjMN = MsgPopUp("_skillObj", labPanel);
 		lab._skillObj = lab._skillObjMN.gameObject;
 		lab._msgPopUpMN = MsgPopUp("_msgPopUpMN", labPanel);
-		Widgets(lab, labPanel);
-		Button(Obj("CloseToxinRndCenter", labPanel), lab, "CloseToxinRndCenter");
+		lab._popUpIcon = lab._msgPopUpMN.gameObject;
+		Widgets(lab, skillTab);
 
 		BossAttackMN boss = Make<BossAttackMN>("BossAttackMN", null);
 		boss.PopUpObj = Obj("PopUpObj", boss, false);
@@ -365,9 +428,9 @@ public static class Scenes {
 		openBox._closeBtn = Button(Obj("_closeBtn", boxPopup), openBox, "CloseItemBox");
 		Widgets(openBox, boxPopup);
 		Hide(openBox._openEffect);
-		foreach (string fn in new[] { "OpenItemBox10", "OpenItemBox50", "OpenItemBox100", "OpenItemBox200", "OpenItemBox1000" })
-			Tap(Obj(fn, menu._purchaseObjList[1]), openBox, fn);
-		Tap(Obj("OpenItemBox1", menu._ItemMenu), openBox, "OpenItemBox1");
+		foreach (EventDelegate.Callback open in new EventDelegate.Callback[] { openBox.OpenItemBox10, openBox.OpenItemBox50, openBox.OpenItemBox100, openBox.OpenItemBox200, openBox.OpenItemBox1000 })
+			Click(Obj(open.Method.Name, menu._purchaseObjList[1]), open);
+		Click(Obj("OpenItemBox1", menu._ItemMenu), openBox.OpenItemBox1);
 		ui._topBG = itemSword;
 		ui._itemPopUp = openBox;
 
@@ -419,6 +482,7 @@ public static class Scenes {
 		// The battle: GM; the stages (StageMN: child 0 the normal enemies, child 1 one boss template per
 		// boss stage, kept off); the map and its ground tiles; the projectile pools; the offline-gold popup.
 		GM gm = Make<GM>("GM", null);
+		gm._clickMN = click;
 		gm._uiMN = ui;
 		gm._menuMN = menu;
 		gm._camMN = camMN;
@@ -441,6 +505,21 @@ public static class Scenes {
 		weapons._arrowList1 = Projectiles("Arrow", weapons);
 		weapons._MagicList1 = Projectiles("Magic", weapons);
 		gm._weaponListMN = weapons;
+		// Editor helpers left in the scene; they act at level load: a gate placed off the tile grid, a tree
+		// drawn in front by its height, an effect's render order, and the export of the item catalogue.
+		TileEditor gate = Make<TileEditor>("Gate", gm._gmMapMN.GetComponent<SwitchMapTile>()._mapTiles[0]);
+		gate.transform.localPosition = new Vector3(123, -47, 5);
+		gate._x = gate._y = 40;
+		gate._scaleX = gate._scaleY = gate._ScaleZ = 1;
+		gate._tileName = "GateTile";
+		Make<SpriteRenderer>("GateSprite", gate);
+		Make<TreeTileEditor>("Tree", map).transform.localPosition = new Vector3(-300, 250, 0);
+		RendererSet aura = Obj("Aura", map).AddComponent<SpriteRenderer>().gameObject.AddComponent<RendererSet>();
+		aura._mat = new Material();
+		aura._renderQueue = 3100;
+		aura._renderSort = 5;
+		aura._renderLayer = "Effect";
+		Make<MakeTextFile>("MakeTextFile", null);
 		gm._goldPopUp = Obj("_goldPopUp", ui, false);
 		gm._goldPopUpText = Label("_goldPopUpText", gm._goldPopUp);
 		Button(Obj("CloseGoldPopUp", gm._goldPopUp), start, "CloseGoldPopUp");
@@ -737,10 +816,10 @@ public static class Scenes {
 		return o;
 	}
 
-	// An NGUI button whose onClick calls target's method directly (it reaches an inactive object too).
-	static void Tap(GameObject o, Component target, string method) {
+	// An NGUI button whose onClick calls the method itself (it reaches an object that is off).
+	static void Click(GameObject o, EventDelegate.Callback call) {
 		o.AddComponent<BoxCollider>();
-		o.AddComponent<UIButton>().onClick.Add(new EventDelegate((EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), target, method)));
+		o.AddComponent<UIButton>().onClick.Add(new EventDelegate(call));
 	}
 
 	// An NGUI button that shows (state true) or hides target (UIButtonActivate).

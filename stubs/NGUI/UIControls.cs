@@ -1,5 +1,4 @@
 // Stand-in for NGUI's UIGrid, UIInput, UIButtonColor, UIButton, UIButtonMessage, UIButtonActivate and UICamera (NGUI stand-in; no input is read, the host drives it).
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour {
@@ -35,10 +34,9 @@ public class UIButtonColor : MonoBehaviour {
 	public Color defaultColor { get; set; } = Color.white;
 }
 
-// On a click runs its onClick delegates, which reach their scripts even on an inactive object, like NGUI.
+// A click runs the onClick delegates set in the inspector; like NGUI's, they reach their target even when its object is off.
 public class UIButton : UIButtonColor {
-	public List<EventDelegate> onClick = new List<EventDelegate>();
-
+	public System.Collections.Generic.List<EventDelegate> onClick = new System.Collections.Generic.List<EventDelegate>();
 	void OnClick() { if (enabled) foreach (EventDelegate d in onClick.ToArray()) d.Execute(); }
 }
 
