@@ -130,7 +130,7 @@ public class HeroItemTests {
 	public void Item_box_takes_orbs_or_diamonds_and_gives_an_item_after_opening() {
 		using var p = new PlayScene().NewPlayer().Play();
 		OpenItemBox box = D._uiMN._itemPopUp;
-		PlayScene.Send("MenuSwitcher", "OpenOrbStore");
+		Tap("OpenOrbStore");
 		Tap("OpenItemBox10");
 		Assert.True(box.gameObject.activeSelf);
 		Assert.Equal(0f, Time.timeScale);
@@ -177,7 +177,7 @@ public class HeroItemTests {
 		Items.RewardItem(12, 99999); // grade 3 sword, cost 800
 		Items.RewardItem(30, 99999); // a bow
 		Items.RewardItem(90, 99999); // grade 1 armor
-		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Tap("_ATSlot");
 		Assert.Equal("2", Items._itemNumber.text);
 		Tap("ITEM_SWORD_13(Clone)");
 		ItemSwordItem sword = View._itemMN;
@@ -233,7 +233,7 @@ public class HeroItemTests {
 		Assert.Equal(30, D._mySwordList[0]._num);
 		Assert.Equal(0, Items._itemParentAT.GetChild(0).GetComponent<ItemSwordItem>()._order);
 
-		PlayScene.Send("MenuSwitcher", "OpenHPItemMenu");
+		Tap("ArmorItemButton");
 		Assert.True(Items._itemParentHP.parent.gameObject.activeSelf);
 		Assert.Equal(1, View._type);
 		Tap("ITEM_ARMOR_1(Clone)");
@@ -248,7 +248,7 @@ public class HeroItemTests {
 		using var p = new PlayScene().NewPlayer().Play();
 		Items.RewardItem(0, 0); // grade 1 sword, cost 100, worn by hero 0
 		D._playerTotalGold = 10000000;
-		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Tap("_ATSlot");
 		for (int i = 0; i < 3; i++) Tap("_lvBtn");
 		Assert.Equal(1600, View._itemMN._costValue);
 
@@ -258,7 +258,7 @@ public class HeroItemTests {
 		player h = Hero(0);
 		Assert.Equal(4, h._mySword._lv);
 		Assert.Equal(1600, h._mySword._costValue); // 100 * 4², not the catalogue's 100
-		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Tap("_ATSlot");
 		Assert.Equal("1,600", View._lvCost.text);
 		long gold = D._playerTotalGold;
 		Tap("_lvBtn");
@@ -295,7 +295,7 @@ public class HeroItemTests {
 		Items.RewardItem(12, 99999); // grade 3 sword, cost 800, a hidden crit stat up to 0.08
 		Items.RewardItem(0, 99999); // grade 1: never listed
 		D._playerTotalGold = 100000000;
-		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Tap("_ATSlot");
 		Tap("ITEM_SWORD_13(Clone)");
 		ItemSwordItem sword = View._itemMN;
 		while (sword._lv < 30) Tap("_lvBtn");
@@ -364,7 +364,7 @@ public class HeroItemTests {
 		Assert.False(slot._btnClose.activeSelf);
 		Assert.True(slot._btnObj.activeSelf);
 
-		PlayScene.Send("MenuSwitcher", "OpenATItemMenu");
+		Tap("_ATSlot");
 		Tap("OpenCollection");
 		Tap("GetDiareward1");
 		Assert.Equal(1, D._playerTotalDiamond);
