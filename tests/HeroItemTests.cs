@@ -1,7 +1,6 @@
 // The hero and item jobs from the start: hero panel, all-hero bonus, stories, item boxes, the item list
 // and detail, the blacksmith and the collection.
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -88,15 +87,15 @@ public class HeroItemTests {
 		Assert.Equal(972, D._playerTotalGold);
 		Assert.Equal(3, h._charLV);
 
-		Info.SetPlayerMoveMode();
+		Tap("SetPlayerMoveMode");
 		Assert.Equal(player.TargetStrategy.DodgeFirst, h._targetStretegy);
 		Assert.Equal("1", Info._moveModeText.text);
-		for (int i = 0; i < 3; i++) Info.SetPlayerAttackMode();
+		for (int i = 0; i < 3; i++) Tap("SetPlayerAttackMode");
 		Assert.Equal(player.AttackStrategy.bossFirst, h._attackStrategy);
 		Assert.Equal("3", Info._attackModeText.text);
 		Assert.Equal("GAMEMSG_TXT152", Toast);
-		Info.SwitchInfoMode();
-		Info.SwitchInfoMode(); // the stat view slides the hero's picture in
+		Tap("SwitchInfoMode");
+		Tap("SwitchInfoMode"); // the stat view slides the hero's picture in
 		Assert.True(Info._statStatus.activeSelf);
 		Assert.True(Info._playerImg[0].activeSelf);
 		Assert.Equal(h._charHPSave.ToString("N1"), Info._totHP.text);
