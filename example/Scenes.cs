@@ -334,6 +334,11 @@ public static class Scenes {
 		info._lvUpObj = Button(Obj("_lvUpObj", info), info, "LVUP");
 		Widgets(info);
 		Hide(info._orbPurchase, info._diaPurchase, info._postionInfo, info._statStatus);
+		foreach (string fn in new[] { "SetPlayerMoveMode", "SetPlayerAttackMode", "SwitchInfoMode" }) Button(Obj(fn, info), info, fn);
+		Button(Obj("OpenPositionInfo", info._basicInfo), info, "OpenPositionInfo");
+		Button(Obj("ClosePositionInfo", info._postionInfo), info, "ClosePositionInfo");
+		Button(atSlot.gameObject, menu, "OpenATItemMenu"); // the hero's item slots open the item lists
+		Button(hpSlot.gameObject, menu, "OpenHPItemMenu");
 		foreach (string f in new[] { "AT", "HP" }) {
 			AllBonusStat bonus = Make<AllBonusStat>("AllBonus" + f, heroPanel);
 			bonus._myCost = 100;
@@ -412,8 +417,9 @@ public static class Scenes {
 
 		// Items: the item menu (ItemManager's lists and the detail view), boxes, blacksmith, collection slot.
 		ItemSwordMN itemSword = BuildItems(menu, atSlot, hpSlot, prefabs);
-		OpenItemBox openBox = Make<OpenItemBox>("OpenItemBox", null);
-		GameObject boxPopup = Obj("ItemBoxPopUp", openBox, false);
+		// The box popup is OpenItemBox's own object (it closes itself); the shop's orb tab and the item menu open it.
+		OpenItemBox openBox = Make<OpenItemBox>("OpenItemBox", null, false);
+		GameObject boxPopup = openBox.gameObject;
 		openBox._boxList = Objs("_boxList", boxPopup, 5, false);
 		openBox._openBoxList = Objs("_openBoxList", boxPopup, 5, false);
 		openBox._timerForOpenLim = 2f;
@@ -422,31 +428,40 @@ public static class Scenes {
 		openBox._closeBtn = Button(Obj("_closeBtn", boxPopup), openBox, "CloseItemBox");
 		Widgets(openBox, boxPopup);
 		Hide(openBox._openEffect);
+		foreach (EventDelegate.Callback open in new EventDelegate.Callback[] { openBox.OpenItemBox10, openBox.OpenItemBox50, openBox.OpenItemBox100, openBox.OpenItemBox200, openBox.OpenItemBox1000 })
+			Click(Obj(open.Method.Name, menu._purchaseObjList[1]), open);
+		Click(Obj("OpenItemBox1", menu._ItemMenu), openBox.OpenItemBox1);
 		ui._topBG = itemSword;
 		ui._itemPopUp = openBox;
 
-		BlackSmithMN smith = Make<BlackSmithMN>("BlackSmithMN", null); // its view is a panel of its own
-		smith._topMenu = Obj("_topMenu", smith);
+		// The blacksmith: its opener, and its view: the list of copies, the re-roll menu of the picked
+		// item (_topMenu), the forging popup with its result popup inside.
+		BlackSmithMN smith = Make<BlackSmithMN>("BlackSmithMN", null);
+		Button(Obj("ResetItemAbility", smith), smith, "ResetItemAbility");
 		smith._itemView = Obj("_itemView", smith, false);
 		smith._itemPool = Make<UIGrid>("_itemPool", smith._itemView).transform;
-		smith._timerForResetLim = 5f;
-		smith._hammerAnimation = Tween<TweenRotation>(Obj("_hammerAnimation", smith._itemView));
-		smith._resetProcessTxt = Label("_resetProcessTxt", smith._itemView);
-		Tween<TweenScale>(smith._resetProcessTxt);
-		smith._blackSmithEff = Obj("_blackSmithEff", smith._itemView, false);
-		smith._blackSmithEff.AddComponent<ParticleSystem>();
-		smith._processBarObj = Make<UISprite>("_processBarObj", smith._itemView);
-		Widgets(smith, smith._itemView);
-		Hide(smith._resetPopUp, smith._resetDonePopUp, smith._processBar, smith._doneEff);
-		Button(Obj("ResetItemAbility", smith._topMenu), smith, "ResetItemAbility");
+		smith._firstMessage = Label("_firstMessage", smith._itemView);
+		smith._firstMessage.text = "Pick an item to re-roll";
+		smith._noItemMessage = Label("_noItemMessage", smith._itemView);
+		smith._noItemMessage.text = "No item of grade 3 or more at level 30";
 		Button(Obj("CloseItemView", smith._itemView), smith, "CloseItemView");
-		Button(Obj("ProcessResetStat", smith._resetPopUp), smith, "ProcessResetStat");
+		smith._topMenu = Obj("_topMenu", smith._itemView, false);
+		Button(Obj("ProcessResetStat", smith._topMenu), smith, "ProcessResetStat");
+		smith._timerForResetLim = 5f;
+		smith._resetPopUp = Obj("_resetPopUp", smith._itemView, false);
+		smith._hammerAnimation = Tween<TweenRotation>(Obj("_hammerAnimation", smith._resetPopUp));
+		smith._resetProcessTxt = Label("_resetProcessTxt", smith._resetPopUp);
+		Tween<TweenScale>(smith._resetProcessTxt);
+		smith._blackSmithEff = Obj("_blackSmithEff", smith._resetPopUp, false);
+		smith._blackSmithEff.AddComponent<ParticleSystem>();
+		smith._processBar = Obj("_processBar", smith._resetPopUp, false);
+		smith._processBarObj = Make<UISprite>("_processBarObj", smith._processBar);
+		smith._resetDonePopUp = Obj("_resetDonePopUp", smith._resetPopUp, false);
+		smith._resetBeforeTxt = Label("_resetBeforeTxt", smith._resetDonePopUp);
+		smith._resetAfterTxt = Label("_resetAfterTxt", smith._resetDonePopUp);
+		smith._doneEff = Obj("_doneEff", smith._resetDonePopUp, false);
 		Button(Obj("ResetDone", smith._resetDonePopUp), smith, "ResetDone");
-
-		ItemSlotMN slot = Make<ItemSlotMN>("ItemSlotMN", menu._ItemMenu);
-		slot._starList = Objs("_starList", slot, 5, false);
-		slot._btnObj = Button(Obj("_btnObj", slot), slot, "GetDiareward");
-		Widgets(slot);
+		Widgets(smith, smith._topMenu); // the picked item's name, stats, value, price and icons
 
 		DiaStoreShow diaStore = menu._DiaStore.AddComponent<DiaStoreShow>();
 		diaStore._uiGridChk = Make<UIGrid>("_uiGridChk", diaStore);
@@ -670,6 +685,8 @@ public static class Scenes {
 		items._itemMessageBox = Toast("_itemMessageBox", items);
 		Objs("Icon", Obj("Icons", items._itemMessageBox), 4, false); // child 1: item, gold, orb, diamond
 		items._ItemSourceList = Catalogue(prefabs);
+		foreach (ItemSeletor slot in new[] { atSlot, hpSlot }) // the hero's slots: one picture (its name) per catalogue item
+			slot._itemList = items._ItemSourceList.Select(o => { UILabel l = Label(o.name, slot); l.text = o.name; l.gameObject.SetActive(false); return l.gameObject; }).ToList();
 		items._popUpSellObj = Obj("_popUpSellObj", itemMenu, false);
 		items._popUpSellText = Label("_popUpSellText", items._popUpSellObj);
 		Button(Obj("SellItem", items._popUpSellObj), view, "SellItem");
@@ -679,7 +696,20 @@ public static class Scenes {
 		Button(Obj("ItemAbsorb", items._popUpAbsorbObj), view, "ItemAbsorb");
 		Button(Obj("AbsorbNo", items._popUpAbsorbObj), view, "PopUpAbsorbObj");
 		items._itmeMenuTitle = Label("_itmeMenuTitle", itemMenu);
+		foreach (string fn in new[] { "SwordItemButton", "ArmorItemButton", "CloseItemMenu" }) Button(Obj(fn, itemMenu), menu, fn);
 		items._itemNumber = Label("_itemNumber", itemMenu);
+		// The collection: a panel of the item menu, one ItemSlotMN per catalogue item (ItemManager fills them).
+		GameObject collection = Obj("Collection", itemMenu, false);
+		Activate(Obj("OpenCollection", itemMenu), collection, true);
+		Activate(Obj("CloseCollection", collection), collection, false);
+		Transform slots = Make<UIGrid>("ItemSlots", collection).transform;
+		for (int i = 1; i <= items._ItemSourceList.Count; i++) {
+			ItemSlotMN slot = Make<ItemSlotMN>("ItemSlot" + i, slots);
+			slot._starList = Objs("_starList", slot, 5, false);
+			slot._btnObj = Button(Obj("GetDiareward" + i, slot), slot, "GetDiareward");
+			Widgets(slot);
+			items._itemSlotList.Add(slot);
+		}
 
 		view._ATSlot = atSlot;
 		view._HPSlot = hpSlot;
@@ -688,7 +718,9 @@ public static class Scenes {
 		view._sellBTN = Button(Obj("_sellBTN", view), view, "PopUpSellObj");
 		view._equipBTN = Button(Obj("_equipBTN", view), view, "SetEquip");
 		view._clearBTN = Button(Obj("_clearBTN", view), view, "SetClear");
-		Button(Obj("AbsorbBTN", view._lvItems), view, "PopUpAbsorbObj");
+		view._maxItems = Obj("_maxItems", view._lvItems.transform.parent); // the absorb offer at the level cap
+		view._maxValue = Label("_maxValue", view._maxItems);
+		Button(Obj("AbsorbBTN", view._maxItems), view, "PopUpAbsorbObj");
 		view._starList = Objs("_starList", view, 5, false);
 		Widgets(view);
 		return view;
@@ -731,6 +763,8 @@ public static class Scenes {
 				f.SetValue(item, Convert.ChangeType(v[i], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 			}
 			item._type = item._equipType == 99 ? 1 : 0;
+			item._atSave = item._at; // the level-1 stats the upgrades grow from
+			item._hpSave = item._hp;
 			item.gameObject.AddComponent<BoxCollider>();
 			Make<UISprite>("Icon", item);
 			Obj("SellMark", item, false);
@@ -834,6 +868,14 @@ public static class Scenes {
 	static void Click(GameObject o, EventDelegate.Callback call) {
 		o.AddComponent<BoxCollider>();
 		o.AddComponent<UIButton>().onClick.Add(new EventDelegate(call));
+	}
+
+	// An NGUI button that shows (state true) or hides target (UIButtonActivate).
+	static void Activate(GameObject o, GameObject target, bool state) {
+		o.AddComponent<BoxCollider>();
+		UIButtonActivate a = o.AddComponent<UIButtonActivate>();
+		a.target = target;
+		a.state = state;
 	}
 
 	static void Hide(params GameObject[] objects) {

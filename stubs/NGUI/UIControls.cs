@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIGrid, UIInput, UIButtonColor, UIButton, UIButtonMessage and UICamera (NGUI stand-in; no input is read, the host drives it).
+// Stand-in for NGUI's UIGrid, UIInput, UIButtonColor, UIButton, UIButtonMessage, UIButtonActivate and UICamera (NGUI stand-in; no input is read, the host drives it).
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour {
@@ -38,6 +38,14 @@ public class UIButtonColor : MonoBehaviour {
 public class UIButton : UIButtonColor {
 	public System.Collections.Generic.List<EventDelegate> onClick = new System.Collections.Generic.List<EventDelegate>();
 	void OnClick() { if (enabled) foreach (EventDelegate d in onClick.ToArray()) d.Execute(); }
+}
+
+// On a click sets target active or inactive (state), like NGUI.
+public class UIButtonActivate : MonoBehaviour {
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick() { if (target != null) target.SetActive(state); }
 }
 
 // On a click (the host sends OnClick), sends functionName to target with this button's object, like NGUI.
