@@ -231,7 +231,7 @@ public class BattleTests {
 		Assert.Same(lich, G._fireRainForHero.GetComponent<Shadol_skill1>()._myOnwer);
 		lich._useSkill = G._targetChk = false;
 		Assert.True(p.RunUntil(() => !G._fireRainForHero.activeSelf));
-		foreach (player x in h) { x._charHP = 1000; x._charDG = 0; }
+		foreach (player x in h) { x._charHP = 1000; x._charDG = 0; x._holy = false; } // HOLYSHIELD may have shielded them again
 		lich.SetSkill();
 		p.Frames(1);
 		Assert.All(h.Where(x => x.gameObject.activeSelf && !x._dieChk), x => Assert.Equal(1000 - lich._charAT, x._charHP, 2));
