@@ -29,6 +29,21 @@ public class AccountTests {
 	}
 
 	[Fact]
+	public void Start_resumes_the_saved_stage_and_pays_offline_gold() {
+		using var p = new PlayScene().NewPlayer();
+		D._gmSt._nowStage = 5;
+		D._lastPlayTime = Math.Max(1, (int)DateTime.UtcNow.TimeOfDay.TotalSeconds - 100);
+		p.Play();
+		Assert.Equal(5, D._gmSt._nowStage);
+		Assert.True(D._gmSt._goldPopUp.activeSelf);
+		Assert.Equal(0, D._playerTotalGold);
+		S.CloseGoldPopUp();
+		Assert.InRange(D._playerTotalGold, 1200, 1450); // about 100 s away at 5 x 5 x 0.525 gold a second
+		Assert.False(D._gmSt._goldPopUp.activeSelf);
+		Assert.Contains("\"_playerTotalGold\":" + D._playerTotalGold, File.ReadAllText(D._serialData.path));
+	}
+
+	[Fact]
 	public void Daily_reward_shows_the_day_and_pays_diamonds() {
 		using var p = new PlayScene().NewPlayer().Play();
 		D._todayNumLog = 6;
