@@ -6,6 +6,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -16,7 +17,7 @@ static class Program {
 		// The engine's WWW sends every request for another host (the time service) here.
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
 		Console.WriteLine("server " + url);
-		Console.WriteLine("commands: send <object> <method> [arg], press <object>, drag <x> <y>, release, key <key>, type <object> <text>, wait <seconds>, show, quit");
+		Console.WriteLine("commands: send <object> <method> [arg], set <object> <field> <value>, press <object>, drag <x> <y>, release, key <key>, type <object> <text>, wait <seconds>, show, quit");
 		Scenes.Register(url);
 		Host.LoadScene("Lobby");
 
@@ -32,7 +33,7 @@ static class Program {
 			double now = clock.Elapsed.TotalSeconds;
 			if (now >= waitUntil) {
 				if (lines.TryTake(out string line)) {
-					if (!Run(line.Trim(), ref waitUntil, now)) break;
+					if (!Run(line.Split('#')[0].Trim(), ref waitUntil, now)) break; // # starts a comment
 				}
 				else if (lines.IsCompleted) break;
 			}
@@ -55,6 +56,13 @@ static class Program {
 				else if (int.TryParse(m[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) o.SendMessage(m[0], i);
 				else if (float.TryParse(m[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) o.SendMessage(m[0], f);
 				else o.SendMessage(m[0], m[1]);
+				break;
+			}
+			case "set": { // the inspector's part: a public field of one of the object's components
+				string[] m = w[2].Split(' ', 2);
+				Component c = Find(w[1]).GetComponents<Component>().First(c => c.GetType().GetField(m[0]) != null);
+				FieldInfo f = c.GetType().GetField(m[0]);
+				f.SetValue(c, Convert.ChangeType(m[1], f.FieldType, CultureInfo.InvariantCulture));
 				break;
 			}
 			case "press": // a touch on the object's collider (what UICamera's raycast reports)

@@ -26,7 +26,7 @@ public static class Scenes {
 		// The world under one small-scaled root (like NGUI's UI Root): the camera and the battlefield.
 		Transform world = Obj("World", null).transform;
 		world.localScale = Vector3.one * 0.0025f;
-		GameObject cam = Obj("Main Camera", world);
+		GameObject cam = Obj("MainCamera", world);
 		UICamera.mainCamera = cam.AddComponent<Camera>();
 		UICamera.mainCamera.orthographicSize = 1f; // NGUI's: the screen's height is 2 world units
 		cam.AddComponent<UICamera>();
@@ -99,7 +99,7 @@ public static class Scenes {
 		// The start screen (StartGameMN): loading labels, the Start button, the boot's popups; its other
 		// widgets (account, language, frame option, referral, coupon) sit on the option panel.
 		StartGameMN start = Make<StartGameMN>("StartGameMN", null);
-		start.GameVersion = "1.0";
+		start.GameVersion = "1.1";
 		start._sendURL = url + "/units";
 		start._GameDataURL = url + "/rates";
 		start._mainURL = start._fileUrl = url;
@@ -505,7 +505,7 @@ public static class Scenes {
 		UILabel talk = Label("_talkText", ui._talkAnim);
 		player boss7 = Unit("Boss7", bosses.transform, "Enemy", 104, player.AttackType.sword, new Vector3(0, 60, 0));
 		boss7._eventID = 7;
-		Scene("Story", boss7, talk, 7, "Stage7Alchemist", 1, "Stage7AlchemistEnd", "STORY7_1", "STORY7_2", "STORY7_3");
+		Scene("Scene1", Obj("Story", boss7), talk, 7, "Stage7Alchemist", 1, "Stage7AlchemistEnd", "STORY7_1", "STORY7_2", "STORY7_3");
 		player boss10 = Unit("Boss10", bosses.transform, "Enemy", 201, Attack(201), new Vector3(0, 60, 0));
 		Boss20_Event boss20 = Make<Boss20_Event>("Boss20", bosses);
 		player yhp = Unit("YHPBoss", boss20.transform, "Enemy", 3, player.AttackType.sword, new Vector3(0, 60, 0));
@@ -600,8 +600,8 @@ public static class Scenes {
 
 	// The attack of a unit of the server's unit table (its "class").
 	static player.AttackType Attack(int statusID) => statusID switch {
-		2 or 102 => player.AttackType.arrow,
-		4 or 6 or 7 or 103 or 203 => player.AttackType.magic,
+		2 or 7 or 102 => player.AttackType.arrow,
+		5 or 6 or 103 or 203 => player.AttackType.magic,
 		_ => player.AttackType.sword
 	};
 

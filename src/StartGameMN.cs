@@ -456,10 +456,10 @@ public class StartGameMN : MonoBehaviour {
 
 					string _rtTimeText = string.Empty;
 
-					if (h > 1) {
+					if (h >= 1) {
 						_rtTimeText = string.Format("{0}{1} {2}{3} {4}{5}",h.ToString("N0"),Localization.Get("GAMEMSG_TXT206"),m.ToString("N0"),Localization.Get("GAMEMSG_TXT207"),s.ToString("N0"),Localization.Get("GAMEMSG_TXT208"));
 					}
-					else if (m > 1) {
+					else if (m >= 1) {
 						_rtTimeText = string.Format("{0}{1} {2}{3}",m.ToString("N0"),Localization.Get("GAMEMSG_TXT207"),s.ToString("N0"),Localization.Get("GAMEMSG_TXT208"));
 					}
 					else {

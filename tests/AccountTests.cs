@@ -32,13 +32,16 @@ public class AccountTests {
 	public void Start_resumes_the_saved_stage_and_pays_offline_gold() {
 		using var p = new PlayScene().NewPlayer();
 		D._gmSt._nowStage = 5;
-		D._lastPlayTime = Math.Max(1, (int)DateTime.UtcNow.TimeOfDay.TotalSeconds - 100);
+		p.Server.Now = () => DateTime.UtcNow.Date.AddHours(12);
+		Localization.Set("GAMEMSG_TXT203", "{0} {1}"); // the away time, the gold
+		D._lastPlayTime = 12 * 3600 - 5430; // away 1 h 30 min 30 s
 		p.Play();
 		Assert.Equal(5, D._gmSt._nowStage);
 		Assert.True(D._gmSt._goldPopUp.activeSelf);
+		Assert.Equal("[FF2121FF]1GAMEMSG_TXT206 30GAMEMSG_TXT207 30GAMEMSG_TXT208[-] [FFD800FF]71,268[-]", D._gmSt._goldPopUpText.text);
 		Assert.Equal(0, D._playerTotalGold);
 		S.CloseGoldPopUp();
-		Assert.InRange(D._playerTotalGold, 1200, 1450); // about 100 s away at 5 x 5 x 0.525 gold a second
+		Assert.Equal(71268, D._playerTotalGold); // 5430 s at 5 x 5 x 0.525 gold a second
 		Assert.False(D._gmSt._goldPopUp.activeSelf);
 		Assert.Contains("\"_playerTotalGold\":" + D._playerTotalGold, File.ReadAllText(D._serialData.path));
 	}

@@ -301,6 +301,13 @@ public class BattleTests {
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(p.RunUntil(() => !G._gmMapMN._move));
 		Assert.Equal(7, G._nowStage);
+		// The story's end hides only its own holder: the boss fights on, and its fall wins stage 7.
+		player boss7 = D._nowBoss;
+		Assert.True(boss7.gameObject.activeInHierarchy);
+		Assert.Equal(1, G._nowEnemyScore);
+		boss7._charDG = 0;
+		boss7.SetDamage(1e6f, PlayScene.Start._heroPlayers[0].gameObject, false, 1, false);
+		Assert.True(p.RunUntil(() => G._nowStage == 8, 8));
 		// Stage 20: YHP shows his clones, then joins the party and the stage is won.
 		G._nowStage = 19;
 		G.GameOver(true);

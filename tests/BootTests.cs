@@ -18,7 +18,7 @@ public class BootTests {
 			Assert.True(d._unitInfoList.ContainsKey(h._statusID));
 			Assert.Equal(d._unitInfoList[h._statusID]._hp, h._StatHp);
 		}
-		Assert.Equal(1.0f, d._gameVersion);
+		Assert.Equal(1.1f, d._gameVersion);
 		Assert.Equal("GAMEMSG_TXT184", PlayScene.Start._loadingMSG.text);
 	}
 

@@ -56,6 +56,14 @@ public class HeroItemTests {
 		Assert.Equal(0, D._playerTotalDiamond);
 		Assert.Equal(1, D._heroHaveChk[4]);
 		Assert.Equal(61, Hero(4)._mySword._num);
+		// SHADOL's starter staff is of its own kind: taken off, the game's equip check takes it back.
+		ItemSwordItem staff = Hero(4)._mySword;
+		Tap("_ATSlot");
+		Tap("ITEM_STAFF_1(Clone)");
+		Tap("_clearBTN");
+		Assert.Null(Hero(4)._mySword);
+		Tap("_equipBTN");
+		Assert.Same(staff, Hero(4)._mySword);
 	}
 
 	[Fact]

@@ -189,14 +189,14 @@ public class ShellTests {
 		string data = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "GameServerData"))) File.Copy(f, Path.Combine(data, Path.GetFileName(f)));
-		File.WriteAllText(Path.Combine(data, "rates.json"), File.ReadAllText(Path.Combine(data, "rates.json")).Replace("\"ios\": false", "\"ios\": true").Replace("1.0}", "1.1}"));
+		File.WriteAllText(Path.Combine(data, "rates.json"), File.ReadAllText(Path.Combine(data, "rates.json")).Replace("\"ios\": false", "\"ios\": true"));
 		using var server = GameServer.Server.Start(0, data);
 		try {
-			// Off Android the version under review shows them and another version hides them; Android leaves them.
-			foreach ((string platform, string version, bool before, bool shown) in new[] { ("IPhonePlayer", "1.1", false, true), ("IPhonePlayer", "1.0", true, false), ("Android", "1.1", false, false) }) {
+			// Off Android the version under review (the scene's own) shows them and another version hides them; Android leaves them.
+			foreach ((string platform, string version, bool before, bool shown) in new[] { ("IPhonePlayer", null, false, true), ("IPhonePlayer", "1.0", true, false), ("Android", null, false, false) }) {
 				Environment.SetEnvironmentVariable("GAME_PLATFORM", platform);
 				using var p = new PlayScene(server).Load();
-				PlayScene.Start.GameVersion = version;
+				if (version != null) PlayScene.Start.GameVersion = version;
 				D._uiMN._hiddenObj[0].SetActive(before);
 				Assert.True(p.RunUntil(() => PlayScene.Start._socialPopObj.activeInHierarchy));
 				Assert.Equal(shown, D._uiMN._hiddenObj[0].activeSelf);

@@ -39,6 +39,7 @@ namespace GameServer {
 		readonly Random _random = new Random();
 
 		public string Url { get; }
+		public Func<DateTime> Now = () => DateTime.UtcNow; // what the time service answers (a test hook)
 
 		Server(int port, string dataDir) {
 			JsonNode Load(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, name)));
@@ -98,7 +99,7 @@ namespace GameServer {
 			case "rates" when s.Length == 1: return Json(_rates);
 			case "notification/list" when s.Length == 2: return Json(_notices);
 			case "utc/now" when s.Length == 2:
-				return (200, "text/plain", DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture));
+				return (200, "text/plain", Now().ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture));
 
 			case "device/check" when s.Length == 3: {
 				if (!_devices.TryGetValue(s[2], out Device d)) return Result(NoDevice);

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's GameObject and SendMessageOptions (engine stand-in; nothing is drawn).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
@@ -34,6 +35,7 @@ namespace UnityEngine {
 			foreach (Component c in components) if (c is T t) return t;
 			return default;
 		}
+		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type componentType) {
