@@ -1,6 +1,4 @@
-// Stand-in for the UniPasteBoard clipboard plugin (keeps the text in memory).
+// Stand-in for the UniPasteBoard clipboard plugin (no clipboard here; the text is not kept, as nothing reads it back).
 public static class UniPasteBoard {
-	static string text = "";
-	public static void SetClipBoardString(string text) { UniPasteBoard.text = text; }
-	public static string GetClipBoardString() => text;
+	public static void SetClipBoardString(string text) { }
 }

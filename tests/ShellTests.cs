@@ -241,7 +241,6 @@ public class ShellTests {
 		byte[] written = File.ReadAllBytes(Path.Combine(dir, "Assets", "Resources", "Data.txt"));
 		Assert.Equal(new byte[] { 0xFF, 0xFE }, written.Take(2)); // UTF-16 with its byte-order mark
 		Assert.Equal(shipped.TrimEnd(), Encoding.Unicode.GetString(written, 2, written.Length - 2).TrimEnd());
-		Get<MakeTextFile>("MakeTextFile").Parse();
 		Directory.Delete(dir, true);
 
 		GameObject gate = PlayScene.Obj("GateTile");

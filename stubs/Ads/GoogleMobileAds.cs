@@ -13,7 +13,7 @@ namespace GoogleMobileAds.Api {
 		public static readonly AdSize Banner = new AdSize();
 	}
 
-	public enum AdPosition { Top = 0, Bottom = 1 }
+	public enum AdPosition { Bottom = 1 }
 
 	public class AdFailedToLoadEventArgs : EventArgs {
 		public string Message { get; set; }

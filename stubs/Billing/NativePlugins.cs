@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 
 namespace VoxelBusters.NativePlugins {
-	public enum eBillingTransactionState { PURCHASED, FAILED, RESTORED, REFUNDED }
+	public enum eBillingTransactionState { PURCHASED, FAILED }
 
-	public enum eBillingTransactionVerificationState { NOT_CHECKED, SUCCESS, FAILED }
+	public enum eBillingTransactionVerificationState { NOT_CHECKED }
 
 	public class BillingProduct {
 		public string ProductIdentifier { get; }

@@ -1,29 +1,8 @@
 // Stand-in for NGUI's UIGrid, UIInput, UIButtonColor, UIButton, UIButtonMessage, UIButtonActivate and UICamera (NGUI stand-in; no input is read, the host drives it).
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour {
-	public enum Arrangement { Horizontal, Vertical }
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool hideInactive = true;
-
-	// Like NGUI: lays out once on Start and once each time it is enabled again, then switches itself off.
-	void Start() { Reposition(); enabled = false; }
-	void Update() { Reposition(); enabled = false; }
-
-	public void Reposition() {
-		int x = 0, y = 0;
-		for (int i = 0; i < transform.childCount; i++) {
-			Transform t = transform.GetChild(i);
-			if (hideInactive && !t.gameObject.activeSelf) continue;
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
-		}
-	}
-}
+// The scripts switch it on to lay out its children again; nothing reads where a child stands, so no layout is made.
+public class UIGrid : MonoBehaviour { }
 
 // The host types the player's text into value.
 public class UIInput : MonoBehaviour {

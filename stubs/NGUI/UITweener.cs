@@ -9,33 +9,24 @@ public class EventDelegate {
 	public void Execute() { callback(); }
 }
 
-// While enabled, moves tweenFactor from 0 to 1 over duration (after delay) and applies the value.
+// While enabled, moves its factor from 0 to 1 over duration (after delay) in real time, as NGUI's tweens do by
+// default, applies the value, then switches off and runs onFinished.
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
-	public Style style = Style.Once;
-	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	float factor, wait, direction = 1f;
+	float factor, wait;
 	bool started;
-
-	public float tweenFactor { get => factor; set => factor = Mathf.Clamp01(value); }
 
 	// Protected so that the engine finds these messages on the derived tweens.
 	protected void Update() {
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+		float delta = Time.unscaledDeltaTime;
 		if (!started) { started = true; wait = delay; }
 		if (wait > 0f) { wait -= delta; return; }
-		factor += (duration > 0f ? direction / duration : direction * 1000f) * delta;
-		if (style == Style.Loop && factor > 1f) factor -= (float)System.Math.Floor(factor);
-		else if (style == Style.PingPong && (factor > 1f || factor < 0f)) {
-			factor = factor > 1f ? 2f - factor : -factor;
-			direction = -direction;
-		}
-		if (style == Style.Once && (duration == 0f || factor > 1f || factor < 0f)) {
-			factor = Mathf.Clamp01(factor);
+		factor += (duration > 0f ? 1f / duration : 1000f) * delta;
+		if (duration == 0f || factor > 1f) {
+			factor = 1f;
 			OnUpdate(factor);
 			enabled = false;
 			foreach (EventDelegate d in onFinished.ToArray()) d.Execute();
@@ -49,11 +40,11 @@ public abstract class UITweener : MonoBehaviour {
 		if (!onFinished.Exists(d => d.callback == del)) onFinished.Add(new EventDelegate(del));
 	}
 
-	public void PlayForward() { direction = 1f; enabled = true; }
+	public void PlayForward() { enabled = true; }
 
 	public void ResetToBeginning() {
 		started = false;
-		factor = direction < 0f ? 1f : 0f;
+		factor = 0f;
 		OnUpdate(factor);
 	}
 

@@ -17,7 +17,6 @@ public class UILabel : UIWidget {
 
 public class UISprite : UIWidget {
 	float fill = 1f;
-	public string spriteName { get; set; }
 	public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 }
 

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's assets: TextAsset, Texture, AudioClip, Material, AnimationCurve and Resources
 // (engine stand-in; nothing is drawn or heard, assets keep their values).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -17,32 +16,15 @@ namespace UnityEngine {
 
 	public class AudioClip : Object { }
 
+	// Nothing is drawn and nothing reads a colour back, so colours are not kept.
 	public class Material : Object {
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public int renderQueue { get; set; }
-		public void SetColor(string name, Color value) { colors[name] = value; }
-		public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : new Color(0f, 0f, 0f, 0f);
+		public void SetColor(string name, Color value) { }
 	}
 
-	public struct Keyframe {
-		public float time, value;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; }
-	}
-
-	// Linear between keys, held beyond the ends; a curve without keys answers 1 (the scene sets no keys).
+	// No caller makes a key: a curve without keys answers 1.
 	public class AnimationCurve {
-		public Keyframe[] keys;
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-		public float Evaluate(float time) {
-			if (keys.Length == 0) return 1f;
-			if (time <= keys[0].time) return keys[0].value;
-			for (int i = 1; i < keys.Length; i++)
-				if (time < keys[i].time) {
-					Keyframe a = keys[i - 1], b = keys[i];
-					return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-				}
-			return keys[keys.Length - 1].value;
-		}
+		public float Evaluate(float time) => 1f;
 	}
 
 	// Text assets are files under Resources/ beside the program (copied there from src/Resources).

@@ -9,7 +9,6 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		class Store {
 			public Dictionary<string, int> Int { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> Float { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> String { get; set; } = new Dictionary<string, string>();
 		}
 		static Store store;
@@ -28,18 +27,16 @@ namespace UnityEngine {
 		}
 		static void Set<T>(Dictionary<string, T> into, string key, T value) {
 			Store s = Prefs;
-			s.Int.Remove(key); s.Float.Remove(key); s.String.Remove(key);
+			s.Int.Remove(key); s.String.Remove(key);
 			into[key] = value;
 			Directory.CreateDirectory(Path.GetDirectoryName(storePath));
 			File.WriteAllText(storePath, JsonSerializer.Serialize(s));
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => Prefs.Int.TryGetValue(key, out int v) ? v : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => Prefs.Float.TryGetValue(key, out float v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Prefs.String.TryGetValue(key, out string v) ? v : defaultValue;
-		public static bool HasKey(string key) { Store s = Prefs; return s.Int.ContainsKey(key) || s.Float.ContainsKey(key) || s.String.ContainsKey(key); }
+		public static bool HasKey(string key) { Store s = Prefs; return s.Int.ContainsKey(key) || s.String.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Set(Prefs.Int, key, value); }
-		public static void SetFloat(string key, float value) { Set(Prefs.Float, key, value); }
 		public static void SetString(string key, string value) { Set(Prefs.String, key, value); }
 	}
 
