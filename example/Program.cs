@@ -6,7 +6,6 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -60,8 +59,7 @@ static class Program {
 			}
 			case "set": { // the inspector's part: a public field of one of the object's components
 				string[] m = w[2].Split(' ', 2);
-				Component c = Find(w[1]).GetComponents<Component>().First(c => c.GetType().GetField(m[0]) != null);
-				FieldInfo f = c.GetType().GetField(m[0]);
+				var (c, f) = Find(w[1]).GetComponents<Component>().Select(c => (c, f: c.GetType().GetField(m[0]))).First(x => x.f != null);
 				f.SetValue(c, Convert.ChangeType(m[1], f.FieldType, CultureInfo.InvariantCulture));
 				break;
 			}
