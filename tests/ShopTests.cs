@@ -101,7 +101,8 @@ public class ShopTests : IDisposable {
 		Tap("TnkBuyDiamond"); // no points
 		Assert.Equal("Not enough point", Toast);
 		Assert.Equal(0, D._playerTotalDiamond);
-		TnkAd.Plugin.AddPoints(2);
+		Tap("TnkShowAdList"); // one offer completed on each wall shown
+		Tap("TnkShowAdList");
 		Tap("TnkBuyDiamond");
 		Assert.Equal(3, D._playerTotalDiamond);
 		Assert.Equal("1", D._tnkAdMN._nowCoin.text);
@@ -110,7 +111,8 @@ public class ShopTests : IDisposable {
 		Tap("TnkShowMyPoint");
 		Assert.Equal("0", D._tnkAdMN._nowCoin.text);
 
-		Nas.Plugin.AddPoints(1);
+		Tap("OpenOfferWall");
+		Assert.True(p.RunUntil(() => D._offerWallMN._nowCoin.text == "1" && !PlayScene.Start._makeING.activeSelf), "NAS points");
 		Tap("Buy5diamonds");
 		Assert.True(p.RunUntil(() => D._playerTotalDiamond == 9 && !PlayScene.Start._makeING.activeSelf), "NAS diamonds");
 		Assert.Equal("0", D._offerWallMN._nowCoin.text);

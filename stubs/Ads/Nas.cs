@@ -1,4 +1,4 @@
-// Stand-in for the NAS offer-wall plugin (Nas; ads stand-in: one point balance, no wall is shown).
+// Stand-in for the NAS offer-wall plugin (Nas; ads stand-in: one point balance; each wall shown is one offer completed).
 using UnityEngine;
 
 namespace Nas {
@@ -7,17 +7,16 @@ namespace Nas {
 	public class Plugin {
 		public static Plugin Instance { get; } = new Plugin();
 		const int ItemPrice = 1; // the stand-in's price of any item, in points
+		const int OfferPoints = ItemPrice; // what one completed offer credits
 		string handlerName;
 		int points;
 
-		// Host/tests: credit offer-wall points (what completing an offer would do).
-		public static void AddPoints(int amount) { Instance.points += amount; }
-
 		public void init(bool testMode, string userData, string handlerName) { this.handlerName = handlerName; }
 
-		// No wall is shown: it closes at once and reports the balance.
+		// The player completes one offer on the wall, which then closes and reports the balance.
 		public void open(string userData) {
 			Debug.Log("[Nas] offer wall for user " + userData);
+			points += OfferPoints;
 			Send("SetUserPoint", points);
 		}
 

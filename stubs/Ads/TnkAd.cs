@@ -1,18 +1,20 @@
-// Stand-in for the Tnk offer-wall plugin (TnkAd; ads stand-in: one point balance, no wall is shown).
+// Stand-in for the Tnk offer-wall plugin (TnkAd; ads stand-in: one point balance; each wall shown is one offer completed).
 using UnityEngine;
 
 namespace TnkAd {
 	public class Plugin {
 		public static Plugin Instance { get; } = new Plugin();
+		const int OfferPoints = 1; // what one completed offer credits (the game's price of a trade)
 		int points;
 		long lastSeqId;
 
-		// Host/tests: credit offer-wall points (what completing an offer would do).
-		public static void AddPoints(int amount) { Instance.points += amount; }
-
 		public void setUserName(string userName) { }
 
-		public void showAdList(string title) { Debug.Log("[TnkAd] offer wall: " + title); }
+		// The player completes one offer on the wall and the network credits its points.
+		public void showAdList(string title) {
+			Debug.Log("[TnkAd] offer wall: " + title);
+			points += OfferPoints;
+		}
 
 		public void queryPoint(string handlerName) { Handler(handlerName)?.onReturnQueryPoint(points); }
 
