@@ -42,6 +42,8 @@ public class AdmobMN : MonoBehaviour {
     /// </summary>
     public void ReadyForAD()
     {
+        // The closed ad is released before the next one is built.
+        if (interstial != null) interstial.Destroy();
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             interstial = new InterstitialAd(_admobIDIphone);

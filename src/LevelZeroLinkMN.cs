@@ -104,11 +104,9 @@ public class LevelZeroLinkMN : MonoBehaviour {
 						www = new WWW(URL, form);
 				}
 				
-				GameData.Instance._startMN.CloseLoading();
-				
-				
-				
 				yield return(www);
+				
+				GameData.Instance._startMN.CloseLoading();
 				
 				
 				Debug.Log (www.error);

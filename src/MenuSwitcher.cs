@@ -214,9 +214,8 @@ public class MenuSwitcher : MonoBehaviour
 		}
 
 		public void CloseGoldStoreMenu(){
-				// Store closes reset time to 1 rather than the skip speed, unlike the item and
-				// quest menus.
-				Time.timeScale = 1f;
+				// Store closes resume at the game's skip speed, like the item and quest menus.
+				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_GoldStore.SetActive(false);
 				GameData.Instance._uiMN._uiState = 0;
 		}		
@@ -232,7 +231,7 @@ public class MenuSwitcher : MonoBehaviour
 		}
 		
 		public void CloseOrbStoreMenu(){
-				Time.timeScale = 1f;
+				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_OrbStore.SetActive(false);
 				GameData.Instance._uiMN._uiState = 0;
 		}	
@@ -248,7 +247,7 @@ public class MenuSwitcher : MonoBehaviour
 		}
 		
 		public void CloseDiaStoreMenu(){
-				Time.timeScale = 1f;
+				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_DiaStore.SetActive(false);
 				GameData.Instance._uiMN._uiState = 0;
 		}
@@ -366,7 +365,7 @@ public class MenuSwitcher : MonoBehaviour
 
 		public void CloseShopObj()
 		{
-				Time.timeScale = 1f;
+				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_shoObj.SetActive(false);
 				GameData.Instance._uiMN._uiState = 0;
 		}

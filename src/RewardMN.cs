@@ -43,6 +43,8 @@ public class RewardMN : MonoBehaviour
     public float _adEffectTimer;
     public float _adEffectTimerLim;
     public float _adEffectTimerFact;
+    // The boost that is counting down (1 gold, 2 damage); _adtypeNum already holds the next offer's choice.
+    int _adEffectNum;
     public List<GameObject> _adEffectObjList = new List<GameObject>();
     public List<GameObject> _adEffectIconList = new List<GameObject>();
     public GameObject _starterKit;
@@ -84,15 +86,15 @@ public class RewardMN : MonoBehaviour
 
                 if (_adEffect)
                 {
-                    // When the boost expires its rate goes back to zero; _adtypeNum 1 is the gold
-                    // boost and 2 the damage boost, indexing the lists at _adtypeNum - 1.
+                    // When the boost expires its rate goes back to zero; _adEffectNum 1 is the gold
+                    // boost and 2 the damage boost, indexing the lists at _adEffectNum - 1.
                     if (_adEffectTimer > _adEffectTimerLim)
                     {
                         _adEffectTimer = 0.0f;
                         _adEffect = false;
 
-                        _adEffectObjList[_adtypeNum - 1].SetActive(false);
-                        switch (_adtypeNum)
+                        _adEffectObjList[_adEffectNum - 1].SetActive(false);
+                        switch (_adEffectNum)
                         {
                             case 1:
                                 GameData.Instance._goldRateForAds = 0.0f;
@@ -107,7 +109,7 @@ public class RewardMN : MonoBehaviour
                         _adEffectTimer += Time.deltaTime;
                         // The icon drains from full to empty, e.g. a 60 s boost gives a factor of
                         // 1/60, so after 30 s the fill is 0.5.
-                        _adEffectIconList[_adtypeNum - 1].GetComponent<UISprite>().fillAmount = 1 - (_adEffectTimer * _adEffectTimerFact);
+                        _adEffectIconList[_adEffectNum - 1].GetComponent<UISprite>().fillAmount = 1 - (_adEffectTimer * _adEffectTimerFact);
                     }
                 }
             }
@@ -186,10 +188,9 @@ public class RewardMN : MonoBehaviour
         // 10 to 49.
         int _rewardValue = (int)(GameData.Instance._gmSt._nowStage * Random.Range(10, 50));
 
-        // The stored amount is multiplied by _s_goldR but the message shows the unmultiplied
-        // value.
+        // The stored amount and the message are both multiplied by _s_goldR.
         GameData.Instance._playerTotalGold += (long)(_rewardValue * GameData.Instance._s_goldR);
-        _rewardMsnStr.text = string.Format(Localization.Get("REWARD_GOLD_MSG"), _rewardValue);
+        _rewardMsnStr.text = string.Format(Localization.Get("REWARD_GOLD_MSG"), (long)(_rewardValue * GameData.Instance._s_goldR));
 
         GameData.Instance._gmSt._uiMN._UILabelList[3].text = string.Format("{0:#,###}", GameData.Instance._playerTotalGold);
         GameData.Instance._gmSt._uiMN._UILabelList[3].GetComponent<TweenScale>().enabled = true;
@@ -204,7 +205,7 @@ public class RewardMN : MonoBehaviour
         GameData.Instance._playerTotalDiamond++;
         _rewardMsnStr.text = string.Format(Localization.Get("REWARD_DIAMOND_MSG"),1);
         GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>();
+        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
 
         Debug.Log("SAVE 27");
         GameData.Instance._serialData.Save();
@@ -354,7 +355,7 @@ public class RewardMN : MonoBehaviour
             case 1:
                 GameData.Instance._playerTotalOrb += _adRewardOrb;
                 GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-                GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+                GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
 
                 GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
                 GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().ResetToBeginning();
@@ -362,7 +363,18 @@ public class RewardMN : MonoBehaviour
 
                 break;
             case 2:
-                _adEffect = true;
+                // A new boost ends the other one still counting down; the orb choice (3) leaves it as it is.
+                if (_adtypeNum != 3)
+                {
+                    if (_adEffect && _adEffectNum != _adtypeNum)
+                    {
+                        _adEffectObjList[_adEffectNum - 1].SetActive(false);
+                        if (_adEffectNum == 1) GameData.Instance._goldRateForAds = 0.0f;
+                        else GameData.Instance._damageRateForAds = 0.0f;
+                    }
+                    _adEffectNum = _adtypeNum;
+                    _adEffect = true;
+                }
 
                 CloseShowAd2();
 
@@ -389,12 +401,9 @@ public class RewardMN : MonoBehaviour
                         GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("GAMEMSG_TXT86"), _adEffectTimerLim);
                         break;
                     case 3:
-                        // The orb choice is not a timed boost, so the countdown is switched off
-                        // again.
-                        _adEffect = false;
                         GameData.Instance._playerTotalOrb += _adRewardOrb;
                         GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-                        GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+                        GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
 
                         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
                         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().ResetToBeginning();
@@ -414,7 +423,7 @@ public class RewardMN : MonoBehaviour
     {
         GameData.Instance._playerTotalDiamond++;
         GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>();
+        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
 
         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().ResetToBeginning();
@@ -614,7 +623,7 @@ public class RewardMN : MonoBehaviour
 
         GameData.Instance._playerTotalOrb += _rewardOrb;
         GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-        GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+        GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
 
         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
         GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("STARTER_ORB_RESULT"), _rewardOrb);
@@ -650,7 +659,7 @@ public class RewardMN : MonoBehaviour
 
         GameData.Instance._playerTotalDiamond += (long)(25 * GameData.Instance._st_diaR);
         GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>();
+        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
 
         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
         GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("STARTER_DIAMOND2_RESULT"), (int)(25 * GameData.Instance._st_diaR));

@@ -297,7 +297,7 @@ public class StartGameMN : MonoBehaviour {
 
 		yield return www;
 
-		if (www.isDone) {
+		if (www.error == null) {
 
 			string _tmpText = www.text;
 
@@ -305,7 +305,8 @@ public class StartGameMN : MonoBehaviour {
 
 			DateTime enteredDate = DateTime.Parse(_tmpText);
 
-			TimeSpan enterTimeSpan = new TimeSpan(enteredDate.Hour, enteredDate.Minute, enteredDate.Second);
+			// Seconds since 2000, so an offline time across midnight or over days counts in full.
+			TimeSpan enterTimeSpan = enteredDate.ToUniversalTime() - new DateTime(2000, 1, 1);
 
 			Debug.Log("GetPublicTimeDateTime " +  enterTimeSpan.TotalSeconds);
 
@@ -347,11 +348,15 @@ public class StartGameMN : MonoBehaviour {
 				Debug.Log("ResetLong " + dateToLong);
 			}
 		}
+		else {
+			// No time service: play starts all the same, with no day check and no offline gold.
+			LoginGift();
+		}
 	}
 
 	public void OfflinePublicTime() {
 
-		string[] _tmpStr1 = DateTime.Today.ToString().Split('/');
+		string[] _tmpStr1 = DateTime.Today.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('/');
 			
 		Debug.Log(_tmpStr1[1]);
 		if (PlayerPrefs.GetString("Today") != _tmpStr1[1].ToString()) {
@@ -720,7 +725,7 @@ public class StartGameMN : MonoBehaviour {
 						Debug.Log(GameData.Instance._appReview);
 						if (Application.platform != RuntimePlatform.Android && GameData.Instance._appReview == true) {
 							//hidden Shop button
-							if (GameData.Instance._startMN.GameVersion == GameData.Instance._gameVersion.ToString()) {
+							if (float.Parse(GameData.Instance._startMN.GameVersion, System.Globalization.CultureInfo.InvariantCulture) == GameData.Instance._gameVersion) {
 								GameData.Instance._uiMN.SetHidden(true);
 							}
 							else {

@@ -299,6 +299,7 @@ public class UIManager : MonoBehaviour
     public void SetMSG(string _str)
     {
         _messageTweenAlpha.enabled = true;
+        _messageTweenAlpha.ResetToBeginning();
         _messageText.text = _str;
     }
 

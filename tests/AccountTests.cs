@@ -26,15 +26,24 @@ public class AccountTests {
 		Assert.Equal(1, D._todayNumLog);
 		Assert.Equal(1, D._dailyRewardHave);
 		Assert.NotEqual(0, D._lastPlayTime);
+
+		// With the time service down play begins all the same; no day is counted.
+		using var q = new PlayScene().NewPlayer();
+		q.Server.Now = () => throw new TimeoutException("no time service");
+		q.Play();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(S._heroPlayers[0].gameObject.activeSelf);
+		Assert.Equal(0, D._todayNumLog);
 	}
 
 	[Fact]
 	public void Start_resumes_the_saved_stage_and_pays_offline_gold() {
 		using var p = new PlayScene().NewPlayer();
 		D._gmSt._nowStage = 5;
-		p.Server.Now = () => DateTime.UtcNow.Date.AddHours(12);
+		DateTime now = DateTime.UtcNow.Date.AddMinutes(30);
+		p.Server.Now = () => now;
 		Localization.Set("GAMEMSG_TXT203", "{0} {1}"); // the away time, the gold
-		D._lastPlayTime = 12 * 3600 - 5430; // away 1 h 30 min 30 s
+		D._lastPlayTime = (int)(now - new DateTime(2000, 1, 1)).TotalSeconds - 5430; // away 1 h 30 min 30 s, since before midnight
 		p.Play();
 		Assert.Equal(5, D._gmSt._nowStage);
 		Assert.True(D._gmSt._goldPopUp.activeSelf);

@@ -256,9 +256,21 @@ public class LabRewardTests {
 		Assert.False(R._adEffectObjList[0].activeSelf);
 		Assert.Equal(0f, D._goldRateForAds);
 		Tap("GetAd");
-		Tap("ShowAd2Dmg");
+		Tap("ShowAd2Gold");
+		Tap("GetAd");
+		Tap("ShowAd2Dmg"); // ends the gold boost
 		Assert.Equal(0.2f, D._damageRateForAds);
 		Assert.True(R._adEffectObjList[1].activeSelf);
+		Assert.Equal(0f, D._goldRateForAds);
+		Assert.False(R._adEffectObjList[0].activeSelf);
+		// Orbs and a diamond offer taken meanwhile: the damage boost still runs out.
+		Tap("GetAd");
+		Tap("ShowAd2Orb");
+		Assert.Equal(22, D._playerTotalOrb);
+		R.GetReward(0);
+		Tap("CloseAdvertisement");
+		Assert.True(p.RunUntil(() => !R._adEffectObjList[1].activeSelf));
+		Assert.Equal(0f, D._damageRateForAds);
 	}
 
 	[Fact]
