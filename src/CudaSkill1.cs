@@ -28,7 +28,7 @@ using UnityEngine;
 			// The unit must have a target before this is called, since the target's position is
 			// read for the direction.
 			_arrow.GetComponent<WeaponArrow>()._dirVec =
-				(_myUnit._target.transform.position - _myArrow.transform.position).normalized;
+				(_myUnit._target.transform.position - _arrow.transform.position).normalized;
 			_arrow.GetComponent<WeaponArrow>()._obj = _myUnit.gameObject;
 			_arrow.GetComponent<WeaponArrow>()._playerST = _myUnit;
 		}

@@ -1232,12 +1232,13 @@ public class ItemSwordMN : MonoBehaviour
 		int _tmpCost = (int)(_itemMN._cost * 1.2f); 
 		if (GameData.Instance._playerTotalOrb >= _tmpCost)
 		{
-			GameData.Instance._playerTotalOrb -= _tmpCost;
-			GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
-			
+			// The orbs are paid only when a wearer absorbs the item.
 			if (_itemMN._myOwer != null)
 			{
+				GameData.Instance._playerTotalOrb -= _tmpCost;
+				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
+				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+				
 				if (_itemMN._equipType != 99)
 				{
 					// The hero keeps three quarters of the item's attack permanently through

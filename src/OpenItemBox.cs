@@ -215,7 +215,7 @@ public class OpenItemBox : MonoBehaviour {
                     // timer runs out in Update.
                     GameData.Instance._playerTotalDiamond -= _diaTmp;
                     GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
-                    GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>();
+                    GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
                     _basicChk = true;
                     _mainText.text = string.Format(Localization.Get("GAMEMSG_TXT35"));
                     _yesBtn.SetActive(false);
@@ -234,7 +234,7 @@ public class OpenItemBox : MonoBehaviour {
                     _openBoxList[_num].SetActive(true);
                     GameData.Instance._playerTotalOrb -= _orbTmp;
                     GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
-                    GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>();
+                    GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
                     _basicChk = true;
                     _mainText.text = string.Format(Localization.Get("GAMEMSG_TXT35"));
                     _yesBtn.SetActive(false);

@@ -120,31 +120,31 @@ public class TutorialClearBTN : MonoBehaviour {
 										// The "#,###" format groups thousands, so 12500 shows as
 										// 12,500. A total of zero formats as an empty string.
 										GameData.Instance._gmSt._uiMN._UILabelList [3].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalGold);
-										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 5:
 					
 										GameData.Instance._playerTotalGold += 2000;
 										GameData.Instance._gmSt._uiMN._UILabelList [3].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalGold);
-										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 6:
 					
 										GameData.Instance._playerTotalGold += 5000;
 										GameData.Instance._gmSt._uiMN._UILabelList [3].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalGold);
-										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 7:
 					
 										GameData.Instance._playerTotalGold += 10000;
 										GameData.Instance._gmSt._uiMN._UILabelList [3].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalGold);
-										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 8:
 					
 										GameData.Instance._playerTotalGold += 100000;
 										GameData.Instance._gmSt._uiMN._UILabelList [3].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalGold);
-										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 9:
 					
@@ -153,98 +153,98 @@ public class TutorialClearBTN : MonoBehaviour {
 										// format on the next line.
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 10:
 					
 										GameData.Instance._playerTotalDiamond += 15;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 11:
 					
 										GameData.Instance._playerTotalDiamond += 20;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 12:
 					
 										GameData.Instance._playerTotalDiamond += 50;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 13:
 					
 										GameData.Instance._playerTotalDiamond += 100;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 14:
 					
 										GameData.Instance._playerTotalDiamond += 10;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 15:
 					
 										GameData.Instance._playerTotalDiamond += 50;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 16:
 					
 										GameData.Instance._playerTotalDiamond += 100;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 17:
 					
 										GameData.Instance._playerTotalDiamond += 1;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 18:
 					
 										GameData.Instance._playerTotalDiamond += 5;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 19:
 					
 										GameData.Instance._playerTotalDiamond += 10;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 20:
 					
 										GameData.Instance._playerTotalDiamond += 10;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 21:
 					
 										GameData.Instance._playerTotalDiamond += 2;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 22:
 					
 										GameData.Instance._playerTotalDiamond += 5;
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
 										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
 										break;
 								}
 				Debug.Log ("SAVE 31");

@@ -103,9 +103,11 @@ public class UIUnitInfo : MonoBehaviour {
 		if (_timerForDraw > 0.2f) {
 			_timerForDraw = 0;
 
-			if (_playerST != null) {
-				StatusNowUI ();		
+			// With no hero on the panel there is nothing to redraw or price.
+			if (_playerST == null) {
+				return;
 			}
+			StatusNowUI ();
 
 			float _tmpValue = 0f;
 			// Base cost per hero number, repeated in StatusNowUI, LvAttackUP and LvHealthPointUP,

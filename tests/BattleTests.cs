@@ -192,6 +192,8 @@ public class BattleTests {
 		float hp = e._charHP;
 		h[1]._target = e.gameObject;
 		h[1].SetSkill();
+		Vector3 aim = PlayScene.Obj("CudaArrow(Clone)").GetComponent<WeaponArrow>()._dirVec; // from Cuda, not the prefab
+		Assert.True(Vector3.Distance((e.transform.position - h[1].transform.position).normalized, aim) < 1e-4f);
 		Assert.True(p.RunUntil(() => e._charHP < hp));
 		Assert.Equal(hp - h[1]._charAT * h[1]._charSkVal1, e._charHP, 2);
 		// 2: YHP's two clones join the heroes for a while.
