@@ -31,7 +31,7 @@ namespace GoogleMobileAds.Api {
 		// Tests: the next LoadAd answers AdFailedToLoad instead of AdLoaded.
 		public static bool FailNextLoad;
 
-		bool loaded, destroyed;
+		bool loaded;
 		public event EventHandler<EventArgs> AdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
 		public event EventHandler<EventArgs> AdOpened;
@@ -46,7 +46,6 @@ namespace GoogleMobileAds.Api {
 			bool fail = FailNextLoad;
 			FailNextLoad = false;
 			SdkCallbacks.Post(() => {
-				if (destroyed) return;
 				if (fail) AdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill (ads stand-in)" });
 				else { loaded = true; AdLoaded?.Invoke(this, EventArgs.Empty); }
 			});
@@ -54,8 +53,8 @@ namespace GoogleMobileAds.Api {
 
 		public bool IsLoaded() => loaded;
 
-		// Releases the ad: it is no longer loaded and answers no load still under way.
-		public void Destroy() { destroyed = true; loaded = false; }
+		// Releases the ad: it can no longer be shown.
+		public void Destroy() { loaded = false; }
 
 		public void Show() {
 			if (!loaded) return;
