@@ -429,8 +429,8 @@ public class BlackSmithMN : MonoBehaviour {
                         GameData.Instance._playerTotalOrb -= _nowPrice;
 
                         //UI 변경
-                        GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-                        GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>();
 
                         _checkMoney = true;
                     }
@@ -445,8 +445,8 @@ public class BlackSmithMN : MonoBehaviour {
                         GameData.Instance._playerTotalDiamond -= _nowPrice;
 
                         //UI 변경
-                        GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-                        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>();
 
                         _checkMoney = true;
 
@@ -623,15 +623,15 @@ public class BlackSmithMN : MonoBehaviour {
                         GameData.Instance._playerTotalOrb += _refundAmount;
 
                         //UI 변경
-                        GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-                        GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>();
                         break;
                     case 5:
                         GameData.Instance._playerTotalDiamond += _refundAmount;
 
                         //UI 변경
-                        GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-                        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>();
                         break;
                 }
              

@@ -149,8 +149,8 @@ public class BossAttackMN : MonoBehaviour
 					// Diamonds are deducted after the hit and label 7 is refreshed. Data is saved
 					// only once the start manager has finished loading.
 					GameData.Instance._playerTotalDiamond -= _skillValue;
-					GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-					GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>();
+					GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+					GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>();
 					
 					Debug.Log("SAVE 2");
 					if(GameData.Instance._startMN._loadingDone)
@@ -190,8 +190,8 @@ public class BossAttackMN : MonoBehaviour
 					// Orbs are deducted, label 6 is refreshed and data is saved every time in this
 					// branch.
 					GameData.Instance._playerTotalOrb -= _skillValue;
-					GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-					GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+					GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+					GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>();
 					
 					Debug.Log("SAVE 1");
 					GameData.Instance._serialData.Save();

@@ -118,8 +118,8 @@ public class GM : MonoBehaviour {
 		SetEnemyPool();
 		ShowStage();
 		_uiMN._UILabelList[3].text = string.Format("{0:#,###}", GameData.Instance._playerTotalGold);
-		_uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-		_uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
+		_uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+		_uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
 		GameData.Instance._admobMN.InitialAdmobBottom();
 	}
 

@@ -220,8 +220,8 @@ public class ItemSlotMN : MonoBehaviour {
 	{
 		GameData.Instance._itemRewardChk[_itemMN._num-1] = 2;
 		GameData.Instance._playerTotalDiamond += 1;
-		GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-		GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 		GameData.Instance._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 		GameData.Instance._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("GAMEMSG_TXT8"),1);
 		GameData.Instance._itmeMN.ItemIconOpen(0);

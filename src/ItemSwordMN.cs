@@ -1236,8 +1236,8 @@ public class ItemSwordMN : MonoBehaviour
 			if (_itemMN._myOwer != null)
 			{
 				GameData.Instance._playerTotalOrb -= _tmpCost;
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>();
 				
 				if (_itemMN._equipType != 99)
 				{

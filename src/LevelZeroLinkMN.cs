@@ -135,8 +135,8 @@ public class LevelZeroLinkMN : MonoBehaviour {
 						GameData.Instance._uiMN.CloseNewBTN();
 						GameData.Instance._playerTotalDiamond = GameData.Instance._playerTotalDiamond +1;
 						
-						GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-						GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled =true;
+						GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+						GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled =true;
 						GameData.Instance._itmeMN._itemMessageBox.transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("GAMEMSG_TXT8"), 1);
 						GameData.Instance._serialData.Save();
 						SetInit();

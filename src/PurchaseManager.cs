@@ -272,8 +272,8 @@ public class PurchaseManager : MonoBehaviour
 
 		GameData.Instance._playerTotalDiamond += _diaVal;
 				
-		GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-		GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 		
 		GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 		GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT38");
@@ -409,8 +409,8 @@ public class PurchaseManager : MonoBehaviour
 
 			GameData.Instance._gmSt._uiMN._UILabelList[3].text = string.Format("{0:#,###}", GameData.Instance._playerTotalGold);
 			GameData.Instance._gmSt._uiMN._UILabelList[3].GetComponent<TweenScale>().enabled = true;
-			GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 
 			GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 			GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT41");
@@ -504,10 +504,10 @@ public class PurchaseManager : MonoBehaviour
 			GameData.Instance._playerTotalDiamond -= _orbVal;
 			GameData.Instance._playerTotalOrb += realPurchaseValue;
 			
-			GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
-			GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 			
 			GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 			GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT44");

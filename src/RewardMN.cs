@@ -204,8 +204,8 @@ public class RewardMN : MonoBehaviour
     {
         GameData.Instance._playerTotalDiamond++;
         _rewardMsnStr.text = string.Format(Localization.Get("REWARD_DIAMOND_MSG"),1);
-        GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 
         Debug.Log("SAVE 27");
         GameData.Instance._serialData.Save();
@@ -354,8 +354,8 @@ public class RewardMN : MonoBehaviour
             // path.
             case 1:
                 GameData.Instance._playerTotalOrb += _adRewardOrb;
-                GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-                GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+                GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+                GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 
                 GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
                 GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().ResetToBeginning();
@@ -402,8 +402,8 @@ public class RewardMN : MonoBehaviour
                         break;
                     case 3:
                         GameData.Instance._playerTotalOrb += _adRewardOrb;
-                        GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-                        GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+                        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 
                         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
                         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().ResetToBeginning();
@@ -422,8 +422,8 @@ public class RewardMN : MonoBehaviour
     public void GetRealDiamonds()
     {
         GameData.Instance._playerTotalDiamond++;
-        GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 
         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().ResetToBeginning();
@@ -622,8 +622,8 @@ public class RewardMN : MonoBehaviour
         int _rewardOrb = (int)(100 * GameData.Instance._st_ortB);
 
         GameData.Instance._playerTotalOrb += _rewardOrb;
-        GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-        GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 
         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
         GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("STARTER_ORB_RESULT"), _rewardOrb);
@@ -658,8 +658,8 @@ public class RewardMN : MonoBehaviour
         GameData.Instance._itmeMN.RewardItem(114, 99999);
 
         GameData.Instance._playerTotalDiamond += (long)(25 * GameData.Instance._st_diaR);
-        GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-        GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 
         GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
         GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("STARTER_DIAMOND2_RESULT"), (int)(25 * GameData.Instance._st_diaR));

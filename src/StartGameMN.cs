@@ -278,8 +278,8 @@ public class StartGameMN : MonoBehaviour {
 		ItemManager _item = GameData.Instance._itmeMN;
 
 		GameData.Instance._playerTotalDiamond += _getDiamond;
-		GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-		GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 
 		GameData.Instance._uiMN.SetMSG(string.Format(Localization.Get("GAMEMSG_TXT8"), _getDiamond));
 
@@ -1233,8 +1233,8 @@ public class StartGameMN : MonoBehaviour {
 
 		case 1:
 			GameData.Instance._playerTotalOrb += value;
-			GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 			_item._itemMessageBox.transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("GAMEMSG_TXT3"), value);
 			_item._itemMessageBox.GetComponent<TweenAlpha>().enabled = true;
 			_item.ItemIconOpen(2);
@@ -1242,8 +1242,8 @@ public class StartGameMN : MonoBehaviour {
 
 		case 2:
 			GameData.Instance._playerTotalDiamond += value;
-			GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 			_item._itemMessageBox.transform.GetChild(0).GetComponent<UILabel>().text = string.Format(Localization.Get("GAMEMSG_TXT8"), value);
 			_item._itemMessageBox.GetComponent<TweenAlpha>().enabled = true;
 			_item.ItemIconOpen(3);
@@ -1507,8 +1507,8 @@ public class StartGameMN : MonoBehaviour {
 			CheckReccomend(true);
 			
 			GameData.Instance._playerTotalDiamond += 10;
-			GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 			
 			GameData.Instance._warningPass = true;
 			GameData.Instance._serialData.Save();

@@ -57,8 +57,8 @@ public class TnkADMN : MonoBehaviour {
 	{
 		// Each successful purchase grants 3 diamonds, matching the reward message below.
 		GameData.Instance._playerTotalDiamond += 3;
-		GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-		GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 		TnkCloseLoading(string.Format(Localization.Get("REWARD_DIAMOND_MSG"),3));
 		GameData.Instance._serialData.Save ();
 

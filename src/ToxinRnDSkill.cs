@@ -573,8 +573,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				_chk = true;
 				GameData.Instance._playerTotalOrb -= _costValue;
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 			}
 			else
 			{
@@ -587,8 +587,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				_chk = true;
 				GameData.Instance._playerTotalDiamond -= _costValue;
-				GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 			}
 			else
 			{
@@ -890,8 +890,8 @@ public class ToxinRnDSkill : MonoBehaviour
 				GameData.Instance._playerTotalOrb -= _wsValue;
 				GameData.Instance._limitedLevel[_wsNum]++;
 				Debug.Log(GameData.Instance._limitedLevel[_wsNum]);
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				// Calling the Set method again recomputes the title, text and the next price from
@@ -910,8 +910,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				GameData.Instance._playerTotalDiamond -= _wsValue;
 				GameData.Instance._limitedLevel[_wsNum]++;
-				GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetSword5();
@@ -928,8 +928,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				GameData.Instance._playerTotalOrb -= _wsValue;
 				GameData.Instance._limitedLevel[_wsNum]++;
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetBow4();
@@ -946,8 +946,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				GameData.Instance._playerTotalDiamond -= _wsValue;
 				GameData.Instance._limitedLevel[_wsNum]++;
-				GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetBow5();
@@ -964,8 +964,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				GameData.Instance._playerTotalOrb -= _wsValue;
 				GameData.Instance._limitedLevel[_wsNum]++;
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetStaff4();
@@ -982,8 +982,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				GameData.Instance._playerTotalDiamond -= _wsValue;
 				GameData.Instance._limitedLevel[_wsNum]++;
-				GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetStaff5();
@@ -1000,8 +1000,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				GameData.Instance._playerTotalOrb -= _wsValue;
 				GameData.Instance._limitedLevel[_wsNum]++;
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetArmor4();
@@ -1018,8 +1018,8 @@ public class ToxinRnDSkill : MonoBehaviour
 			{
 				GameData.Instance._playerTotalDiamond -= _wsValue;
 				GameData.Instance._limitedLevel[_wsNum]++;
-				GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetArmor5();
@@ -1039,8 +1039,8 @@ public class ToxinRnDSkill : MonoBehaviour
 				// The new level value is added to the running total. From level n−1 to n this adds
 				// n, so after levels 1 to 3 the total has grown by 6.
 				GameData.Instance._allbonusAt += GameData.Instance._limitedLevel[_wsNum];
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetAllAttack();
@@ -1067,8 +1067,8 @@ public class ToxinRnDSkill : MonoBehaviour
 				// Adds ten times the new level each time: levels 1 to 3 add 10 + 20 + 30 = 60 in
 				// all.
 				GameData.Instance._allbonusHp += GameData.Instance._limitedLevel[_wsNum] * 10;
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetAllHealth();
@@ -1293,8 +1293,8 @@ public class ToxinRnDSkill : MonoBehaviour
 				GameData.Instance._adsResLevel[_adsNum]++;
 				// Stored level 3 gives 1 + 3 × 0.5 = 2.5.
 				GameData.Instance._goldRateForAdsSave = 1.0f + (GameData.Instance._adsResLevel [_adsNum] * 0.5f);
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetAdsGold();
@@ -1313,8 +1313,8 @@ public class ToxinRnDSkill : MonoBehaviour
 				GameData.Instance._adsResLevel[_adsNum]++;
 				// Stored level 4 gives 2 + 4 × 0.5 = 4.
 				GameData.Instance._bossTimerForAds = 2 + (GameData.Instance._adsResLevel [_adsNum] * 0.5f);
-				GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetAdsBossTimer();
@@ -1332,8 +1332,8 @@ public class ToxinRnDSkill : MonoBehaviour
 				GameData.Instance._playerTotalDiamond -= _adsValue;
 				GameData.Instance._adsResLevel[_adsNum]++;
 				GameData.Instance._damageRateForAdsTimer = 10f + GameData.Instance._adsResLevel [_adsNum];
-				GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[7].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetAdsDmgTimer();
@@ -1352,8 +1352,8 @@ public class ToxinRnDSkill : MonoBehaviour
 				GameData.Instance._adsResLevel[_adsNum]++;
 				// Stored level 5 gives 0.2 + 5 × 0.02 = 0.3.
 				GameData.Instance._damageRateForAdsSave = 0.2f + (GameData.Instance._adsResLevel [_adsNum] * 0.02f);
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString ();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>().enabled = true;
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].GetComponent<TweenAlpha>().enabled = true;
 				GameData.Instance._gmSt._uiMN._UIObjList[2].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT114");
 				SetAdsDmgRate();

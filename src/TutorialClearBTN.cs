@@ -151,100 +151,100 @@ public class TutorialClearBTN : MonoBehaviour {
 										GameData.Instance._playerTotalDiamond += 10;
 										// This ToString text is overwritten at once by the grouped
 										// format on the next line.
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 10:
 					
 										GameData.Instance._playerTotalDiamond += 15;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 11:
 					
 										GameData.Instance._playerTotalDiamond += 20;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 12:
 					
 										GameData.Instance._playerTotalDiamond += 50;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 13:
 					
 										GameData.Instance._playerTotalDiamond += 100;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 14:
 					
 										GameData.Instance._playerTotalDiamond += 10;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 15:
 					
 										GameData.Instance._playerTotalDiamond += 50;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 16:
 					
 										GameData.Instance._playerTotalDiamond += 100;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 17:
 					
 										GameData.Instance._playerTotalDiamond += 1;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 18:
 					
 										GameData.Instance._playerTotalDiamond += 5;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 19:
 					
 										GameData.Instance._playerTotalDiamond += 10;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 20:
 					
 										GameData.Instance._playerTotalDiamond += 10;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 21:
 					
 										GameData.Instance._playerTotalDiamond += 2;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								case 22:
 					
 										GameData.Instance._playerTotalDiamond += 5;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ().enabled = true;
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = string.Format ("{0:#,###}", GameData.Instance._playerTotalDiamond);
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ().enabled = true;
 										break;
 								}
 				Debug.Log ("SAVE 31");

@@ -231,8 +231,8 @@ public class UIButtonMN : MonoBehaviour {
 		if (!_diaChk) {
 						if (GameData.Instance._playerTotalOrb >= _heroCost) {
 								GameData.Instance._playerTotalOrb -= _heroCost;
-								GameData.Instance._gmSt._uiMN._UILabelList [6].text = GameData.Instance._playerTotalOrb.ToString ();
-								GameData.Instance._gmSt._uiMN._UILabelList [6].GetComponent <TweenScale> ();
+								GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString ();
+								GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.orb].GetComponent <TweenScale> ();
 
 								GameData.Instance._gmSt._uiMN._UIObjList [2].GetComponent <TweenAlpha> ().enabled = true;
 								GameData.Instance._gmSt._uiMN._UIObjList [2].transform.GetChild (0).GetComponent <UILabel> ().text = string.Format (Localization.Get ("GAMEMSG_TXT54"), Localization.Get (_name));
@@ -290,8 +290,8 @@ public class UIButtonMN : MonoBehaviour {
 				} else {
 								if (GameData.Instance._playerTotalDiamond >= _heroCost) {
 										GameData.Instance._playerTotalDiamond -= _heroCost;
-										GameData.Instance._gmSt._uiMN._UILabelList [7].text = GameData.Instance._playerTotalDiamond.ToString ();
-										GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent <TweenScale> ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString ();
+										GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent <TweenScale> ();
 
 										GameData.Instance._gmSt._uiMN._UIObjList [2].GetComponent <TweenAlpha> ().enabled = true;
 										GameData.Instance._gmSt._uiMN._UIObjList [2].transform.GetChild (0).GetComponent <UILabel> ().text = string.Format (Localization.Get ("GAMEMSG_TXT54"), Localization.Get (_name));

@@ -92,8 +92,8 @@ public class UnityADS : MonoBehaviour {
 			{
 				_rewardMN._rewardMsgObj.SetActive (true);
 				_rewardMN._rewardMsnStr.text = string.Format(Localization.Get("GAMEMSG_TXT60"));
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>();
 			}
 			break;
 		case ShowResult.Failed:
@@ -107,8 +107,8 @@ public class UnityADS : MonoBehaviour {
 			{
 				_rewardMN._rewardMsgObj.SetActive (true);
 				_rewardMN._rewardMsnStr.text = string.Format(Localization.Get("GAMEMSG_TXT61"));
-				GameData.Instance._gmSt._uiMN._UILabelList[6].text = GameData.Instance._playerTotalOrb.ToString();
-				GameData.Instance._gmSt._uiMN._UILabelList[6].GetComponent<TweenScale>();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+				GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>();
 			}
 			break;
 		}

@@ -28,10 +28,10 @@ public class UserData : MonoBehaviour {
 
 			GameData.Instance._gmSt._uiMN._UILabelList [3].text = string.Format("{0:#,###}", GameData.Instance._playerTotalGold);
 			GameData.Instance._gmSt._uiMN._UILabelList [3].GetComponent<TweenScale> ();
-			GameData.Instance._gmSt._uiMN._UILabelList [6].text = GameData.Instance._playerTotalOrb.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList [6].GetComponent<TweenScale> ();
-			GameData.Instance._gmSt._uiMN._UILabelList[7].text = GameData.Instance._playerTotalDiamond.ToString();
-			GameData.Instance._gmSt._uiMN._UILabelList [7].GetComponent<TweenScale> ();
+			GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
+			GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.orb].GetComponent<TweenScale> ();
+			GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
+			GameData.Instance._gmSt._uiMN._UILabelList [(int)UILabelIndex.diamond].GetComponent<TweenScale> ();
 
 			// The loop runs over the attack-level list and writes the same index into the
 			// health-level list, so that list needs at least as many entries.
