@@ -73,7 +73,7 @@ public class MenuSwitcher : MonoBehaviour
 
 		public void OpenHeroes()
 		{
-				GameData.Instance._uiMN._uiState = 0;
+				GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 				int _index = 0;
 				for (int i=0;i<_menuList.Count; i++)
 				{
@@ -200,7 +200,7 @@ public class MenuSwitcher : MonoBehaviour
 				// this menu.
 				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_ItemMenu.SetActive(false);
-				GameData.Instance._uiMN._uiState = 0;
+				GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 		}
 
 		public void OpenGoldStoreMenu(){
@@ -217,7 +217,7 @@ public class MenuSwitcher : MonoBehaviour
 				// Store closes resume at the game's skip speed, like the item and quest menus.
 				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_GoldStore.SetActive(false);
-				GameData.Instance._uiMN._uiState = 0;
+				GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 		}		
 
 		public void OpenOrbStoreMenu(){
@@ -233,7 +233,7 @@ public class MenuSwitcher : MonoBehaviour
 		public void CloseOrbStoreMenu(){
 				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_OrbStore.SetActive(false);
-				GameData.Instance._uiMN._uiState = 0;
+				GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 		}	
 
 		public void OpenDiaStoreMenu(){
@@ -243,13 +243,13 @@ public class MenuSwitcher : MonoBehaviour
 				_OrbStore.SetActive(false);
 				// Unlike the other store openers, this one leaves the item menu as it is.
 				_questMenu.SetActive(false);				
-				GameData.Instance._uiMN._uiState = 1;
+				GameData.Instance._uiMN._uiState = (int)UINowState.shop;
 		}
 		
 		public void CloseDiaStoreMenu(){
 				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_DiaStore.SetActive(false);
-				GameData.Instance._uiMN._uiState = 0;
+				GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 		}
 		
 				
@@ -269,7 +269,7 @@ public class MenuSwitcher : MonoBehaviour
 		public void CloseQuestMenu(){
 				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_questMenu.SetActive(false);
-				GameData.Instance._uiMN._uiState = 0;
+				GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 		}
 
 
@@ -333,7 +333,7 @@ public class MenuSwitcher : MonoBehaviour
 		{
 				// All four shop tabs use UI state 1 and differ only in the panel index passed to
 				// OpenMenu.
-				GameData.Instance._uiMN._uiState = 1;
+				GameData.Instance._uiMN._uiState = (int)UINowState.shop;
 				Time.timeScale = 0f;
 				_shoObj.SetActive(true);
 				OpenMenu(0);
@@ -341,7 +341,7 @@ public class MenuSwitcher : MonoBehaviour
 
 		public void OpenOrbStore()
 		{
-				GameData.Instance._uiMN._uiState = 1;
+				GameData.Instance._uiMN._uiState = (int)UINowState.shop;
 				Time.timeScale = 0f;
 				_shoObj.SetActive(true);
 				OpenMenu(1);
@@ -349,7 +349,7 @@ public class MenuSwitcher : MonoBehaviour
 		
 		public void OpenGoldStore()
 		{
-				GameData.Instance._uiMN._uiState = 1;
+				GameData.Instance._uiMN._uiState = (int)UINowState.shop;
 				Time.timeScale = 0f;
 				_shoObj.SetActive(true);
 				OpenMenu(2);
@@ -357,7 +357,7 @@ public class MenuSwitcher : MonoBehaviour
 	
 		public void OpenFreeStore()
 		{
-				GameData.Instance._uiMN._uiState = 1;
+				GameData.Instance._uiMN._uiState = (int)UINowState.shop;
 				Time.timeScale = 0f;
 				_shoObj.SetActive(true);
 				OpenMenu(3);
@@ -367,6 +367,6 @@ public class MenuSwitcher : MonoBehaviour
 		{
 				Time.timeScale = GameData.Instance._gmSt._gameSkipSpeed;
 				_shoObj.SetActive(false);
-				GameData.Instance._uiMN._uiState = 0;
+				GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 		}
 }

@@ -644,7 +644,7 @@ public class PurchaseManager : MonoBehaviour
 
 	public void CloseDiaPop()
 	{
-		GameData.Instance._uiMN._uiState = 1;
+		GameData.Instance._uiMN._uiState = (int)UINowState.shop;
 		_diaPop.SetActive(false);
 
 		if(!GameData.Instance._gmSt._menuMN._DiaStore.activeInHierarchy)

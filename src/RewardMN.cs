@@ -324,7 +324,7 @@ public class RewardMN : MonoBehaviour
     {
         Time.timeScale = 1.0f;
         _adPopUp2.SetActive(false);
-        GameData.Instance._uiMN._uiState = 0;
+        GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
     }
 
     public void ShowAdForBoss()
@@ -460,7 +460,7 @@ public class RewardMN : MonoBehaviour
     {
         Time.timeScale = 1.0f;
         _adPopUp.SetActive(false);
-        GameData.Instance._uiMN._uiState = 0;
+        GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
     }
 
     public void GetFreeGold()

@@ -1168,7 +1168,7 @@ public class StartGameMN : MonoBehaviour {
 	public void CloseMSGBox() {
 		Time.timeScale = 1f;
 		_openMssageBox.SetActive(false);
-		GameData.Instance._uiMN._uiState = 0;
+		GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 	}
 
 	public void GetCoupon() {

@@ -497,7 +497,7 @@ public class ToxinRnDSkill : MonoBehaviour
 	//토닉연구소 오브젝트 닫기
 	public void CloseToxinRndCenter()
 	{
-		GameData.Instance._uiMN._uiState = 0;
+		GameData.Instance._uiMN._uiState = (int)UINowState.nothing;
 		Time.timeScale = 1;
 		_toxinRndOpen = false;
 		_toxinRndCenter.SetActive(false);

@@ -87,10 +87,10 @@ public class UIManager : MonoBehaviour
                     // outside 0 to 27 are ignored.
                     switch (_uiState)
                     {
-                        case 0:
+                        case (int)UINowState.nothing:
                             OpenQuitObj();
                             break;
-                        case 1:
+                        case (int)UINowState.shop:
                             GameData.Instance._gmSt._menuMN.CloseShopObj();
                             break;
                         case 2:
@@ -111,7 +111,7 @@ public class UIManager : MonoBehaviour
                         case 7:
                             _topBG.PopUpAbsorbObj();
                             break;
-                        case 8:
+                        case (int)UINowState.sellingBox:
                             _itemPopUp.CloseItemBox();
                             break;
                         case 9:
@@ -127,7 +127,7 @@ public class UIManager : MonoBehaviour
                             // State 12 reopens the heroes screen rather than closing something.
                             GameData.Instance._gmSt._menuMN.OpenHeroes();
                             break;
-                        case 13:
+                        case (int)UINowState.notification:
                             GameData.Instance._noticeMN.CloseNotice();
                             break;
                         case 14:
@@ -211,7 +211,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void CloseQuitObj()
     {
-        _uiState = 0;
+        _uiState = (int)UINowState.nothing;
         Time.timeScale = 1;
         paused = false;
         _quitObj.SetActive(false);
