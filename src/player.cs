@@ -428,14 +428,14 @@ public class player : MonoBehaviour {
 			case PlayerType.Player:
 				// Heroes are kept within x -300..300 and y -60..500 and enemies within y -400..70,
 				// which keeps each side on its half. The clamps reset local z to 0.
-				float fixZ = Mathf.Clamp(this.transform.localPosition.x, -300f, 300f);
+				float fixX = Mathf.Clamp(this.transform.localPosition.x, -300f, 300f);
 				float fixY = Mathf.Clamp(this.transform.localPosition.y, -60f, 500f);
-				this.transform.localPosition = new Vector3(fixZ, fixY,0);
+				this.transform.localPosition = new Vector3(fixX, fixY,0);
 				;break;
 			case PlayerType.Enemy:
-				float fixZZ = Mathf.Clamp(this.transform.localPosition.x, -300f, 300f);
+				float fixXX = Mathf.Clamp(this.transform.localPosition.x, -300f, 300f);
 				float fixYY = Mathf.Clamp(this.transform.localPosition.y, -400f, 70f);
-				this.transform.localPosition = new Vector3(fixZZ, fixYY,0);
+				this.transform.localPosition = new Vector3(fixXX, fixYY,0);
 				;break;
 				
 		}
@@ -539,8 +539,8 @@ public class player : MonoBehaviour {
 						_changeDir = false;
 					}
 				}
-				// Attack starts inside _charAR*0.02 squared, but only stops past _charAR*0.05
-				// (line 656). The gap keeps a unit from flipping between walk and attack at the
+				// Attack starts inside _charAR*0.02 squared, but only stops past _charAR*0.05.
+				// The gap keeps a unit from flipping between walk and attack at the
 				// range edge.
 				if((_target.transform.position - this.transform.position).sqrMagnitude < _charAR * 0.02f)
 				{	
@@ -764,8 +764,7 @@ public class player : MonoBehaviour {
 		}
 		if(_target != null && _target.GetComponent<player>() != null)
 		{
-			GameObject self = this.gameObject;								
-			_target.GetComponent<player>().SetDamage(dmg, self, bash, 1, stun);
+			_target.GetComponent<player>().SetDamage(dmg, this.gameObject, bash, 1, stun);
 		}
 	}
 	public void SetArrowAttack()
@@ -913,10 +912,9 @@ public class player : MonoBehaviour {
 		case(0):
 		   if(_target != null)
 			{
-				GameObject tempOBJ = this.gameObject;
 				// Skill 0 hits for _charSkVal1 times attack and always bashes, with knockback
 				// length _charSkVal2.
-				_target.GetComponent<player>().SetDamage( _charAT * _charSkVal1, tempOBJ, true, _charSkVal2 , false);			
+				_target.GetComponent<player>().SetDamage( _charAT * _charSkVal1, this.gameObject, true, _charSkVal2 , false);			
 				_skillForPlayerOBJ.SetActive(true);	
 				GameData.Instance._gmSt._camTween.enabled = true;
 			}
@@ -1432,14 +1430,14 @@ public class player : MonoBehaviour {
 			
 			if(_change)
 			{
-				bool eth = true;
+				bool searching = true;
 				
 				// When the way ahead is blocked by an ally or obstacle, the unit tries ±10, ±30,
 				// ±40 degrees, then turns around. It takes the first clear ray, and a foe found on
 				// the way becomes the new target.
 				for (int i= 1; i < 8; i++)
 				{
-					if(eth)
+					if(searching)
 					{
 						
 						switch(i)
@@ -1467,27 +1465,27 @@ public class player : MonoBehaviour {
 							break;
 						}
 						
-						Vector3 newstr_tempVec = (Quaternion.AngleAxis(plusAngle, this.transform.forward) * _dirVec).normalized; 
+						Vector3 detourVec = (Quaternion.AngleAxis(plusAngle, this.transform.forward) * _dirVec).normalized; 
 						
-						RaycastHit ethHit;
-						Ray eth_ray = new Ray(new Vector3(this.transform.position.x, this.transform.position.y, -0.01f) , newstr_tempVec);
-						if(Physics.Raycast (eth_ray,out ethHit, _disForFindEnemy * 0.08f ))
+						RaycastHit detourHit;
+						Ray detourRay = new Ray(new Vector3(this.transform.position.x, this.transform.position.y, -0.01f) , detourVec);
+						if(Physics.Raycast (detourRay,out detourHit, _disForFindEnemy * 0.08f ))
 						{
-							if(ethHit.collider.tag == _myEnemyTag)
+							if(detourHit.collider.tag == _myEnemyTag)
 							{
-								_target = ethHit.collider.gameObject;
+								_target = detourHit.collider.gameObject;
 								_dirVec = new Vector3((_target.transform.position - this.transform.position).x, (_target.transform.position - this.transform.position).y, 0).normalized;
 							}
 						}
 						else
 						{
-							eth = false;
+							searching = false;
 							
-							Debug.DrawLine(this.transform.position, this.transform.position + newstr_tempVec * _disForFindEnemy * 0.08f, Color.red);
+							Debug.DrawLine(this.transform.position, this.transform.position + detourVec * _disForFindEnemy * 0.08f, Color.red);
 							// _changeDir holds the detour heading for _timerForChkLim seconds
 							// before the walk state aims straight at the target again.
 							_changeDir = true;
-							_dirVec = newstr_tempVec.normalized;
+							_dirVec = detourVec.normalized;
 						}
 					}
 				}
@@ -1525,13 +1523,13 @@ public class player : MonoBehaviour {
 	{
 		if (_myHeroNum != 999999) {
 		
-			int popLV = GameData.Instance._heroSkillLV[_myHeroNum];
+			int skillLV = GameData.Instance._heroSkillLV[_myHeroNum];
 
 			if(_myHeroNum == 0)
 			{
 				Debug.Log(GameData.Instance._heroSkillLV[0]);
 			}
-			_charSkLV = popLV;
+			_charSkLV = skillLV;
 
 
 
@@ -1542,21 +1540,21 @@ public class player : MonoBehaviour {
 			}
 			// Skill tables are indexed from 0 and levels from 1. A skill level of 0 would index
 			// -1.
-			ToxinRnDSkill.SkillData pop = GameData.Instance._toxinRnDSkillMN._heroSkill[_myHeroNum][popLV -1];
+			ToxinRnDSkill.SkillData skillData = GameData.Instance._toxinRnDSkillMN._heroSkill[_myHeroNum][skillLV -1];
 		
 		
 
-			_charSK = pop._sk;
+			_charSK = skillData._sk;
 			if(_myHeroNum == 0)
 			{
 				Debug.Log(_charSK);
 			}
 			if(_myHeroNum == 0)
 			{
-				Debug.Log(pop._sk);
+				Debug.Log(skillData._sk);
 			}
-			_charSkVal1 = pop._skVal1;
-			_charSkVal2 = pop._skVal2;
+			_charSkVal1 = skillData._skVal1;
+			_charSkVal2 = skillData._skVal2;
 		}
 	}
 	
@@ -1607,7 +1605,7 @@ public class player : MonoBehaviour {
 	
 	public void CalStat()
 	{
-		// HP is restored to the old max before the max is rebuilt, and line 1573 sets it again, so
+		// HP is restored to the old max before the max is rebuilt, and the end of CalStat sets it again, so
 		// every CalStat call fully heals the unit.
 		if (_charHPSave != 0) {
 			_charHP = _charHPSave;	
