@@ -24,126 +24,126 @@ public class SerialData : MonoBehaviour {
 	}
 
 	public void Save () {
-		GameData d = GameData.Instance;
-		if (d._gmSt != null) {
-			_stage = d._gmSt._nowStage;
+		GameData _data = GameData.Instance;
+		if (_data._gmSt != null) {
+			_stage = _data._gmSt._nowStage;
 		}
-		Dictionary<string, object> s = new Dictionary<string, object>();
-		s["_nowStage"] = _stage;
-		s["_playerTotalGold"] = d._playerTotalGold;
-		s["_playerTotalOrb"] = d._playerTotalOrb;
-		s["_playerTotalDiamond"] = d._playerTotalDiamond;
-		s["_maxValueItems"] = d._maxValueItems;
-		s["_totSwordNum"] = d._totSwordNum;
-		s["_totArmorNum"] = d._totArmorNum;
-		s["_freeResetNumber"] = d._freeResetNumber;
-		s["_resetItemNumber"] = d._resetItemNumber;
-		s["_limitedLevel"] = d._limitedLevel;
-		s["_adsResLevel"] = d._adsResLevel;
-		s["_heroSkillLV"] = d._heroSkillLV;
-		s["_heroHaveChk"] = d._heroHaveChk;
-		s["_heroLV"] = d._heroLV;
-		s["_heroAttackLV"] = d._heroAttackLV;
-		s["_heroHelathLV"] = d._heroHelathLV;
-		s["_heroAddAT"] = d._heroAddAT;
-		s["_heroAddHP"] = d._heroAddHP;
-		s["_tutorialChk"] = d._tutorialChk;
-		s["_tutorialChkForReset"] = d._tutorialChkForReset;
-		s["_itemRewardChk"] = d._itemRewardChk;
-		s["_starterKit"] = d._starterKit;
-		s["_mySwordList"] = WriteItems(d._mySwordList);
-		s["_myArmorList"] = WriteItems(d._myArmorList);
-		s["_goldRateForAdsSave"] = d._goldRateForAdsSave;
-		s["_damageRateForAdsSave"] = d._damageRateForAdsSave;
-		s["_damageRateForAdsTimer"] = d._damageRateForAdsTimer;
-		s["_bossTimerForAds"] = d._bossTimerForAds;
-		s["_allbonusAt"] = d._allbonusAt;
-		s["_allbonusHp"] = d._allbonusHp;
-		s["_tickTimerForGold"] = d._tickTimerForGold;
-		s["_lastPlayTime"] = d._lastPlayTime;
-		s["_todayLog"] = d._todayLog;
-		s["_todayNumLog"] = d._todayNumLog;
-		s["_dailyRewardHave"] = d._dailyRewardHave;
+		Dictionary<string, object> _save = new Dictionary<string, object>();
+		_save["_nowStage"] = _stage;
+		_save["_playerTotalGold"] = _data._playerTotalGold;
+		_save["_playerTotalOrb"] = _data._playerTotalOrb;
+		_save["_playerTotalDiamond"] = _data._playerTotalDiamond;
+		_save["_maxValueItems"] = _data._maxValueItems;
+		_save["_totSwordNum"] = _data._totSwordNum;
+		_save["_totArmorNum"] = _data._totArmorNum;
+		_save["_freeResetNumber"] = _data._freeResetNumber;
+		_save["_resetItemNumber"] = _data._resetItemNumber;
+		_save["_limitedLevel"] = _data._limitedLevel;
+		_save["_adsResLevel"] = _data._adsResLevel;
+		_save["_heroSkillLV"] = _data._heroSkillLV;
+		_save["_heroHaveChk"] = _data._heroHaveChk;
+		_save["_heroLV"] = _data._heroLV;
+		_save["_heroAttackLV"] = _data._heroAttackLV;
+		_save["_heroHelathLV"] = _data._heroHelathLV;
+		_save["_heroAddAT"] = _data._heroAddAT;
+		_save["_heroAddHP"] = _data._heroAddHP;
+		_save["_tutorialChk"] = _data._tutorialChk;
+		_save["_tutorialChkForReset"] = _data._tutorialChkForReset;
+		_save["_itemRewardChk"] = _data._itemRewardChk;
+		_save["_starterKit"] = _data._starterKit;
+		_save["_mySwordList"] = WriteItems(_data._mySwordList);
+		_save["_myArmorList"] = WriteItems(_data._myArmorList);
+		_save["_goldRateForAdsSave"] = _data._goldRateForAdsSave;
+		_save["_damageRateForAdsSave"] = _data._damageRateForAdsSave;
+		_save["_damageRateForAdsTimer"] = _data._damageRateForAdsTimer;
+		_save["_bossTimerForAds"] = _data._bossTimerForAds;
+		_save["_allbonusAt"] = _data._allbonusAt;
+		_save["_allbonusHp"] = _data._allbonusHp;
+		_save["_tickTimerForGold"] = _data._tickTimerForGold;
+		_save["_lastPlayTime"] = _data._lastPlayTime;
+		_save["_todayLog"] = _data._todayLog;
+		_save["_todayNumLog"] = _data._todayNumLog;
+		_save["_dailyRewardHave"] = _data._dailyRewardHave;
 
-		string _text = Json.Serialize(s);
+		string _text = Json.Serialize(_save);
 		File.WriteAllText(path, _text);
 		if (PlayerPrefs.GetInt("UseCloud") == 1) {
 			Directory.CreateDirectory(Path.GetDirectoryName(SocialMN.CloudPath));
 			File.WriteAllText(SocialMN.CloudPath, _text);
 		}
-		d._warningPass = false;
+		_data._warningPass = false;
 	}
 
 	// A damaged file throws here; StartGameMN.ReadyToStart reports it.
 	public void Load () {
-		GameData d = GameData.Instance;
+		GameData _data = GameData.Instance;
 		if (File.Exists(path)) {
-			Dictionary<string, object> s = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(path));
-			_stage = Convert.ToInt32(s["_nowStage"]);
-			d._playerTotalGold = Convert.ToInt64(s["_playerTotalGold"]);
-			d._playerTotalOrb = Convert.ToInt64(s["_playerTotalOrb"]);
-			d._playerTotalDiamond = Convert.ToInt64(s["_playerTotalDiamond"]);
-			d._maxValueItems = Convert.ToInt64(s["_maxValueItems"]);
-			d._totSwordNum = Convert.ToInt32(s["_totSwordNum"]);
-			d._totArmorNum = Convert.ToInt32(s["_totArmorNum"]);
-			d._freeResetNumber = Convert.ToInt32(s["_freeResetNumber"]);
-			d._resetItemNumber = Convert.ToInt32(s["_resetItemNumber"]);
-			ReadList(d._limitedLevel, s["_limitedLevel"]);
-			ReadList(d._adsResLevel, s["_adsResLevel"]);
-			ReadList(d._heroSkillLV, s["_heroSkillLV"]);
-			ReadList(d._heroHaveChk, s["_heroHaveChk"]);
-			ReadList(d._heroLV, s["_heroLV"]);
-			ReadList(d._heroAttackLV, s["_heroAttackLV"]);
-			ReadList(d._heroHelathLV, s["_heroHelathLV"]);
-			ReadList(d._heroAddAT, s["_heroAddAT"]);
-			ReadList(d._heroAddHP, s["_heroAddHP"]);
-			ReadList(d._tutorialChk, s["_tutorialChk"]);
-			ReadList(d._tutorialChkForReset, s["_tutorialChkForReset"]);
-			ReadList(d._itemRewardChk, s["_itemRewardChk"]);
-			ReadList(d._starterKit, s["_starterKit"]);
-			ReadItems(d._mySwordList, s["_mySwordList"]);
-			ReadItems(d._myArmorList, s["_myArmorList"]);
-			d._goldRateForAdsSave = Convert.ToSingle(s["_goldRateForAdsSave"]);
-			d._damageRateForAdsSave = Convert.ToSingle(s["_damageRateForAdsSave"]);
-			d._damageRateForAdsTimer = Convert.ToSingle(s["_damageRateForAdsTimer"]);
-			d._bossTimerForAds = Convert.ToSingle(s["_bossTimerForAds"]);
-			d._allbonusAt = Convert.ToSingle(s["_allbonusAt"]);
-			d._allbonusHp = Convert.ToSingle(s["_allbonusHp"]);
-			d._tickTimerForGold = Convert.ToInt64(s["_tickTimerForGold"]);
-			d._lastPlayTime = Convert.ToInt32(s["_lastPlayTime"]);
-			d._todayLog = s["_todayLog"] as string;
-			d._todayNumLog = Convert.ToInt32(s["_todayNumLog"]);
-			d._dailyRewardHave = Convert.ToInt32(s["_dailyRewardHave"]);
+			Dictionary<string, object> _save = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(path));
+			_stage = Convert.ToInt32(_save["_nowStage"]);
+			_data._playerTotalGold = Convert.ToInt64(_save["_playerTotalGold"]);
+			_data._playerTotalOrb = Convert.ToInt64(_save["_playerTotalOrb"]);
+			_data._playerTotalDiamond = Convert.ToInt64(_save["_playerTotalDiamond"]);
+			_data._maxValueItems = Convert.ToInt64(_save["_maxValueItems"]);
+			_data._totSwordNum = Convert.ToInt32(_save["_totSwordNum"]);
+			_data._totArmorNum = Convert.ToInt32(_save["_totArmorNum"]);
+			_data._freeResetNumber = Convert.ToInt32(_save["_freeResetNumber"]);
+			_data._resetItemNumber = Convert.ToInt32(_save["_resetItemNumber"]);
+			ReadList(_data._limitedLevel, _save["_limitedLevel"]);
+			ReadList(_data._adsResLevel, _save["_adsResLevel"]);
+			ReadList(_data._heroSkillLV, _save["_heroSkillLV"]);
+			ReadList(_data._heroHaveChk, _save["_heroHaveChk"]);
+			ReadList(_data._heroLV, _save["_heroLV"]);
+			ReadList(_data._heroAttackLV, _save["_heroAttackLV"]);
+			ReadList(_data._heroHelathLV, _save["_heroHelathLV"]);
+			ReadList(_data._heroAddAT, _save["_heroAddAT"]);
+			ReadList(_data._heroAddHP, _save["_heroAddHP"]);
+			ReadList(_data._tutorialChk, _save["_tutorialChk"]);
+			ReadList(_data._tutorialChkForReset, _save["_tutorialChkForReset"]);
+			ReadList(_data._itemRewardChk, _save["_itemRewardChk"]);
+			ReadList(_data._starterKit, _save["_starterKit"]);
+			ReadItems(_data._mySwordList, _save["_mySwordList"]);
+			ReadItems(_data._myArmorList, _save["_myArmorList"]);
+			_data._goldRateForAdsSave = Convert.ToSingle(_save["_goldRateForAdsSave"]);
+			_data._damageRateForAdsSave = Convert.ToSingle(_save["_damageRateForAdsSave"]);
+			_data._damageRateForAdsTimer = Convert.ToSingle(_save["_damageRateForAdsTimer"]);
+			_data._bossTimerForAds = Convert.ToSingle(_save["_bossTimerForAds"]);
+			_data._allbonusAt = Convert.ToSingle(_save["_allbonusAt"]);
+			_data._allbonusHp = Convert.ToSingle(_save["_allbonusHp"]);
+			_data._tickTimerForGold = Convert.ToInt64(_save["_tickTimerForGold"]);
+			_data._lastPlayTime = Convert.ToInt32(_save["_lastPlayTime"]);
+			_data._todayLog = _save["_todayLog"] as string;
+			_data._todayNumLog = Convert.ToInt32(_save["_todayNumLog"]);
+			_data._dailyRewardHave = Convert.ToInt32(_save["_dailyRewardHave"]);
 		}
-		if (d._gmSt != null) {
-			d._gmSt._nowStage = _stage;
+		if (_data._gmSt != null) {
+			_data._gmSt._nowStage = _stage;
 		}
 
 		// Hero levels live on the heroes; GameData's lists follow them.
-		foreach (player p in d._startMN._heroPlayers) {
-			p._charLV = d._heroLV[p._myHeroNum];
-			p._charAtLV = d._heroAttackLV[p._myHeroNum];
-			p._charHpLV = d._heroHelathLV[p._myHeroNum];
+		foreach (player p in _data._startMN._heroPlayers) {
+			p._charLV = _data._heroLV[p._myHeroNum];
+			p._charAtLV = _data._heroAttackLV[p._myHeroNum];
+			p._charHpLV = _data._heroHelathLV[p._myHeroNum];
 		}
 		// Owned heroes as on purchase (UIButtonMN.BuyThisObjProcess): button unlocked, hero active.
 		foreach (GameObject o in _heroUIList) {
 			UIButtonMN b = o.GetComponent<UIButtonMN>();
-			if (!b._purchased && d._heroHaveChk[b._num] != 0) {
+			if (!b._purchased && _data._heroHaveChk[b._num] != 0) {
 				b.OpenLockUI();
 				b._playerSt.gameObject.SetActive(true);
 			}
 		}
 
-		if (d._itmeMN != null) {
-			while (d._itemRewardChk.Count < d._itmeMN._ItemSourceList.Count) {
-				d._itemRewardChk.Add(0);
+		if (_data._itmeMN != null) {
+			while (_data._itemRewardChk.Count < _data._itmeMN._ItemSourceList.Count) {
+				_data._itemRewardChk.Add(0);
 			}
-			LoadItems(d._mySwordList, d._itmeMN._itemParentAT, 0);
-			LoadItems(d._myArmorList, d._itmeMN._itemParentHP, 1);
-			d._itmeMN.SetItemSlots();
+			LoadItems(_data._mySwordList, _data._itmeMN._itemParentAT, 0);
+			LoadItems(_data._myArmorList, _data._itmeMN._itemParentHP, 1);
+			_data._itmeMN.SetItemSlots();
 		}
 
-		d._startMN.LoadingDoneStart();
+		_data._startMN.LoadingDoneStart();
 	}
 
 	// Makes the item objects of one saved list and puts each worn item back on its hero.

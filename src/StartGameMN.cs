@@ -275,8 +275,6 @@ public class StartGameMN : MonoBehaviour {
 			_getDiamond = 3;
 		}
 
-		ItemManager _item = GameData.Instance._itmeMN;
-
 		GameData.Instance._playerTotalDiamond += _getDiamond;
 		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
 		GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
@@ -319,12 +317,12 @@ public class StartGameMN : MonoBehaviour {
 			
 
 			//todayCheck
-			string[] _tmpStr1 = (_tmpText.Split('T'));
+			string[] _dateAndTime = (_tmpText.Split('T'));
 
-			string[] _tmpStr2 = _tmpStr1[0].Split('-');
+			string[] _dateParts = _dateAndTime[0].Split('-');
 
-			if (_tmpStr2.Length > 0) {
-				string _tmpToday = _tmpStr2[2].ToString();
+			if (_dateParts.Length > 0) {
+				string _tmpToday = _dateParts[2].ToString();
 				Debug.Log(_tmpToday);
 				if (GameData.Instance._todayLog != _tmpToday) {
 						GameData.Instance._todayLog = _tmpToday;
@@ -356,12 +354,12 @@ public class StartGameMN : MonoBehaviour {
 
 	public void OfflinePublicTime() {
 
-		string[] _tmpStr1 = DateTime.Today.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('/');
+		string[] _dateParts = DateTime.Today.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('/');
 			
-		Debug.Log(_tmpStr1[1]);
-		if (PlayerPrefs.GetString("Today") != _tmpStr1[1].ToString()) {
+		Debug.Log(_dateParts[1]);
+		if (PlayerPrefs.GetString("Today") != _dateParts[1].ToString()) {
 			Debug.Log("Daily Reward");
-			PlayerPrefs.SetString("Today" ,_tmpStr1[1].ToString());
+			PlayerPrefs.SetString("Today" ,_dateParts[1].ToString());
 
 			Debug.Log(PlayerPrefs.GetInt("TodayNum"));
 
@@ -527,9 +525,7 @@ public class StartGameMN : MonoBehaviour {
 
 	public IEnumerator GetUnitInfo() {
 		_loadingMSG.text = Localization.Get("GAMEMSG_TXT50");
-		string sendURL = _sendURL;
-
-		WWW www = new WWW(sendURL);
+		WWW www = new WWW(_sendURL);
 		yield return www;
 		if (www.isDone) {
 			if (www.error == null) {
@@ -539,32 +535,32 @@ public class StartGameMN : MonoBehaviour {
 				GameData.Instance._unitInfoList.Clear();
 
 
-				List<object> _tmp1 = Json.Deserialize(www.text) as List<object>;
+				List<object> _unitRows = Json.Deserialize(www.text) as List<object>;
 
-				if (_tmp1.Count > 0) {
-					for (int i = 0 ; i < _tmp1.Count ; i++) {
-						Dictionary<string,object> _tmp2 = _tmp1[i] as Dictionary<string,object>;
+				if (_unitRows.Count > 0) {
+					for (int i = 0 ; i < _unitRows.Count ; i++) {
+						Dictionary<string,object> _unitRow = _unitRows[i] as Dictionary<string,object>;
 
 						GameData.UnitData _newUnitData = new GameData.UnitData();
 
-						_newUnitData._number = Convert.ToInt32(_tmp2["number"].ToString());
-						_newUnitData._name = _tmp2["name"].ToString();
-						_newUnitData._class = _tmp2["class"].ToString();
-						_newUnitData._hp = float.Parse(_tmp2["hp"].ToString());
-						_newUnitData._at = float.Parse(_tmp2["at"].ToString());
-						_newUnitData._as = float.Parse(_tmp2["as"].ToString());
-						_newUnitData._ar = float.Parse(_tmp2["ar"].ToString());
-						_newUnitData._mv = float.Parse(_tmp2["mv"].ToString());
-						_newUnitData._cr = float.Parse(_tmp2["cr"].ToString());
-						_newUnitData._ba = float.Parse(_tmp2["ba"].ToString());
-						_newUnitData._st = float.Parse(_tmp2["st"].ToString());
-						_newUnitData._dg = float.Parse(_tmp2["dg"].ToString());
-						_newUnitData._ect1 = float.Parse(_tmp2["ect1"].ToString());
-						_newUnitData._ect2 = float.Parse(_tmp2["ect2"].ToString());
-						_newUnitData._ect3 = float.Parse(_tmp2["ect3"].ToString());
-						_newUnitData._ect4 = float.Parse(_tmp2["ect4"].ToString());
-						_newUnitData._ect5 = float.Parse(_tmp2["ect5"].ToString());
-						_newUnitData._ect6 = float.Parse(_tmp2["ect6"].ToString());
+						_newUnitData._number = Convert.ToInt32(_unitRow["number"].ToString());
+						_newUnitData._name = _unitRow["name"].ToString();
+						_newUnitData._class = _unitRow["class"].ToString();
+						_newUnitData._hp = float.Parse(_unitRow["hp"].ToString());
+						_newUnitData._at = float.Parse(_unitRow["at"].ToString());
+						_newUnitData._as = float.Parse(_unitRow["as"].ToString());
+						_newUnitData._ar = float.Parse(_unitRow["ar"].ToString());
+						_newUnitData._mv = float.Parse(_unitRow["mv"].ToString());
+						_newUnitData._cr = float.Parse(_unitRow["cr"].ToString());
+						_newUnitData._ba = float.Parse(_unitRow["ba"].ToString());
+						_newUnitData._st = float.Parse(_unitRow["st"].ToString());
+						_newUnitData._dg = float.Parse(_unitRow["dg"].ToString());
+						_newUnitData._ect1 = float.Parse(_unitRow["ect1"].ToString());
+						_newUnitData._ect2 = float.Parse(_unitRow["ect2"].ToString());
+						_newUnitData._ect3 = float.Parse(_unitRow["ect3"].ToString());
+						_newUnitData._ect4 = float.Parse(_unitRow["ect4"].ToString());
+						_newUnitData._ect5 = float.Parse(_unitRow["ect5"].ToString());
+						_newUnitData._ect6 = float.Parse(_unitRow["ect6"].ToString());
 
 						GameData.Instance._unitInfoList.Add(_newUnitData._number , _newUnitData);
 					}
@@ -691,19 +687,17 @@ public class StartGameMN : MonoBehaviour {
 	//Check GameData
 
 	public IEnumerator GetRateInfo() {
-		string sendURL = _GameDataURL;
-
-		WWW www = new WWW(sendURL);
+		WWW www = new WWW(_GameDataURL);
 		yield return www;
 		if (www.isDone) {
 			if (www.error == null) {
 				Debug.Log(www.text);
 
-				List<object> _tmp1 = Json.Deserialize(www.text) as List<object>;
+				List<object> _rateRows = Json.Deserialize(www.text) as List<object>;
 
-				if (_tmp1.Count > 0) {
-					for (int i = 0 ; i < _tmp1.Count ; i++) {
-						Dictionary<string,object> _gameDataChk = _tmp1[i] as Dictionary<string,object>;
+				if (_rateRows.Count > 0) {
+					for (int i = 0 ; i < _rateRows.Count ; i++) {
+						Dictionary<string,object> _gameDataChk = _rateRows[i] as Dictionary<string,object>;
 
 						GameData.Instance._diaR = float.Parse(_gameDataChk["diaR"].ToString());
 						GameData.Instance._goldR = float.Parse(_gameDataChk["goldR"].ToString());
@@ -1251,8 +1245,7 @@ public class StartGameMN : MonoBehaviour {
 
 		case 3:
 			_item._logUse = true;
-			int _valuesWhat = (int)value;
-			_item.RewardItem(_valuesWhat , 99999);
+			_item.RewardItem((int)value , 99999);
 			_item._itemMessageBox.GetComponent<TweenAlpha>().enabled = true;
 			break;
 		}
@@ -1286,14 +1279,14 @@ public class StartGameMN : MonoBehaviour {
 	void CallbackRewardMsg(string result) {
 		CloseLoading();
 		Debug.Log("reward Count  : " + result);
-		List<object> _tmp1 = Json.Deserialize(result) as List<object>;
-		if (_tmp1.Count > 0) {
-			for (int i = 0 ; i < _tmp1.Count ; i++) {
-				Dictionary<string,object> _tmp2 = _tmp1[i] as Dictionary<string,object>;
-				Debug.Log(_tmp2.Count);
-				int _rewardCode = Convert.ToInt32(_tmp2["rewardCode"]);
-				long _count = Convert.ToInt64(_tmp2["count"]);
-				int _tmp_index = Convert.ToInt32(_tmp2["index"]);
+		List<object> _rewardRows = Json.Deserialize(result) as List<object>;
+		if (_rewardRows.Count > 0) {
+			for (int i = 0 ; i < _rewardRows.Count ; i++) {
+				Dictionary<string,object> _rewardRow = _rewardRows[i] as Dictionary<string,object>;
+				Debug.Log(_rewardRow.Count);
+				int _rewardCode = Convert.ToInt32(_rewardRow["rewardCode"]);
+				long _count = Convert.ToInt64(_rewardRow["count"]);
+				int _tmp_index = Convert.ToInt32(_rewardRow["index"]);
 
 				GameObject _obj = Instantiate(_rewardPrefab);
 				_obj.transform.parent = _rewardMsgPool;
@@ -1314,8 +1307,7 @@ public class StartGameMN : MonoBehaviour {
 					_info._label.text = string.Format("{0} DIA" , _count);
 					break;
 				case 3:
-					int _tmpPoint = (int)_count;
-					ItemSwordItem _itemInfo = GameData.Instance._itmeMN._ItemSourceList[_tmpPoint].GetComponent<ItemSwordItem>();
+					ItemSwordItem _itemInfo = GameData.Instance._itmeMN._ItemSourceList[(int)_count].GetComponent<ItemSwordItem>();
 					string _name = Localization.Get(_itemInfo._name);
 					_info._label.text = string.Format("{0} ITEM" , _name);
 					break;
