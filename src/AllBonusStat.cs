@@ -33,7 +33,7 @@ public class AllBonusStat : MonoBehaviour {
 						string.Format("{0:#,###}", GameData.Instance._playerTotalGold);
 			GameData.Instance._gmSt._uiMN._UILabelList[3].GetComponent<TweenScale>().enabled = true;
 			GameData.Instance._gmSt._uiMN._UILabelList[2].text =
-						(string)"ALL HEROS'S AT IS UPGRADE";
+						"ALL HEROS'S AT IS UPGRADE";
 			GameData.Instance._gmSt._uiMN._UILabelList[2].GetComponent<TweenAlpha>().enabled = true;
 			// The level rises before the labels refresh, so they show the price and levels of the
 			// next purchase.
@@ -51,7 +51,7 @@ public class AllBonusStat : MonoBehaviour {
 		}else{
 			// When gold is short, nothing is spent or changed; only the message is shown.
 			GameData.Instance._gmSt._uiMN._UILabelList[2].text =
-				(string)"YOU NEED MORE GOLDS";
+				"YOU NEED MORE GOLDS";
 			GameData.Instance._gmSt._uiMN._UILabelList[2].GetComponent<TweenAlpha>().enabled = true;
 		}
 	}
@@ -65,7 +65,7 @@ public class AllBonusStat : MonoBehaviour {
 						string.Format("{0:#,###}", GameData.Instance._playerTotalGold);
 			GameData.Instance._gmSt._uiMN._UILabelList[3].GetComponent<TweenScale>().enabled = true;
 			GameData.Instance._gmSt._uiMN._UILabelList[2].text =
-					(string)"ALL HERO'S HP IS UPGRADE";
+					"ALL HERO'S HP IS UPGRADE";
 			GameData.Instance._gmSt._uiMN._UILabelList[2].GetComponent<TweenAlpha>().enabled = true;
 			_mylv++;
 			GameData.Instance._allbonusHp+=1;
@@ -80,7 +80,7 @@ public class AllBonusStat : MonoBehaviour {
 
 		}else{
 			GameData.Instance._gmSt._uiMN._UILabelList[2].text =
-				(string)"YOU NEED MORE GOLDS";
+				"YOU NEED MORE GOLDS";
 			GameData.Instance._gmSt._uiMN._UILabelList[2].GetComponent<TweenAlpha>().enabled = true;
 		}
 	}

@@ -114,7 +114,7 @@ public class BlackSmithMN : MonoBehaviour {
 
         // This flag becomes true only when building the list throws. The view is then closed and
         // an error message is shown instead of the list.
-        bool _resetSucess = false;
+        bool _resetFailed = false;
 
         try
         {
@@ -122,14 +122,14 @@ public class BlackSmithMN : MonoBehaviour {
         }
         catch(Exception e)
         {
-            _resetSucess = true;
+            _resetFailed = true;
             Debug.Log(e);
         }
         finally
         {
             GameData.Instance._startMN.CloseLoading();
 
-            if(_resetSucess == false)
+            if(_resetFailed == false)
             {
                 PopUpItemView();
             }
@@ -546,8 +546,7 @@ public class BlackSmithMN : MonoBehaviour {
         _processBarObj.fillAmount = 0;
 
         _blackSmithEff.SetActive(true);
-        ParticleSystem _ps = _blackSmithEff.GetComponent<ParticleSystem>();
-        _ps.Play();
+        _blackSmithEff.GetComponent<ParticleSystem>().Play();
 
         //능력치가 올랐는지 내려갔는지 체크
         if(_resetItemMN._costValue > _resetCostSave)
@@ -702,9 +701,7 @@ public class BlackSmithMN : MonoBehaviour {
             _addTxt = string.Format(Localization.Get("GAMEMSG_TXT25"), _addTxt, ((_itemMN._addAHP * 100).ToString("N0")));
         }
 
-        string _desText = string.Format(Localization.Get("GAMEMSG_TXT218"), _addTxt);
-
-        _resetAfterTxt.text = _desText;
+        _resetAfterTxt.text = string.Format(Localization.Get("GAMEMSG_TXT218"), _addTxt);
 
         //라벨에 표시
         _doneEff.SetActive(true);

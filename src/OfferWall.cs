@@ -69,7 +69,7 @@ public class OfferWall : MonoBehaviour {
     {
         GameData.Instance._playerTotalDiamond += 3;
         GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
-        (GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>() as TweenScale).enabled = true;
+        GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
         GameData.Instance._startMN.CloseLoading();
         GameData.Instance._uiMN.SetMSG(string.Format(Localization.Get("REWARD_DIAMOND_MSG"), 3));
         GameData.Instance._serialData.Save();

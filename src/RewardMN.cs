@@ -127,18 +127,17 @@ public class RewardMN : MonoBehaviour
     /// </summary>
     public void SetRewardRndValue()
     {
-        bool _chk = false;
+        bool _adReady = false;
         if (GameData.Instance._admobMN.interstial.IsLoaded() || UnityEngine.Advertisements.Advertisement.IsReady("rewardedVideo"))
         {
-            _chk = true;
+            _adReady = true;
         }
 
-        if (_chk)
+        if (_adReady)
         {
             _eventOBJ.SetActive(true);
 
-            float _rndValue = Random.Range(_timerForBasicRewardMinLim, _timerForBasicRewardMaxLim);
-            _timerForBasicRewardLim = _rndValue;
+            _timerForBasicRewardLim = Random.Range(_timerForBasicRewardMinLim, _timerForBasicRewardMaxLim);
 
             // The integer overload excludes the maximum, so this yields only 0 or 1.
             _basicRewardNum = Random.Range(0, 2);
@@ -186,7 +185,7 @@ public class RewardMN : MonoBehaviour
         _rewardGoldEff.SetActive(true);
         // Gold scales with stage, e.g. stage 20 with a roll of 30 gives 600; the integer roll is
         // 10 to 49.
-        int _rewardValue = (int)(GameData.Instance._gmSt._nowStage * Random.Range(10, 50));
+        int _rewardValue = GameData.Instance._gmSt._nowStage * Random.Range(10, 50);
 
         // The stored amount and the message are both multiplied by _s_goldR.
         GameData.Instance._playerTotalGold += (long)(_rewardValue * GameData.Instance._s_goldR);
