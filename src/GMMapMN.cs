@@ -22,8 +22,8 @@ public class GMMapMN : MonoBehaviour {
 			_move = false;
 			GM gm = GameData.Instance._gmSt;
 			int area = 0;
-			foreach (int b in gm._stageMN._bossStage) {
-				if (gm._nowStage > b) {
+			foreach (int bossStage in gm._stageMN._bossStage) {
+				if (gm._nowStage > bossStage) {
 					area++;
 				}
 			}

@@ -75,14 +75,14 @@ public class ItemManager : MonoBehaviour {
 	/// <summary>The collection after a load: each slot gets a picture of its item and shows it (SetValue); slots already shown refresh their reward button.</summary>
 	public void SetItemSlots() {
 		for (int i = 0; i < _itemSlotList.Count; i++) {
-			ItemSlotMN s = _itemSlotList[i];
-			if (s._itemMN == null) {
-				s._icon = Instantiate(_ItemSourceList[i]);
-				s._itemMN = s._icon.GetComponent<ItemSwordItem>();
-				s.SetValue();
+			ItemSlotMN slot = _itemSlotList[i];
+			if (slot._itemMN == null) {
+				slot._icon = Instantiate(_ItemSourceList[i]);
+				slot._itemMN = slot._icon.GetComponent<ItemSwordItem>();
+				slot.SetValue();
 			}
 			else {
-				s.SlotChkBtn();
+				slot.SlotChkBtn();
 			}
 		}
 	}
@@ -101,11 +101,11 @@ public class ItemManager : MonoBehaviour {
 	/// _owner (99999 = nobody) equips it on that hero at once.
 	/// </summary>
 	public void RewardItem(int _index, int _owner) {
-		GameData d = GameData.Instance;
+		GameData data = GameData.Instance;
 		GameObject obj = Instantiate(_ItemSourceList[_index]);
 		ItemSwordItem item = obj.GetComponent<ItemSwordItem>();
 		bool armor = item._equipType == 99;
-		List<GameData._myItem> list = armor ? d._myArmorList : d._mySwordList;
+		List<GameData._myItem> list = armor ? data._myArmorList : data._mySwordList;
 		Transform parent = armor ? _itemParentHP : _itemParentAT;
 		obj.transform.parent = parent;
 		obj.transform.localScale = new Vector3(1, 1, 1);
@@ -114,31 +114,31 @@ public class ItemManager : MonoBehaviour {
 		item._lv = 1;
 		item._order = list.Count;
 
-		GameData._myItem m = new GameData._myItem();
-		m._num = _index;
-		m._lv = 1;
-		m._at = item._at;
-		m._hp = item._hp;
-		m._addBA = item._addBA; m._addCR = item._addCR; m._addST = item._addST; m._addAAT = item._addAAT; m._addAS = item._addAS;
-		m._addAR = item._addAR; m._addDF = item._addDF; m._addMF = item._addMF; m._addDG = item._addDG; m._addAHP = item._addAHP;
-		m._order = item._order;
-		m._myOwnerNum = 99999;
-		list.Add(m);
+		GameData._myItem entry = new GameData._myItem();
+		entry._num = _index;
+		entry._lv = 1;
+		entry._at = item._at;
+		entry._hp = item._hp;
+		entry._addBA = item._addBA; entry._addCR = item._addCR; entry._addST = item._addST; entry._addAAT = item._addAAT; entry._addAS = item._addAS;
+		entry._addAR = item._addAR; entry._addDF = item._addDF; entry._addMF = item._addMF; entry._addDG = item._addDG; entry._addAHP = item._addAHP;
+		entry._order = item._order;
+		entry._myOwnerNum = 99999;
+		list.Add(entry);
 
 		if (armor) {
-			d._totArmorNum++;
-			_itemNumber.text = d._totArmorNum.ToString();
+			data._totArmorNum++;
+			_itemNumber.text = data._totArmorNum.ToString();
 		}
 		else {
-			d._totSwordNum++;
-			_itemNumber.text = d._totSwordNum.ToString();
+			data._totSwordNum++;
+			_itemNumber.text = data._totSwordNum.ToString();
 		}
-		if (d._itemRewardChk[_index] == 0) {
-			d._itemRewardChk[_index] = 1;
+		if (data._itemRewardChk[_index] == 0) {
+			data._itemRewardChk[_index] = 1;
 			_itemSlotList[_index].SlotChkBtn();
 		}
 		if (_owner != 99999) {
-			foreach (player p in d._startMN._heroPlayers) {
+			foreach (player p in data._startMN._heroPlayers) {
 				if (p._myHeroNum == _owner) {
 					Equip(p, item, list);
 				}
@@ -184,9 +184,9 @@ public class ItemManager : MonoBehaviour {
 		if (p != null) {
 			item.transform.GetChild(2).GetChild(1).GetComponent<UILabel>().text = p.name;
 		}
-		GameData._myItem m = list[item._order];
-		m._myOwnerNum = p != null ? p._myHeroNum : 99999;
-		list[item._order] = m;
+		GameData._myItem entry = list[item._order];
+		entry._myOwnerNum = p != null ? p._myHeroNum : 99999;
+		list[item._order] = entry;
 	}
 
 	// OpenItemBox has taken the price and closed its popup: the item is given and shown, time and the

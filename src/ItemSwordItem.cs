@@ -42,46 +42,46 @@ public class ItemSwordItem : MonoBehaviour {
 
 	/// <summary>Shows this item in the detail panel, with the buttons and panels its state allows.</summary>
 	public void SetItem() {
-		ItemSwordMN v = GameData.Instance._itmeMN._itemSwordMN;
-		v._itemMN = this;
-		v._nowSelected = _num;
-		v._type = _equipType == 99 ? 1 : 0;
-		v._Selected = gameObject;
-		v._lvBtn.GetComponent<BoxCollider>().enabled = true;
+		ItemSwordMN panel = GameData.Instance._itmeMN._itemSwordMN;
+		panel._itemMN = this;
+		panel._nowSelected = _num;
+		panel._type = _equipType == 99 ? 1 : 0;
+		panel._Selected = gameObject;
+		panel._lvBtn.GetComponent<BoxCollider>().enabled = true;
 
-		v._name.text = Localization.Get(_name);
+		panel._name.text = Localization.Get(_name);
 		if (_equipType == 99) {
-			v._grade.text = string.Format(Localization.Get("GAMEMSG_TXT16"), string.Empty, _hp.ToString("N1"));
+			panel._grade.text = string.Format(Localization.Get("GAMEMSG_TXT16"), string.Empty, _hp.ToString("N1"));
 		}
 		else {
-			v._grade.text = string.Format(Localization.Get("GAMEMSG_TXT15"), string.Empty, _at.ToString("N1"));
+			panel._grade.text = string.Format(Localization.Get("GAMEMSG_TXT15"), string.Empty, _at.ToString("N1"));
 		}
-		v._lv.text = string.Format(Localization.Get("GAMEMSG_TXT10"), _lv);
-		string t = string.Empty;
-		t = Line(t, "GAMEMSG_TXT17", _addBA * 100, "N0");
-		t = Line(t, "GAMEMSG_TXT18", _addCR * 100, "N0");
-		t = Line(t, "GAMEMSG_TXT19", _addST * 100, "N0");
-		t = Line(t, "GAMEMSG_TXT20", _addAAT * 100, "N0");
-		t = Line(t, "GAMEMSG_TXT21", _addAS * 100, "N1");
-		t = Line(t, "GAMEMSG_TXT22", _addDF, "N0");
-		t = Line(t, "GAMEMSG_TXT23", _addMF * 100, "N0");
-		t = Line(t, "GAMEMSG_TXT24", _addDG * 100, "N0");
-		t = Line(t, "GAMEMSG_TXT25", _addAHP * 100, "N0");
-		v._value.text = t;
-		v._lvCost.text = string.Format("{0:#,###}", _costValue);
-		v.SetItemValue(_costValue);
+		panel._lv.text = string.Format(Localization.Get("GAMEMSG_TXT10"), _lv);
+		string text = string.Empty;
+		text = Line(text, "GAMEMSG_TXT17", _addBA * 100, "N0");
+		text = Line(text, "GAMEMSG_TXT18", _addCR * 100, "N0");
+		text = Line(text, "GAMEMSG_TXT19", _addST * 100, "N0");
+		text = Line(text, "GAMEMSG_TXT20", _addAAT * 100, "N0");
+		text = Line(text, "GAMEMSG_TXT21", _addAS * 100, "N1");
+		text = Line(text, "GAMEMSG_TXT22", _addDF, "N0");
+		text = Line(text, "GAMEMSG_TXT23", _addMF * 100, "N0");
+		text = Line(text, "GAMEMSG_TXT24", _addDG * 100, "N0");
+		text = Line(text, "GAMEMSG_TXT25", _addAHP * 100, "N0");
+		panel._value.text = text;
+		panel._lvCost.text = string.Format("{0:#,###}", _costValue);
+		panel.SetItemValue(_costValue);
 		long sell = _lv > 1 ? (long)(_costValue * (_lv - 1) * GameData.Instance._itemSellPrice) : _costValue;
-		v._sellValue.text = string.Format("{0:#,###}", sell);
+		panel._sellValue.text = string.Format("{0:#,###}", sell);
 
-		for (int i = 0; i < v._itemList.Count; i++) {
-			v._itemList[i].SetActive(i == _num - 1);
+		for (int i = 0; i < panel._itemList.Count; i++) {
+			panel._itemList[i].SetActive(i == _num - 1);
 		}
-		for (int i = 0; i < v._starList.Count; i++) {
-			v._starList[i].SetActive(i < _grade);
+		for (int i = 0; i < panel._starList.Count; i++) {
+			panel._starList[i].SetActive(i < _grade);
 		}
-		v._sellBTN.SetActive(true);
-		v._equipBTN.SetActive(_myOwer == null);
-		v._clearBTN.SetActive(_myOwer != null);
+		panel._sellBTN.SetActive(true);
+		panel._equipBTN.SetActive(_myOwer == null);
+		panel._clearBTN.SetActive(_myOwer != null);
 
 		// Level cap as in ItemSwordMN.ItemUpgrade: 30, plus the lab's extension for grades 4 and 5.
 		int cap = 30;
@@ -89,11 +89,11 @@ public class ItemSwordItem : MonoBehaviour {
 			cap += GameData.Instance._limitedLevel[(_equipType == 99 ? 3 : _equipType) * 2 + _grade - 4] * 10;
 		}
 		bool absorb = _grade < 4 && _myOwer != null;
-		v._lvItems.SetActive(_lv < cap);
-		v._maxItems.SetActive(_lv >= cap && absorb);
-		v._maxValue.text = ((int)(_cost * 1.2f)).ToString("N0");
-		v._lvItems.transform.parent.gameObject.SetActive(_lv < cap || absorb);
-		v.CheckHiddenStatus();
+		panel._lvItems.SetActive(_lv < cap);
+		panel._maxItems.SetActive(_lv >= cap && absorb);
+		panel._maxValue.text = ((int)(_cost * 1.2f)).ToString("N0");
+		panel._lvItems.transform.parent.gameObject.SetActive(_lv < cap || absorb);
+		panel.CheckHiddenStatus();
 	}
 
 	/// <summary>
@@ -101,9 +101,9 @@ public class ItemSwordItem : MonoBehaviour {
 	/// rolled again; then the value, the saved entry, the wearer's stats and the save follow.
 	/// </summary>
 	public void resetItemAddStat() {
-		ItemSwordItem b = GameData.Instance._itmeMN._ItemSourceList[_num - 1].GetComponent<ItemSwordItem>();
-		_addBA = b._addBA; _addCR = b._addCR; _addST = b._addST; _addAAT = b._addAAT; _addAS = b._addAS;
-		_addAR = b._addAR; _addDF = b._addDF; _addMF = b._addMF; _addDG = b._addDG; _addAHP = b._addAHP;
+		ItemSwordItem source = GameData.Instance._itmeMN._ItemSourceList[_num - 1].GetComponent<ItemSwordItem>();
+		_addBA = source._addBA; _addCR = source._addCR; _addST = source._addST; _addAAT = source._addAAT; _addAS = source._addAS;
+		_addAR = source._addAR; _addDF = source._addDF; _addMF = source._addMF; _addDG = source._addDG; _addAHP = source._addAHP;
 		AddStat(_add2Type, _add2TypeValue);
 		if (_add2Type > 0) {
 			AddStat(_add3Type, _add3TypeValue);
@@ -111,10 +111,10 @@ public class ItemSwordItem : MonoBehaviour {
 		SetCostValue();
 
 		List<GameData._myItem> list = _equipType == 99 ? GameData.Instance._myArmorList : GameData.Instance._mySwordList;
-		GameData._myItem m = list[_order];
-		m._addBA = _addBA; m._addCR = _addCR; m._addST = _addST; m._addAAT = _addAAT; m._addAS = _addAS;
-		m._addAR = _addAR; m._addDF = _addDF; m._addMF = _addMF; m._addDG = _addDG; m._addAHP = _addAHP;
-		list[_order] = m;
+		GameData._myItem entry = list[_order];
+		entry._addBA = _addBA; entry._addCR = _addCR; entry._addST = _addST; entry._addAAT = _addAAT; entry._addAS = _addAS;
+		entry._addAR = _addAR; entry._addDF = _addDF; entry._addMF = _addMF; entry._addDG = _addDG; entry._addAHP = _addAHP;
+		list[_order] = entry;
 
 		if (_myOwer != null) {
 			_myOwer.CalBonusStat();
@@ -137,23 +137,23 @@ public class ItemSwordItem : MonoBehaviour {
 	}
 
 	void AddStat(int type, float max) {
-		float v = Random.Range(0.01f, max);
+		float roll = Random.Range(0.01f, max);
 		switch (type) {
-		case 1: _addBA += v; break;
-		case 2: _addCR += v; break;
-		case 3: _addST += v; break;
-		case 4: _addAAT += v; break;
-		case 5: _addAS += v; break;
-		case 6: _addAR += v; break;
-		case 7: _addDF += v; break;
-		case 8: _addMF += v; break;
-		case 9: _addDG += v; break;
-		case 10: _addAHP += v; break;
+		case 1: _addBA += roll; break;
+		case 2: _addCR += roll; break;
+		case 3: _addST += roll; break;
+		case 4: _addAAT += roll; break;
+		case 5: _addAS += roll; break;
+		case 6: _addAR += roll; break;
+		case 7: _addDF += roll; break;
+		case 8: _addMF += roll; break;
+		case 9: _addDG += roll; break;
+		case 10: _addAHP += roll; break;
 		}
 	}
 
 	// One stat line as ItemSwordMN writes them: each format wraps the text so far; zero adds none.
-	static string Line(string t, string key, float value, string format) {
-		return value == 0 ? t : string.Format(Localization.Get(key), t, value.ToString(format));
+	static string Line(string text, string key, float value, string format) {
+		return value == 0 ? text : string.Format(Localization.Get(key), text, value.ToString(format));
 	}
 }

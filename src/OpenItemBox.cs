@@ -77,7 +77,7 @@ public class OpenItemBox : MonoBehaviour {
             }
             else
             {
-                float _tmpSaveTime = 0;
+                float _realDelta = 0;
 
                 GameData.Instance._uiMN._useBack = false;
 
@@ -86,11 +86,11 @@ public class OpenItemBox : MonoBehaviour {
                 // 0.5, 1, 1.5, 2, 2.5).
                 if (_saveForRealTime != 0)
                 {
-                    _tmpSaveTime = Time.realtimeSinceStartup - _saveForRealTime;
+                    _realDelta = Time.realtimeSinceStartup - _saveForRealTime;
                 }
                 _saveForRealTime = Time.realtimeSinceStartup;
 
-                _saveForRealTimeSave += _tmpSaveTime;
+                _saveForRealTimeSave += _realDelta;
             }
 
 
@@ -141,79 +141,79 @@ public class OpenItemBox : MonoBehaviour {
     /// 50 armors. Boxes 3 and 4 check only armors.
     /// </summary>
     public void OpenThisBox() {
-        int _orbTmp = 0;
-        int _diaTmp = 0;
-        bool _tmpBool = true;
+        int _orbPrice = 0;
+        int _diaPrice = 0;
+        bool _haveRoom = true;
 
         switch (_num) {
             case 0:
-                _orbTmp = 10;
+                _orbPrice = 10;
                 if (GameData.Instance._totSwordNum < 50 && GameData.Instance._totArmorNum < 50)
                 {
-                    _tmpBool = true;
+                    _haveRoom = true;
                 }
                 else {
-                    _tmpBool = false;
+                    _haveRoom = false;
                 }
 
                 break;
             case 1:
-                _orbTmp = 50;
+                _orbPrice = 50;
                 if (GameData.Instance._totSwordNum < 50 && GameData.Instance._totArmorNum < 50)
                 {
-                    _tmpBool = true;
+                    _haveRoom = true;
                 }
                 else
                 {
-                    _tmpBool = false;
+                    _haveRoom = false;
                 }
                 break;
             case 2:
-                _diaTmp = 10;
+                _diaPrice = 10;
                 if (GameData.Instance._totSwordNum < 50 && GameData.Instance._totArmorNum < 50)
                 {
-                    _tmpBool = true;
+                    _haveRoom = true;
                 }
                 else
                 {
-                    _tmpBool = false;
+                    _haveRoom = false;
                 }
                 break;
             case 3:
-                _orbTmp = 200;
+                _orbPrice = 200;
                 if (GameData.Instance._totArmorNum < 50)
                 {
-                    _tmpBool = true;
+                    _haveRoom = true;
                 }
                 else {
-                    _tmpBool = false;
+                    _haveRoom = false;
                 }
                 break;
             case 4:
-                _diaTmp = 70;
+                _diaPrice = 70;
                 if (GameData.Instance._totArmorNum < 50)
                 {
-                    _tmpBool = true;
+                    _haveRoom = true;
                 }
                 else
                 {
-                    _tmpBool = false;
+                    _haveRoom = false;
                 }
                 break;
         }
-        if (_tmpBool)
+        if (_haveRoom)
         {
             // A non-zero diamond price means the box is paid in diamonds. Otherwise it is paid in
             // orbs.
-            if (_diaTmp != 0)
+            if (_diaPrice != 0)
             {
-                if (GameData.Instance._playerTotalDiamond >= _diaTmp)
+                if (GameData.Instance._playerTotalDiamond >= _diaPrice)
                 {
                     _boxList[_num].SetActive(false);
                     _openBoxList[_num].SetActive(true);
                     // Currency is deducted here, but the item is granted only after the opening
                     // timer runs out in Update.
-                    GameData.Instance._playerTotalDiamond -= _diaTmp;
+                    GameData.Instance._playerTotalDiamond -= _diaPrice;
                     GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].text = GameData.Instance._playerTotalDiamond.ToString();
                     GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.diamond].GetComponent<TweenScale>().enabled = true;
                     _basicChk = true;
@@ -223,16 +223,16 @@ public class OpenItemBox : MonoBehaviour {
                     _openEffect.SetActive(true);
                 }
                 else {
-                    (GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].GetComponent<TweenAlpha>() as TweenAlpha).enabled = true;
+                    GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].GetComponent<TweenAlpha>().enabled = true;
                     GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT64");
                 }
             }
             else {
-                if (GameData.Instance._playerTotalOrb >= _orbTmp)
+                if (GameData.Instance._playerTotalOrb >= _orbPrice)
                 {
                     _boxList[_num].SetActive(false);
                     _openBoxList[_num].SetActive(true);
-                    GameData.Instance._playerTotalOrb -= _orbTmp;
+                    GameData.Instance._playerTotalOrb -= _orbPrice;
                     GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].text = GameData.Instance._playerTotalOrb.ToString();
                     GameData.Instance._gmSt._uiMN._UILabelList[(int)UILabelIndex.orb].GetComponent<TweenScale>().enabled = true;
                     _basicChk = true;
@@ -243,13 +243,13 @@ public class OpenItemBox : MonoBehaviour {
                 }
                 else
                 {
-                    (GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].GetComponent<TweenAlpha>() as TweenAlpha).enabled = true;
+                    GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].GetComponent<TweenAlpha>().enabled = true;
                     GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT36");
                 }
             }
         }
         else {
-            (GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].GetComponent<TweenAlpha>() as TweenAlpha).enabled = true;
+            GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].GetComponent<TweenAlpha>().enabled = true;
             GameData.Instance._gmSt._uiMN._UIObjList[(int)UIObjIndex.noGold].transform.GetChild(0).GetComponent<UILabel>().text = Localization.Get("GAMEMSG_TXT37");
             this.gameObject.SetActive(false);
             if (GameData.Instance._myArmorList.Count >= 50)

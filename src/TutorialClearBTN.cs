@@ -26,8 +26,8 @@ public class TutorialClearBTN : MonoBehaviour {
 					_notBtn.SetActive (false);
 				}
 		} else {
-				int _temp = _num - 17;
-				if (GameData.Instance._tutorialChkForReset [_temp] == 0) {
+				int _resetIndex = _num - 17;
+				if (GameData.Instance._tutorialChkForReset [_resetIndex] == 0) {
 					_enable = false;
 					_got = true;
 					_clearBtn.SetActive (false);
@@ -61,20 +61,20 @@ public class TutorialClearBTN : MonoBehaviour {
 				_notBtn.SetActive(true);
 			}
 		} else {
-			int _temp = _num - 17;
-				if (GameData.Instance._tutorialChkForReset [_temp] == 1) {
+			int _resetIndex = _num - 17;
+				if (GameData.Instance._tutorialChkForReset [_resetIndex] == 1) {
 						_notBtn.SetActive (false);
 						_enable = true;
 				}
 				
-				if (GameData.Instance._tutorialChkForReset [_temp] == 2) {
+				if (GameData.Instance._tutorialChkForReset [_resetIndex] == 2) {
 						transform.parent.GetComponent<UIGrid> ().enabled = false;
 						gameObject.SetActive (false);
 						_notBtn.SetActive (false);
 						_clearBtn.SetActive (true);
 						_got = false;
 						transform.parent.GetComponent<UIGrid> ().enabled = true;
-		} else if (GameData.Instance._tutorialChkForReset [_temp] == 0) {
+		} else if (GameData.Instance._tutorialChkForReset [_resetIndex] == 0) {
 						// Unlike the first range, a reset goal back at 0 reactivates itself,
 						// although an inactive object only reaches this line if something else has
 						// already turned it back on.

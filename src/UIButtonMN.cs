@@ -198,12 +198,12 @@ public class UIButtonMN : MonoBehaviour {
 			// Shows only the inventory weapons whose _equipType matches: 0 sword, 1 bow, 2 staff,
 			// mapped from the attack type.
 			for (int i = 0; i < GameData.Instance._itmeMN._itemParentAT.childCount; i++) {
-					GameObject _temp = GameData.Instance._itmeMN._itemParentAT.GetChild(i).gameObject;
-					ItemSwordItem _itemTemp= _temp.GetComponent<ItemSwordItem>();
+					GameObject _itemObj = GameData.Instance._itmeMN._itemParentAT.GetChild(i).gameObject;
+					ItemSwordItem _itemTemp= _itemObj.GetComponent<ItemSwordItem>();
 						if (_itemTemp._equipType == num) {
-								_temp.SetActive (true);
+								_itemObj.SetActive (true);
 						} else {
-								_temp.SetActive (false);
+								_itemObj.SetActive (false);
 						}
 			}
 			UIGrid grid = GameData.Instance._itmeMN._itemParentAT.GetComponent<UIGrid>();
@@ -283,9 +283,9 @@ public class UIButtonMN : MonoBehaviour {
 						} else {
 								// Shortfall shown to the player, e.g. cost 500 with 320 orbs gives
 								// 180.
-								long _temp = _heroCost - GameData.Instance._playerTotalOrb;
+								long _shortfall = _heroCost - GameData.Instance._playerTotalOrb;
 								GameData.Instance._gmSt._uiMN._UIObjList [2].GetComponent <TweenAlpha> ().enabled = true;
-								GameData.Instance._gmSt._uiMN._UIObjList [2].transform.GetChild (0).GetComponent <UILabel> ().text = string.Format (Localization.Get ("GAMEMSG_TXT55"), _temp);
+								GameData.Instance._gmSt._uiMN._UIObjList [2].transform.GetChild (0).GetComponent <UILabel> ().text = string.Format (Localization.Get ("GAMEMSG_TXT55"), _shortfall);
 						}
 				} else {
 								if (GameData.Instance._playerTotalDiamond >= _heroCost) {
@@ -335,9 +335,9 @@ public class UIButtonMN : MonoBehaviour {
 										Debug.Log ("SAVE 32");
 										GameData.Instance._serialData.Save();
 								} else {
-										long _temp = _heroCost - GameData.Instance._playerTotalDiamond;
+										long _shortfall = _heroCost - GameData.Instance._playerTotalDiamond;
 										GameData.Instance._gmSt._uiMN._UIObjList [2].GetComponent <TweenAlpha> ().enabled = true;
-										GameData.Instance._gmSt._uiMN._UIObjList [2].transform.GetChild (0).GetComponent <UILabel> ().text = string.Format (Localization.Get ("GAMEMSG_TXT62"), _temp);
+										GameData.Instance._gmSt._uiMN._UIObjList [2].transform.GetChild (0).GetComponent <UILabel> ().text = string.Format (Localization.Get ("GAMEMSG_TXT62"), _shortfall);
 								}
 						}
 		// Runs whether or not the purchase succeeded.
